@@ -1,0 +1,169 @@
+namespace BrideNo
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Receives this interface's callbacks and forwards each one to the delegate stored in its
+    /// matching field. A callback whose field is null does nothing and returns normally, so an
+    /// event with no handler attached is dropped without error.
+    /// </summary>
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ClassInterface(ClassInterfaceType.None)]
+    public sealed class _ISTCInviteAssistEvents_SinkHelper : _ISTCInviteAssistEvents
+    {
+        public _ISTCInviteAssistEvents_InviteReceivedEventHandler m_InviteReceivedDelegate;
+        public _ISTCInviteAssistEvents_StartGadgetEventHandler m_StartGadgetDelegate;
+        public _ISTCInviteAssistEvents_MACToSessionChangedEventHandler m_MACToSessionChangedDelegate;
+        public _ISTCInviteAssistEvents_ConnectionCompleteEventHandler m_ConnectionCompleteDelegate;
+        public _ISTCInviteAssistEvents_RequestUserModeConfigurationEventHandler m_RequestUserModeConfigurationDelegate;
+        public _ISTCInviteAssistEvents_IsSingletonPresentEventHandler m_IsSingletonPresentDelegate;
+        /// <summary>
+        /// Holds the cookie for this sink's registration and stays 0 until a value is stored. Keep
+        /// it with the sink, because it is the value that identifies this registration when it is
+        /// later removed.
+        /// </summary>
+        public int m_dwCookie;
+
+        public void InviteReceived(string sessionId, string sender, uint flags)
+        {
+            // The field is public and can be cleared from another thread between this check and
+            // the call. A maintainer who needs that guarantee should copy the field to a local
+            // first.
+            if (this.m_InviteReceivedDelegate != null)
+            {
+                // Any exception the handler throws is not caught here, so it reaches the caller of
+                // this callback.
+                this.m_InviteReceivedDelegate(sessionId, sender, flags);
+            }
+        }
+
+        public void StartGadget(string sessionId, string gadgetName, string arguments, uint flags)
+        {
+            if (this.m_StartGadgetDelegate != null)
+            {
+                this.m_StartGadgetDelegate(sessionId, gadgetName, arguments, flags);
+            }
+        }
+
+        /// <summary>
+        /// The sessions array is passed to the handler as received, so it may be null or empty.
+        /// </summary>
+        public void MACToSessionChanged(string macAddress, string[] sessions)
+        {
+            if (this.m_MACToSessionChangedDelegate != null)
+            {
+                this.m_MACToSessionChangedDelegate(macAddress, sessions);
+            }
+        }
+
+        /// <summary>
+        /// The data parameter is typed only as object and is passed on as received, so the handler
+        /// must check its runtime type itself.
+        /// </summary>
+        public void ConnectionComplete(string sessionId, string localName, string remoteName, ExtendedConnectionResult_t result, object data, uint flags)
+        {
+            if (this.m_ConnectionCompleteDelegate != null)
+            {
+                this.m_ConnectionCompleteDelegate(sessionId, localName, remoteName, result, data, flags);
+            }
+        }
+
+        public void RequestUserModeConfiguration(string sessionId, uint flags)
+        {
+            if (this.m_RequestUserModeConfigurationDelegate != null)
+            {
+                this.m_RequestUserModeConfigurationDelegate(sessionId, flags);
+            }
+        }
+
+        /// <summary>
+        /// Takes no arguments and returns nothing, so no answer can be given back through this
+        /// method.
+        /// </summary>
+        public void IsSingletonPresent()
+        {
+            if (this.m_IsSingletonPresentDelegate != null)
+            {
+                this.m_IsSingletonPresentDelegate();
+            }
+        }
+
+        /// <summary>
+        /// Internal, so code outside this assembly cannot create a sink. Every delegate starts null
+        /// and the cookie starts at 0, which means no callback runs a handler until a field is
+        /// assigned.
+        /// </summary>
+        internal _ISTCInviteAssistEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+            this.m_InviteReceivedDelegate = null;
+            this.m_StartGadgetDelegate = null;
+            this.m_MACToSessionChangedDelegate = null;
+            this.m_ConnectionCompleteDelegate = null;
+            this.m_RequestUserModeConfigurationDelegate = null;
+            this.m_IsSingletonPresentDelegate = null;
+        }
+    }
+
+    [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
+    public sealed class _ISTCStreamQoSEvents_SinkHelper : _ISTCStreamQoSEvents
+    {
+        public _ISTCStreamQoSEvents_QualityExceptionEventHandler m_QualityExceptionDelegate;
+        public int m_dwCookie;
+
+        public void QualityException(StreamQoSException_t exception, object data)
+        {
+            if (this.m_QualityExceptionDelegate != null)
+            {
+                this.m_QualityExceptionDelegate(exception, data);
+            }
+        }
+
+        internal _ISTCStreamQoSEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+            this.m_QualityExceptionDelegate = null;
+        }
+    }
+
+    [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public sealed class _IServiceMonitorEvents_SinkHelper : _IServiceMonitorEvents
+    {
+        public _IServiceMonitorEvents_PropertyUpdatedEventHandler m_PropertyUpdatedDelegate;
+        public _IServiceMonitorEvents_EntityUpdatedEventHandler m_EntityUpdatedDelegate;
+        public _IServiceMonitorEvents_ConsoleOutputEventHandler m_ConsoleOutputDelegate;
+        public int m_dwCookie;
+
+        public void PropertyUpdated(uint id, ServiceEntity entity, string propertyName, object value)
+        {
+            if (this.m_PropertyUpdatedDelegate != null)
+            {
+                this.m_PropertyUpdatedDelegate(id, entity, propertyName, value);
+            }
+        }
+
+        public void EntityUpdated(uint id, ServiceEntity parent, ServiceEntity entity, ServiceAction_t action)
+        {
+            if (this.m_EntityUpdatedDelegate != null)
+            {
+                this.m_EntityUpdatedDelegate(id, parent, entity, action);
+            }
+        }
+
+        public void ConsoleOutput(string source, int level, string text)
+        {
+            if (this.m_ConsoleOutputDelegate != null)
+            {
+                this.m_ConsoleOutputDelegate(source, level, text);
+            }
+        }
+
+        internal _IServiceMonitorEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+            this.m_PropertyUpdatedDelegate = null;
+            this.m_EntityUpdatedDelegate = null;
+            this.m_ConsoleOutputDelegate = null;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Data.SQLite;
+using System.Data;
+using System.IO;
+using ShareLink.Utility;
+
+namespace ShareLink.Database
+{
+    public class SQLiteHelper
+    {
+        private static string TAG = "SQLiteHelper";
+        private static string DBPath = SystemUtil.LocalDataPath + "\\data";
+
+        private SQLiteCommand Command;
+
+        /// <summary>
+        /// The version argument is not used by this constructor.
+        /// </summary>
+        public SQLiteHelper(int version)
+        {
+            ConnectDataBase();
+        }
+
+        private void ConnectDataBase()
+        {
+            SQLiteConnection connection = null;
+
+            if (!Directory.Exists(SystemUtil.LocalDataPath))
+            {
+                Directory.CreateDirectory(SystemUtil.LocalDataPath);
+            }
+
+            // Is database created, if not create it
+            if (!File.Exists(DBPath))
+            {
+                SQLiteConnection.CreateFile(DBPath);
+                connection = new SQLiteConnection("Data Source = " + DBPath);
+                connection.Open();
+            }
+            else
+            {
+                connection = new SQLiteConnection("Data Source = " + DBPath);
+                connection.Open();
+            }
+
+            // One command object is reused for every statement; the locks below serialise its use
+            // across threads.
+            Command = connection.CreateCommand();
+        }
+
+        public int ExecuteNonQuery(string command, object[] parameters)
+        {
+            lock (Command)
+            {
+                BRIVERIADebug.WriteLine(TAG, "ExecuteNonQuery: " + command);
+
+                int reader = -1;
+
+                Command.Parameters.Clear();
+                Command.CommandText = command;
+
+                if (parameters != null)
+                {
+                    foreach (object item in parameters)
+                    {
+                        // Each value is bound in order to the next positional '?' placeholder.
+                        SQLiteParameter p1 = new SQLiteParameter(DbType.Object, item);
+                        Command.Parameters.Add(p1);
+                    }
+                }
+
+                reader = Command.ExecuteNonQuery();
+
+                return reader;
+            }
+        }
+
+        public SQLiteDataReader ExecuteQuery(string command, object[] parameters)
+        {
+            lock (Command)
+            {
+                BRIVERIADebug.WriteLine(TAG, "ExecuteQuery: " + command);
+
+                SQLiteDataReader reader = null;
+
+                Command.Parameters.Clear();
+                Command.CommandText = command;
+
+                if (parameters != null)
+                {
+                    foreach (object item in parameters)
+                    {
+                        SQLiteParameter p1 = new SQLiteParameter(DbType.Object, item);
+                        Command.Parameters.Add(p1);
+                    }
+                }
+
+                // The lock is released when this returns, but the reader stays open on the shared
+                // command, so callers must close it before the next statement.
+                reader = Command.ExecuteReader();
+
+                return reader;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace ShareLinkService
+{
+    public partial class App : Application
+    {
+    }
+
+}
