@@ -75,6 +75,9 @@ namespace BrideNo
         [DispId(5)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetUserAccess([In, MarshalAs(UnmanagedType.BStr)] string remoteSessionGUID, [In] bool setMask, [In] UserAccess_t userAccessMask);
+
+        // Events
+        public virtual extern event _ISTCDiscoveryEvents_SessionUpdateEventHandler SessionUpdate;
     }
 
     /// <summary>
@@ -91,6 +94,9 @@ namespace BrideNo
         public virtual extern void GetInterfaceSafetyOptions([In] ref Guid riid, out uint pdwSupportedOptions, out uint pdwEnabledOptions);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
+
+        // Events
+        public virtual extern event _ISTCStreamQoSEvents_QualityExceptionEventHandler QualityException;
     }
 
     [Guid("4B0C5740-E8A4-404C-AF15-B65BEA551EA9")]
@@ -143,6 +149,12 @@ namespace BrideNo
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern ushort OpenSocket();
+
+        // Events
+        public virtual extern event _ISTCStreamEvents_ReadReadyEventHandler ReadReady;
+        public virtual extern event _ISTCStreamEvents_WriteReadyEventHandler WriteReady;
+        public virtual extern event _ISTCStreamEvents_ClosedEventHandler Closed;
+        public virtual extern event _ISTCStreamEvents_StateChangeEventHandler StateChange;
     }
 
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
@@ -192,6 +204,11 @@ namespace BrideNo
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(4)]
         public virtual extern void EndUpdate([In] uint transactionID, [In] bool commitChanges);
+
+        // Events
+        public virtual extern event _IServiceMonitorEvents_PropertyUpdatedEventHandler PropertyUpdated;
+        public virtual extern event _IServiceMonitorEvents_EntityUpdatedEventHandler EntityUpdated;
+        public virtual extern event _IServiceMonitorEvents_ConsoleOutputEventHandler ConsoleOutput;
     }
 
     [Guid("FAEC23FB-7217-48F9-8C52-ABE42680228A")]
@@ -221,6 +238,10 @@ namespace BrideNo
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void RequestConnectionRetention([In, MarshalAs(UnmanagedType.BStr)] string localMAC, [In, MarshalAs(UnmanagedType.BStr)] string remoteMAC, [In] RetentionCause_t cause, out uint requestHandle);
+
+        // Events
+        public virtual extern event _ISTCWiFiDirectInteropEvents_ConnectionRetentionChangedEventHandler ConnectionRetentionChanged;
+        public virtual extern event _ISTCWiFiDirectInteropEvents_QueryConnectionProcessingCompleteEventHandler QueryConnectionProcessingComplete;
     }
 
     /// <summary>

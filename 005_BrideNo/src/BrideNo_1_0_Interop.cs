@@ -305,7 +305,7 @@ namespace BrideNo
 		{
 			// Cleanup runs before SuppressFinalize, so if it throws, the object stays registered
 			// for finalization.
-			Finalize();
+			typeof(_ISTCCloudAuthorizerEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 
 			// Tell the GC not to finalize as we've already done this.
 			GC.SuppressFinalize(this);
@@ -602,7 +602,7 @@ namespace BrideNo
 		{
 			// Cleanup runs before SuppressFinalize, so a failure there leaves finalization
 			// registered.
-			Finalize();
+			typeof(_ISTCGadget2Events_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 
 			// Tell the GC not to finalize as we've already done this.
 			GC.SuppressFinalize(this);
@@ -817,7 +817,7 @@ namespace BrideNo
 		{
 			// Cleanup runs before SuppressFinalize, so if it throws, the object stays registered
 			// for finalization.
-			Finalize();
+			typeof(_ISTCAdvertisementEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 
 			// Tell the GC not to finalize as we've already done this.
 			GC.SuppressFinalize(this);

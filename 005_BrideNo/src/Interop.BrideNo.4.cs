@@ -130,6 +130,14 @@ namespace BrideNo
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispId(12)]
         public virtual extern void UpdateUserModeConfiguration([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string configuration, [System.Runtime.InteropServices.InAttribute()] uint requestID);
+
+        // Events
+        public virtual extern event _ISTCInviteAssistEvents_InviteReceivedEventHandler InviteReceived;
+        public virtual extern event _ISTCInviteAssistEvents_StartGadgetEventHandler StartGadget;
+        public virtual extern event _ISTCInviteAssistEvents_MACToSessionChangedEventHandler MACToSessionChanged;
+        public virtual extern event _ISTCInviteAssistEvents_ConnectionCompleteEventHandler ConnectionComplete;
+        public virtual extern event _ISTCInviteAssistEvents_RequestUserModeConfigurationEventHandler RequestUserModeConfiguration;
+        public virtual extern event _ISTCInviteAssistEvents_IsSingletonPresentEventHandler IsSingletonPresent;
     }
     
     /// <summary>
@@ -240,6 +248,9 @@ namespace BrideNo
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
+
+        // Events
+        public virtual extern event _ISTCInviteEvents_InviteCompleteEventHandler InviteComplete;
     }
     
     /// <summary>
@@ -326,6 +337,9 @@ namespace BrideNo
         /// <param name="dwEnabledOptions">The variable that contains a bit mask indicating the state of the options specified in dwOptionSetMask.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
+
+        // Events
+        public virtual extern event _ISTCSubscriptionEvents_SubscriptionUpdateEventHandler SubscriptionUpdate;
     }
     
     /// <summary>
@@ -381,6 +395,9 @@ namespace BrideNo
         /// <param name="dwEnabledOptions">The variable that contains a bit mask indicating the state of the options specified in dwOptionSetMask.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
+
+        // Events
+        public virtual extern event _ISTCRosterEvents_ContactUpdateEventHandler ContactUpdate;
     }
     
     /// <summary>
@@ -535,6 +552,10 @@ namespace BrideNo
         /// <param name="dwEnabledOptions">The variable that contains a bit mask indicating the state of the options specified in dwOptionSetMask.</param>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
+
+        // Events
+        public virtual extern event _ISTCServiceEvents_StateChangedEventHandler StateChanged;
+        public virtual extern event _ISTCServiceEvents_NotifyEventHandler Notify;
     }
 }
 #pragma warning restore CS1591

@@ -289,7 +289,7 @@ namespace BrideNo {
         /// this object again.
         /// </summary>
         public void Dispose() {
-            Finalize();
+            typeof(_ISTCAuthenticationEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

@@ -241,7 +241,7 @@ namespace BrideNo {
         /// object a second time.
         /// </summary>
         public void Dispose() {
-            Finalize();
+            typeof(_ISTCInvite2Events_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

@@ -102,7 +102,7 @@ namespace BrideNo {
         /// runtime.
         /// </summary>
         public void Dispose() {
-            Finalize();
+            typeof(_ISTCRegistrarEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

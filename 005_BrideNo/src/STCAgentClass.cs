@@ -66,5 +66,11 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
 
         #endregion
+
+        #region _ISTCAgentEvents_Event Events
+
+        public virtual extern event _ISTCAgentEvents_AgentLoggingUpdateEventHandler AgentLoggingUpdate;
+
+        #endregion
     }
 }
