@@ -77,6 +77,7 @@ namespace BrideNo
         public virtual extern void SetUserAccess([In, MarshalAs(UnmanagedType.BStr)] string remoteSessionGUID, [In] bool setMask, [In] UserAccess_t userAccessMask);
 
         // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCDiscoveryEvents_SessionUpdateEventHandler SessionUpdate;
     }
 
@@ -96,6 +97,7 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
 
         // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCStreamQoSEvents_QualityExceptionEventHandler QualityException;
     }
 
@@ -151,9 +153,13 @@ namespace BrideNo
         public virtual extern ushort OpenSocket();
 
         // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCStreamEvents_ReadReadyEventHandler ReadReady;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCStreamEvents_WriteReadyEventHandler WriteReady;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCStreamEvents_ClosedEventHandler Closed;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCStreamEvents_StateChangeEventHandler StateChange;
     }
 
@@ -206,8 +212,11 @@ namespace BrideNo
         public virtual extern void EndUpdate([In] uint transactionID, [In] bool commitChanges);
 
         // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _IServiceMonitorEvents_PropertyUpdatedEventHandler PropertyUpdated;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _IServiceMonitorEvents_EntityUpdatedEventHandler EntityUpdated;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _IServiceMonitorEvents_ConsoleOutputEventHandler ConsoleOutput;
     }
 
@@ -240,7 +249,9 @@ namespace BrideNo
         public virtual extern void RequestConnectionRetention([In, MarshalAs(UnmanagedType.BStr)] string localMAC, [In, MarshalAs(UnmanagedType.BStr)] string remoteMAC, [In] RetentionCause_t cause, out uint requestHandle);
 
         // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCWiFiDirectInteropEvents_ConnectionRetentionChangedEventHandler ConnectionRetentionChanged;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCWiFiDirectInteropEvents_QueryConnectionProcessingCompleteEventHandler QueryConnectionProcessingComplete;
     }
 

@@ -178,6 +178,7 @@ namespace BrideNo
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
 
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCRegistrarEvents_ManifestReceivedEventHandler ManifestReceived;
     }
 
@@ -200,35 +201,49 @@ namespace BrideNo
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
 
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCCloudAuthorizerEvents_CloudURLUpdateEventHandler CloudURLUpdate;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCCloudAuthorizerEvents_AuthorizationUpdateEventHandler AuthorizationUpdate;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCCloudAuthorizerEvents_RegistrationStatusChangedEventHandler RegistrationStatusChanged;
     }
 
     public partial class STCCloudSignalingClass
     {
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCCloudSignalingEvents_IncomingSignalEventEventHandler IncomingSignalEvent;
     }
 
     public partial class STCGadgetClass
     {
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadgetEvents_HandleInvitationRequestEventHandler HandleInvitationRequest;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadgetEvents_InviteCompleteEventHandler InviteComplete;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadgetEvents_InviteStatusChangeEventHandler InviteStatusChange;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadgetEvents_CloudAuthorizationStatusEventEventHandler CloudAuthorizationStatusEvent;
     }
 
     public partial class STCGadget2Class
     {
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadget2Events_HandleInvitationRequestEventHandler HandleInvitationRequest;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadget2Events_InviteStatusUpdateEventHandler InviteStatusUpdate;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCGadget2Events_InviteCompleteEventHandler InviteComplete;
     }
 
     public partial class STCInvite2Class
     {
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInvite2Events_InviteRenegotiateRequestedEventHandler InviteRenegotiateRequested;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInvite2Events_InviteStatusUpdateEventHandler InviteStatusUpdate;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInvite2Events_InviteCompleteEventHandler InviteComplete;
     }
 }

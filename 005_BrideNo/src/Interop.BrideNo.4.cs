@@ -132,11 +132,17 @@ namespace BrideNo
         public virtual extern void UpdateUserModeConfiguration([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string configuration, [System.Runtime.InteropServices.InAttribute()] uint requestID);
 
         // Events
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_InviteReceivedEventHandler InviteReceived;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_StartGadgetEventHandler StartGadget;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_MACToSessionChangedEventHandler MACToSessionChanged;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_ConnectionCompleteEventHandler ConnectionComplete;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_RequestUserModeConfigurationEventHandler RequestUserModeConfiguration;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteAssistEvents_IsSingletonPresentEventHandler IsSingletonPresent;
     }
     
@@ -250,6 +256,7 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
 
         // Events
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCInviteEvents_InviteCompleteEventHandler InviteComplete;
     }
     
@@ -339,6 +346,7 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
 
         // Events
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCSubscriptionEvents_SubscriptionUpdateEventHandler SubscriptionUpdate;
     }
     
@@ -397,6 +405,7 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
 
         // Events
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCRosterEvents_ContactUpdateEventHandler ContactUpdate;
     }
     
@@ -554,7 +563,9 @@ namespace BrideNo
         public virtual extern void SetInterfaceSafetyOptions([System.Runtime.InteropServices.InAttribute()] ref System.Guid riid, [System.Runtime.InteropServices.InAttribute()] uint dwOptionSetMask, [System.Runtime.InteropServices.InAttribute()] uint dwEnabledOptions);
 
         // Events
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCServiceEvents_StateChangedEventHandler StateChanged;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public virtual extern event _ISTCServiceEvents_NotifyEventHandler Notify;
     }
 }

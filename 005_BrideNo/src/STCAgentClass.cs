@@ -69,6 +69,7 @@ namespace BrideNo
 
         #region _ISTCAgentEvents_Event Events
 
+        [method: MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern event _ISTCAgentEvents_AgentLoggingUpdateEventHandler AgentLoggingUpdate;
 
         #endregion
