@@ -15,9 +15,29 @@ namespace BrisaTec
         /// Every member here is extern and dispatched to the COM object, so DispIds must match
         /// IIdentityRegistration exactly.
         /// </summary>
+        [global::System.Runtime.InteropServices.DispIdAttribute(1)]
+        public virtual extern string ScreenName
+        {
+            [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))] [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] get;
+            [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))] [param: global::System.Runtime.InteropServices.InAttribute()] [param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] set;
+        }
+
+        [global::System.Runtime.InteropServices.DispIdAttribute(2)]
+        public virtual extern string DeviceName
+        {
+            [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))] [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] get;
+            [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))] [param: global::System.Runtime.InteropServices.InAttribute()] [param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] set;
+        }
+
         [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
         [global::System.Runtime.InteropServices.DispIdAttribute(3)]
         public virtual extern void SetLocalAvatar([global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string avatarPath);
+
+        [global::System.Runtime.InteropServices.DispIdAttribute(4)]
+        public virtual extern object LocalAvatar
+        {
+            [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))] [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.Struct)] get;
+        }
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
         [global::System.Runtime.InteropServices.DispIdAttribute(100)]
@@ -26,5 +46,14 @@ namespace BrisaTec
         [global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
         [global::System.Runtime.InteropServices.DispIdAttribute(101)]
         public virtual extern void RequestServerUI([global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.ComAliasNameAttribute("BrisaTec.Enum_UserInterface")] global::BrisaTec.Enum_UserInterface userInterfaceToShow);
+
+        [method: global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
+        public virtual extern event global::BrisaTec._IIdentityRegistrationEvents_ScreenNameChangedEventHandler ScreenNameChanged;
+        [method: global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
+        public virtual extern event global::BrisaTec._IIdentityRegistrationEvents_DeviceNameChangedEventHandler DeviceNameChanged;
+        [method: global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
+        public virtual extern event global::BrisaTec._IIdentityRegistrationEvents_AvatarChangedEventHandler AvatarChanged;
+        [method: global::System.Runtime.CompilerServices.MethodImplAttribute((global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall))]
+        public virtual extern event global::BrisaTec._IIdentityRegistrationEvents_ShuttingDownEventHandler ShuttingDown;
     }
 }

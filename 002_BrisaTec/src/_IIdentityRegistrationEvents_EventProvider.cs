@@ -26,7 +26,7 @@ namespace BrisaTec
 
         public void Dispose()
         {
-            Finalize();
+            typeof(_IIdentityRegistrationEvents_EventProvider).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // The finalizer is suppressed after explicit cleanup so it does not run a second time.
             GC.SuppressFinalize(this);
         }
