@@ -7,6 +7,131 @@ namespace BrideNo
     using System.Runtime.InteropServices.ComTypes;
 
     /// <summary>
+    /// The teardown every event provider runs when it is disposed or finalized: each sink still in
+    /// the list is unadvised and the connection point is released. Errors are ignored, since this
+    /// also runs on the finalizer thread, possibly after the server has gone.
+    /// </summary>
+    internal static class EventProviderCleanup
+    {
+        internal static void Release(ref IConnectionPoint connectionPoint, ref ArrayList sinkHelpers, Converter<object, int> cookieOf)
+        {
+            try
+            {
+                if (connectionPoint != null)
+                {
+                    foreach (object sinkHelper in sinkHelpers)
+                    {
+                        connectionPoint.Unadvise(cookieOf(sinkHelper));
+                    }
+                    Marshal.ReleaseComObject(connectionPoint);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            connectionPoint = null;
+            sinkHelpers = null;
+        }
+    }
+
+    /// <summary>
+    /// Connection-point plumbing of the providers that have no generated part: as in the others,
+    /// every added handler gets its own sink helper with its own Advise cookie, the connection
+    /// point is looked up on the first add and released when the last handler is removed.
+    /// </summary>
+    internal abstract class EventProviderBase<TSink> : IDisposable where TSink : class
+    {
+        private IConnectionPointContainer m_ConnectionPointContainer;
+        private Guid m_SourceIID;
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+
+        protected EventProviderBase(object container, Guid sourceIID)
+        {
+            m_ConnectionPointContainer = (IConnectionPointContainer)container;
+            m_SourceIID = sourceIID;
+        }
+
+        protected abstract int GetCookie(TSink sinkHelper);
+
+        protected abstract void SetCookie(TSink sinkHelper, int cookie);
+
+        protected void Add(TSink sinkHelper)
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint == null)
+                {
+                    m_ConnectionPointContainer.FindConnectionPoint(ref m_SourceIID, out m_ConnectionPoint);
+                    m_aEventSinkHelpers = new ArrayList();
+                }
+                int cookie;
+                m_ConnectionPoint.Advise(sinkHelper, out cookie);
+                SetCookie(sinkHelper, cookie);
+                m_aEventSinkHelpers.Add(sinkHelper);
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
+        /// <summary>
+        /// Removes the first sink whose handler, as read by handlerOf, equals the given one.
+        /// </summary>
+        protected void Remove(Func<TSink, Delegate> handlerOf, Delegate handler)
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (m_aEventSinkHelpers != null)
+                {
+                    for (int index = 0; index < m_aEventSinkHelpers.Count; index++)
+                    {
+                        TSink sinkHelper = (TSink)m_aEventSinkHelpers[index];
+                        if ((handlerOf(sinkHelper) != null) && handlerOf(sinkHelper).Equals(handler))
+                        {
+                            m_aEventSinkHelpers.RemoveAt(index);
+                            m_ConnectionPoint.Unadvise(GetCookie(sinkHelper));
+                            if (m_aEventSinkHelpers.Count == 0)
+                            {
+                                Marshal.ReleaseComObject(m_ConnectionPoint);
+                                m_ConnectionPoint = null;
+                                m_aEventSinkHelpers = null;
+                            }
+                            break;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
+        public void Dispose()
+        {
+            Cleanup();
+            GC.SuppressFinalize(this);
+        }
+
+        ~EventProviderBase()
+        {
+            Cleanup();
+        }
+
+        private void Cleanup()
+        {
+            lock (this)
+            {
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => GetCookie((TSink)sinkHelper));
+            }
+        }
+    }
+
+    /// <summary>
     /// The add_/remove_ methods of the other part serve as the accessors of the event interface.
     /// </summary>
     internal sealed partial class _ISTCAdvertisementEvents_EventProvider
@@ -16,27 +141,9 @@ namespace BrideNo
 
         ~_ISTCAdvertisementEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCAdvertisementEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCAdvertisementEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
@@ -50,27 +157,9 @@ namespace BrideNo
 
         ~_ISTCAgentEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCAgentEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCAgentEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
@@ -87,27 +176,9 @@ namespace BrideNo
 
         ~_ISTCAuthenticationEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCAuthenticationEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCAuthenticationEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
@@ -123,258 +194,58 @@ namespace BrideNo
 
         ~_ISTCCloudAuthorizerEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCCloudAuthorizerEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCCloudAuthorizerEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCCloudSignalingEvents_EventProvider : _ISTCCloudSignalingEvents_Event, IDisposable
+    internal sealed class _ISTCCloudSignalingEvents_EventProvider : EventProviderBase<_ISTCCloudSignalingEvents_SinkHelper>, _ISTCCloudSignalingEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCCloudSignalingEvents_EventProvider(object container)
+        public _ISTCCloudSignalingEvents_EventProvider(object container) : base(container, typeof(_ISTCCloudSignalingEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCCloudSignalingEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCCloudSignalingEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCCloudSignalingEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCCloudSignalingEvents_IncomingSignalEventEventHandler IncomingSignalEvent
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCCloudSignalingEvents_SinkHelper sinkHelper = new _ISTCCloudSignalingEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_IncomingSignalEventDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCCloudSignalingEvents_SinkHelper sinkHelper = (_ISTCCloudSignalingEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_IncomingSignalEventDelegate != null) && sinkHelper.m_IncomingSignalEventDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCCloudSignalingEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCCloudSignalingEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCCloudSignalingEvents_SinkHelper { m_IncomingSignalEventDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_IncomingSignalEventDelegate, value); }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCDiscoveryEvents_EventProvider : _ISTCDiscoveryEvents_Event, IDisposable
+    internal sealed class _ISTCDiscoveryEvents_EventProvider : EventProviderBase<_ISTCDiscoveryEvents_SinkHelper>, _ISTCDiscoveryEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCDiscoveryEvents_EventProvider(object container)
+        public _ISTCDiscoveryEvents_EventProvider(object container) : base(container, typeof(_ISTCDiscoveryEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCDiscoveryEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCDiscoveryEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCDiscoveryEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCDiscoveryEvents_SessionUpdateEventHandler SessionUpdate
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCDiscoveryEvents_SinkHelper sinkHelper = new _ISTCDiscoveryEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_SessionUpdateDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCDiscoveryEvents_SinkHelper sinkHelper = (_ISTCDiscoveryEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_SessionUpdateDelegate != null) && sinkHelper.m_SessionUpdateDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCDiscoveryEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCDiscoveryEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCDiscoveryEvents_SinkHelper { m_SessionUpdateDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_SessionUpdateDelegate, value); }
         }
     }
 
@@ -389,311 +260,52 @@ namespace BrideNo
 
         ~_ISTCGadget2Events_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCGadget2Events_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCGadget2Events_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCGadgetEvents_EventProvider : _ISTCGadgetEvents_Event, IDisposable
+    internal sealed class _ISTCGadgetEvents_EventProvider : EventProviderBase<_ISTCGadgetEvents_SinkHelper>, _ISTCGadgetEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCGadgetEvents_EventProvider(object container)
+        public _ISTCGadgetEvents_EventProvider(object container) : base(container, typeof(_ISTCGadgetEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCGadgetEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCGadgetEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCGadgetEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCGadgetEvents_HandleInvitationRequestEventHandler HandleInvitationRequest
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCGadgetEvents_SinkHelper sinkHelper = new _ISTCGadgetEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_HandleInvitationRequestDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCGadgetEvents_SinkHelper sinkHelper = (_ISTCGadgetEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_HandleInvitationRequestDelegate != null) && sinkHelper.m_HandleInvitationRequestDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCGadgetEvents_SinkHelper { m_HandleInvitationRequestDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_HandleInvitationRequestDelegate, value); }
         }
 
         public event _ISTCGadgetEvents_InviteCompleteEventHandler InviteComplete
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCGadgetEvents_SinkHelper sinkHelper = new _ISTCGadgetEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_InviteCompleteDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCGadgetEvents_SinkHelper sinkHelper = (_ISTCGadgetEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_InviteCompleteDelegate != null) && sinkHelper.m_InviteCompleteDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCGadgetEvents_SinkHelper { m_InviteCompleteDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_InviteCompleteDelegate, value); }
         }
 
         public event _ISTCGadgetEvents_InviteStatusChangeEventHandler InviteStatusChange
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCGadgetEvents_SinkHelper sinkHelper = new _ISTCGadgetEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_InviteStatusChangeDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCGadgetEvents_SinkHelper sinkHelper = (_ISTCGadgetEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_InviteStatusChangeDelegate != null) && sinkHelper.m_InviteStatusChangeDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCGadgetEvents_SinkHelper { m_InviteStatusChangeDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_InviteStatusChangeDelegate, value); }
         }
 
         public event _ISTCGadgetEvents_CloudAuthorizationStatusEventEventHandler CloudAuthorizationStatusEvent
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCGadgetEvents_SinkHelper sinkHelper = new _ISTCGadgetEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_CloudAuthorizationStatusEventDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCGadgetEvents_SinkHelper sinkHelper = (_ISTCGadgetEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_CloudAuthorizationStatusEventDelegate != null) && sinkHelper.m_CloudAuthorizationStatusEventDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCGadgetEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCGadgetEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCGadgetEvents_SinkHelper { m_CloudAuthorizationStatusEventDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_CloudAuthorizationStatusEventDelegate, value); }
         }
     }
 
@@ -708,27 +320,9 @@ namespace BrideNo
 
         ~_ISTCInvite2Events_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCInvite2Events_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCInvite2Events_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
@@ -747,143 +341,34 @@ namespace BrideNo
 
         ~_ISTCInviteAssistEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCInviteAssistEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCInviteAssistEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCInviteEvents_EventProvider : _ISTCInviteEvents_Event, IDisposable
+    internal sealed class _ISTCInviteEvents_EventProvider : EventProviderBase<_ISTCInviteEvents_SinkHelper>, _ISTCInviteEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCInviteEvents_EventProvider(object container)
+        public _ISTCInviteEvents_EventProvider(object container) : base(container, typeof(_ISTCInviteEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCInviteEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCInviteEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCInviteEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCInviteEvents_InviteCompleteEventHandler InviteComplete
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCInviteEvents_SinkHelper sinkHelper = new _ISTCInviteEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_InviteCompleteDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCInviteEvents_SinkHelper sinkHelper = (_ISTCInviteEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_InviteCompleteDelegate != null) && sinkHelper.m_InviteCompleteDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCInviteEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCInviteEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCInviteEvents_SinkHelper { m_InviteCompleteDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_InviteCompleteDelegate, value); }
         }
     }
 
@@ -896,597 +381,106 @@ namespace BrideNo
 
         ~_ISTCRegistrarEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCRegistrarEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCRegistrarEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCRosterEvents_EventProvider : _ISTCRosterEvents_Event, IDisposable
+    internal sealed class _ISTCRosterEvents_EventProvider : EventProviderBase<_ISTCRosterEvents_SinkHelper>, _ISTCRosterEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCRosterEvents_EventProvider(object container)
+        public _ISTCRosterEvents_EventProvider(object container) : base(container, typeof(_ISTCRosterEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCRosterEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCRosterEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCRosterEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCRosterEvents_ContactUpdateEventHandler ContactUpdate
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCRosterEvents_SinkHelper sinkHelper = new _ISTCRosterEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_ContactUpdateDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCRosterEvents_SinkHelper sinkHelper = (_ISTCRosterEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_ContactUpdateDelegate != null) && sinkHelper.m_ContactUpdateDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCRosterEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCRosterEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCRosterEvents_SinkHelper { m_ContactUpdateDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_ContactUpdateDelegate, value); }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCServiceEvents_EventProvider : _ISTCServiceEvents_Event, IDisposable
+    internal sealed class _ISTCServiceEvents_EventProvider : EventProviderBase<_ISTCServiceEvents_SinkHelper>, _ISTCServiceEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCServiceEvents_EventProvider(object container)
+        public _ISTCServiceEvents_EventProvider(object container) : base(container, typeof(_ISTCServiceEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCServiceEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCServiceEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCServiceEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCServiceEvents_StateChangedEventHandler StateChanged
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCServiceEvents_SinkHelper sinkHelper = new _ISTCServiceEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_StateChangedDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCServiceEvents_SinkHelper sinkHelper = (_ISTCServiceEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_StateChangedDelegate != null) && sinkHelper.m_StateChangedDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCServiceEvents_SinkHelper { m_StateChangedDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_StateChangedDelegate, value); }
         }
 
         public event _ISTCServiceEvents_NotifyEventHandler Notify
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCServiceEvents_SinkHelper sinkHelper = new _ISTCServiceEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_NotifyDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCServiceEvents_SinkHelper sinkHelper = (_ISTCServiceEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_NotifyDelegate != null) && sinkHelper.m_NotifyDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCServiceEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCServiceEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCServiceEvents_SinkHelper { m_NotifyDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_NotifyDelegate, value); }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCStreamEvents_EventProvider : _ISTCStreamEvents_Event, IDisposable
+    internal sealed class _ISTCStreamEvents_EventProvider : EventProviderBase<_ISTCStreamEvents_SinkHelper>, _ISTCStreamEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCStreamEvents_EventProvider(object container)
+        public _ISTCStreamEvents_EventProvider(object container) : base(container, typeof(_ISTCStreamEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCStreamEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCStreamEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCStreamEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCStreamEvents_ReadReadyEventHandler ReadReady
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCStreamEvents_SinkHelper sinkHelper = new _ISTCStreamEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_ReadReadyDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCStreamEvents_SinkHelper sinkHelper = (_ISTCStreamEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_ReadReadyDelegate != null) && sinkHelper.m_ReadReadyDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCStreamEvents_SinkHelper { m_ReadReadyDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_ReadReadyDelegate, value); }
         }
 
         public event _ISTCStreamEvents_WriteReadyEventHandler WriteReady
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCStreamEvents_SinkHelper sinkHelper = new _ISTCStreamEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_WriteReadyDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCStreamEvents_SinkHelper sinkHelper = (_ISTCStreamEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_WriteReadyDelegate != null) && sinkHelper.m_WriteReadyDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCStreamEvents_SinkHelper { m_WriteReadyDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_WriteReadyDelegate, value); }
         }
 
         public event _ISTCStreamEvents_ClosedEventHandler Closed
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCStreamEvents_SinkHelper sinkHelper = new _ISTCStreamEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_ClosedDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCStreamEvents_SinkHelper sinkHelper = (_ISTCStreamEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_ClosedDelegate != null) && sinkHelper.m_ClosedDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCStreamEvents_SinkHelper { m_ClosedDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_ClosedDelegate, value); }
         }
 
         public event _ISTCStreamEvents_StateChangeEventHandler StateChange
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCStreamEvents_SinkHelper sinkHelper = new _ISTCStreamEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_StateChangeDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCStreamEvents_SinkHelper sinkHelper = (_ISTCStreamEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_StateChangeDelegate != null) && sinkHelper.m_StateChangeDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCStreamEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCStreamEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCStreamEvents_SinkHelper { m_StateChangeDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_StateChangeDelegate, value); }
         }
     }
 
@@ -1499,27 +493,9 @@ namespace BrideNo
 
         ~_ISTCStreamQoSEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCStreamQoSEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCStreamQoSEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
@@ -1533,199 +509,40 @@ namespace BrideNo
 
         ~_ISTCSubscriptionEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCSubscriptionEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_ISTCSubscriptionEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
 
     [ComVisible(false)]
-    internal sealed class _ISTCWiFiDirectInteropEvents_EventProvider : _ISTCWiFiDirectInteropEvents_Event, IDisposable
+    internal sealed class _ISTCWiFiDirectInteropEvents_EventProvider : EventProviderBase<_ISTCWiFiDirectInteropEvents_SinkHelper>, _ISTCWiFiDirectInteropEvents_Event
     {
-        private IConnectionPointContainer m_ConnectionPointContainer;
-        private ArrayList m_aEventSinkHelpers;
-        private IConnectionPoint m_ConnectionPoint;
-
-        public _ISTCWiFiDirectInteropEvents_EventProvider(object container)
+        public _ISTCWiFiDirectInteropEvents_EventProvider(object container) : base(container, typeof(_ISTCWiFiDirectInteropEvents).GUID)
         {
-            m_ConnectionPointContainer = (IConnectionPointContainer)container;
         }
 
-        private void Init()
+        protected override int GetCookie(_ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper)
         {
-            IConnectionPoint tmpConnectionPoint = null;
-            Guid tmpIID = typeof(_ISTCWiFiDirectInteropEvents).GUID;
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
-            m_aEventSinkHelpers = new ArrayList();
+            return sinkHelper.m_dwCookie;
+        }
+
+        protected override void SetCookie(_ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper, int cookie)
+        {
+            sinkHelper.m_dwCookie = cookie;
         }
 
         public event _ISTCWiFiDirectInteropEvents_ConnectionRetentionChangedEventHandler ConnectionRetentionChanged
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper = new _ISTCWiFiDirectInteropEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_ConnectionRetentionChangedDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper = (_ISTCWiFiDirectInteropEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_ConnectionRetentionChangedDelegate != null) && sinkHelper.m_ConnectionRetentionChangedDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
+            add { Add(new _ISTCWiFiDirectInteropEvents_SinkHelper { m_ConnectionRetentionChangedDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_ConnectionRetentionChangedDelegate, value); }
         }
 
         public event _ISTCWiFiDirectInteropEvents_QueryConnectionProcessingCompleteEventHandler QueryConnectionProcessingComplete
         {
-            add
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_ConnectionPoint == null)
-                    {
-                        Init();
-                    }
-                    _ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper = new _ISTCWiFiDirectInteropEvents_SinkHelper();
-                    int tmpCookie;
-                    m_ConnectionPoint.Advise(sinkHelper, out tmpCookie);
-                    sinkHelper.m_dwCookie = tmpCookie;
-                    sinkHelper.m_QueryConnectionProcessingCompleteDelegate = value;
-                    m_aEventSinkHelpers.Add(sinkHelper);
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-            remove
-            {
-                Monitor.Enter(this);
-                try
-                {
-                    if (m_aEventSinkHelpers != null)
-                    {
-                        int count = m_aEventSinkHelpers.Count;
-                        for (int index = 0; index < count; index++)
-                        {
-                            _ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper = (_ISTCWiFiDirectInteropEvents_SinkHelper)m_aEventSinkHelpers[index];
-                            if ((sinkHelper.m_QueryConnectionProcessingCompleteDelegate != null) && sinkHelper.m_QueryConnectionProcessingCompleteDelegate.Equals(value))
-                            {
-                                m_aEventSinkHelpers.RemoveAt(index);
-                                m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                                if (count == 1)
-                                {
-                                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                                    m_ConnectionPoint = null;
-                                    m_aEventSinkHelpers = null;
-                                }
-                                break;
-                            }
-                        }
-                    }
-                }
-                finally
-                {
-                    Monitor.Exit(this);
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            Cleanup();
-            GC.SuppressFinalize(this);
-        }
-
-        ~_ISTCWiFiDirectInteropEvents_EventProvider()
-        {
-            Cleanup();
-        }
-
-        private void Cleanup()
-        {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
-            {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_ISTCWiFiDirectInteropEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            add { Add(new _ISTCWiFiDirectInteropEvents_SinkHelper { m_QueryConnectionProcessingCompleteDelegate = value }); }
+            remove { Remove(sinkHelper => sinkHelper.m_QueryConnectionProcessingCompleteDelegate, value); }
         }
     }
 
@@ -1740,27 +557,9 @@ namespace BrideNo
 
         ~_IServiceMonitorEvents_EventProvider()
         {
-            // Unadvises every sink still connected and lets the connection point go.
-            Monitor.Enter(this);
-            try
+            lock (this)
             {
-                if (m_ConnectionPoint != null)
-                {
-                    foreach (_IServiceMonitorEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
-                    {
-                        m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(m_ConnectionPoint);
-                    m_ConnectionPoint = null;
-                    m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            finally
-            {
-                Monitor.Exit(this);
+                EventProviderCleanup.Release(ref m_ConnectionPoint, ref m_aEventSinkHelpers, sinkHelper => ((_IServiceMonitorEvents_SinkHelper)sinkHelper).m_dwCookie);
             }
         }
     }
