@@ -4,6 +4,10 @@ using System.Runtime.InteropServices;
 
 namespace BrideNo
 {
+    /// <summary>
+    /// Source interfaces whose sinks the *_SinkHelper classes implement. They are dispatch-only, so
+    /// the server calls each method by DispId; the DispIds follow the order of the sink's methods.
+    /// </summary>
     [ComImport()]
     [Guid("285AB8A3-B7EA-4B31-8AF7-CA53620D935F")]
     [TypeLibType(TypeLibTypeFlags.FDispatchable)]
