@@ -48,6 +48,22 @@ namespace Intel.STC.Registration
 
         #endregion
 
+        #region <<< Construction >>>
+
+        /// <summary>
+        /// Connects to the registration server and forwards its change notifications.
+        /// </summary>
+        public STCIdentityRegistration()
+        {
+            _registrationObject = new BrisaTec.IdentityRegistration();
+            _registrationObject.ShuttingDown += _registrationObject_ShuttingDown;
+            _registrationObject.ScreenNameChanged += _registrationObject_ScreenNameChanged;
+            _registrationObject.DeviceNameChanged += _registrationObject_DeviceNameChanged;
+            _registrationObject.AvatarChanged += _registrationObject_AvatarChanged;
+        }
+
+        #endregion
+
         #region <<< Properties/values exposed to the end developer >>>
 
         /// <summary>
@@ -241,6 +257,7 @@ namespace Intel.STC.Registration
                 // again to get it.
                 ScreenNameChanged(newName);
             }
+            STCIdentityRegistrationUtilities.NotifyPropertyChanged(this, "ScreenName");
         }  // End of _registrationObject_ScreenNameChanged.
 
         /// <summary>
@@ -253,6 +270,7 @@ namespace Intel.STC.Registration
             {
                 DeviceNameChanged(newName);
             }
+            STCIdentityRegistrationUtilities.NotifyPropertyChanged(this, "DeviceName");
         }  // End of _registrationObject_DeviceNameChanged.
 
         /// <summary>
@@ -266,6 +284,7 @@ namespace Intel.STC.Registration
                 // GetAvatar methods to fetch the new picture.
                 AvatarChanged();
             }
+            STCIdentityRegistrationUtilities.NotifyPropertyChanged(this, "Avatar");
         }  // End of _registrationObject_AvatarChanged.
 
         #endregion

@@ -1,4 +1,3 @@
-using Intel.STC.Cache;
 using Intel.STC.Api;
 
 using System;

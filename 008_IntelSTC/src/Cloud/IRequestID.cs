@@ -4,15 +4,15 @@ using System.Linq;
 namespace Intel.STC.Cloud
 {
     /// <summary>
-    /// Class that defines a type field and a form of request ID. Can serve as a generic name for several distinct IDs, 
-    /// for example, a class could derive from this to make three distinct ID's: StudyID, SeriesID, ItemID.
+    /// Interface that defines a type field and a form of request ID. Can serve as a generic name for several distinct IDs, 
+    /// for example, a class could implement this to make three distinct ID's: StudyID, SeriesID, ItemID.
     /// </summary>
     /// <typeparam name="_Key">Type of the request ID</typeparam>
-    public abstract class IRequestID<_Key>
+    public interface IRequestID<_Key>
     {
         /// <summary>
         /// Read only property for getting the request ID for the store
         /// </summary>
-        internal abstract _Key RequestID { get; }
+        _Key RequestID { get; }
     }
 }

@@ -13,6 +13,19 @@ namespace Intel.STC.Cloud
         private CallbackTable<uint, STCCloudAuthorizationMessage> _authorizationCallbacks = new CallbackTable<uint, STCCloudAuthorizationMessage>();
         private STCApplicationId _appId = null;
 
+        /// <summary>
+        /// Takes the authorizer of the registered application gadget and listens for its results.
+        /// </summary>
+        internal STCCloudAuthorization(STCGadget2 gadget, STCApplicationId appId)
+        {
+            _appId = appId;
+            Guid iid = typeof(STCCloudAuthorizer).GUID;
+            object authorizer;
+            gadget.CreateAuthorizer(ref iid, out authorizer);
+            _comAuth = (STCCloudAuthorizer)authorizer;
+            _comAuth.AuthorizationUpdate += _comAuth_AuthorizationUpdate;
+        }
+
         public STCApplicationId ApplicationID
         {
             get { return _appId; }

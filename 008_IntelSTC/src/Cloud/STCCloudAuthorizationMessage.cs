@@ -1,6 +1,5 @@
 using System;
 
-using Intel.STC.Cache;
 
 using System.Xml;
 using Intel.STC.Api;

@@ -1,0 +1,42 @@
+using System;
+
+namespace Intel.STC.Api
+{
+    /// <summary>
+    /// Reads the program's arguments. A program launched for a remote session (STCGadget.Launch)
+    /// gets that session's id as a braced GUID among them.
+    /// </summary>
+    public class CommandLineParams
+    {
+        private Guid _sessionId = Guid.Empty;
+
+        public CommandLineParams()
+        {
+            foreach (string arg in Environment.GetCommandLineArgs())
+            {
+                Guid id;
+                if (Guid.TryParseExact(arg.Trim('"'), "B", out id))
+                {
+                    _sessionId = id;
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Guid.Empty when the program was not launched for a session.
+        /// </summary>
+        public Guid SessionId
+        {
+            get { return _sessionId; }
+        }
+
+        /// <summary>
+        /// SERVER when launched for a session (it invites that session), else CLIENT.
+        /// </summary>
+        public static STCAppRole DetermineRole()
+        {
+            return (new CommandLineParams().SessionId != Guid.Empty) ? STCAppRole.SERVER : STCAppRole.CLIENT;
+        }
+    }
+}
