@@ -203,7 +203,6 @@ namespace Intel.STC.Net
                 {
                     _stcStream.StateChange -= OnStateChange;
                     _stcStream.Close(true);
-                    Marshal.ReleaseComObject(_stcStream);
                 }
                 catch (COMException) { }
                 _stcStream = null;
