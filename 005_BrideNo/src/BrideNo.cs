@@ -75,6 +75,10 @@ namespace BrideNo
         [DispId(5)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetUserAccess([In, MarshalAs(UnmanagedType.BStr)] string remoteSessionGUID, [In] bool setMask, [In] UserAccess_t userAccessMask);
+
+        // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCDiscoveryEvents_SessionUpdateEventHandler SessionUpdate;
     }
 
     /// <summary>
@@ -91,6 +95,10 @@ namespace BrideNo
         public virtual extern void GetInterfaceSafetyOptions([In] ref Guid riid, out uint pdwSupportedOptions, out uint pdwEnabledOptions);
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void SetInterfaceSafetyOptions([In] ref Guid riid, [In] uint dwOptionSetMask, [In] uint dwEnabledOptions);
+
+        // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCStreamQoSEvents_QualityExceptionEventHandler QualityException;
     }
 
     [Guid("4B0C5740-E8A4-404C-AF15-B65BEA551EA9")]
@@ -143,6 +151,16 @@ namespace BrideNo
         [DispId(4)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern ushort OpenSocket();
+
+        // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCStreamEvents_ReadReadyEventHandler ReadReady;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCStreamEvents_WriteReadyEventHandler WriteReady;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCStreamEvents_ClosedEventHandler Closed;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCStreamEvents_StateChangeEventHandler StateChange;
     }
 
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
@@ -192,6 +210,14 @@ namespace BrideNo
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(4)]
         public virtual extern void EndUpdate([In] uint transactionID, [In] bool commitChanges);
+
+        // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IServiceMonitorEvents_PropertyUpdatedEventHandler PropertyUpdated;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IServiceMonitorEvents_EntityUpdatedEventHandler EntityUpdated;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _IServiceMonitorEvents_ConsoleOutputEventHandler ConsoleOutput;
     }
 
     [Guid("FAEC23FB-7217-48F9-8C52-ABE42680228A")]
@@ -221,6 +247,12 @@ namespace BrideNo
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void RequestConnectionRetention([In, MarshalAs(UnmanagedType.BStr)] string localMAC, [In, MarshalAs(UnmanagedType.BStr)] string remoteMAC, [In] RetentionCause_t cause, out uint requestHandle);
+
+        // Events
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCWiFiDirectInteropEvents_ConnectionRetentionChangedEventHandler ConnectionRetentionChanged;
+        [method: MethodImpl(MethodImplOptions.InternalCall)]
+        public virtual extern event _ISTCWiFiDirectInteropEvents_QueryConnectionProcessingCompleteEventHandler QueryConnectionProcessingComplete;
     }
 
     /// <summary>
