@@ -14,8 +14,7 @@ namespace Intel.STC.Api
     /// <para>
     /// The platform describes a session by a record such as
     /// &lt;session id="{GUID}" name="device name" registered="true" proximity="true"&gt;
-    /// &lt;user name="screen name"/&gt;&lt;avatar&gt;base64 image&lt;/avatar&gt;
-    /// &lt;gadget id="{GUID}" version="1"/&gt;...&lt;/session&gt;.
+    /// &lt;user name="screen name"/&gt;&lt;avatar&gt;base64 image&lt;/avatar&gt;&lt;/session&gt;.
     /// </para>
     /// </summary>
     public class STCSession : ISTCGuidObject
@@ -33,7 +32,6 @@ namespace Intel.STC.Api
         private byte[] _avatar = null;
         private bool _bRegistered = false;
         private bool _bAvailableViaProximity = false;
-        private Dictionary<Guid, int> _gadgets = new Dictionary<Guid, int>();
 
         private STCSession(Guid id)
         {
@@ -71,15 +69,12 @@ namespace Intel.STC.Api
         }
 
         /// <summary>
-        /// True when the session runs the application with this id at this version.
+        /// True when the registrar holds a usable manifest of that application for this session.
         /// </summary>
         public bool ContainsGadget(Guid gadgetId, int version)
         {
-            int installed;
-            lock (_sessions)
-            {
-                return _gadgets.TryGetValue(gadgetId, out installed) && installed == version;
-            }
+            STCGadget.Start();
+            return new STCGadget(gadgetId, version).GetManifestBySession(_id);
         }
 
         public override string ToString()
@@ -211,10 +206,6 @@ namespace Intel.STC.Api
                 XmlElement avatar = root["avatar"];
                 if (null != avatar)
                     session._avatar = Convert.FromBase64String(avatar.InnerText);
-                Dictionary<Guid, int> gadgets = new Dictionary<Guid, int>();
-                foreach (XmlElement gadget in root.GetElementsByTagName("gadget"))
-                    gadgets[new Guid(gadget.GetAttribute("id"))] = Convert.ToInt32(gadget.GetAttribute("version"));
-                session._gadgets = gadgets;
             }
             return session;
         }
