@@ -12,10 +12,13 @@ namespace Intel.STC.Api
 
         public CommandLineParams()
         {
+            // The id may stand alone or inside an argument such as /session:{GUID}.
             foreach (string arg in Environment.GetCommandLineArgs())
             {
+                int start = arg.IndexOf('{');
+                int end = (start < 0) ? -1 : arg.IndexOf('}', start);
                 Guid id;
-                if (Guid.TryParseExact(arg.Trim('"'), "B", out id))
+                if (end > start && Guid.TryParseExact(arg.Substring(start, end - start + 1), "B", out id))
                 {
                     _sessionId = id;
                     break;
