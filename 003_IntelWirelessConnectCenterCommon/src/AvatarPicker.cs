@@ -17,7 +17,6 @@ namespace Intel.Wireless.ConnectCenter.Common {
     using System.Windows.Shapes;
     using global::Microsoft.Win32;
     using System.IO;
-    using Intel.Wireless.ConnectCenter.Common.Microsoft.Windows.Controls;
 
     public partial class AvatarPicker : UserControl, IAvatarPicker
     {
@@ -492,12 +491,12 @@ namespace Intel.Wireless.ConnectCenter.Common {
             Int32 start = startIndex(RowsVisible() * ColsVisible(), pageIndicator.CurrentPage);            
             Int32 end = endIndex(start, RowsVisible() * ColsVisible());
            
-            // The current page starts past the last item. The range is pulled back to end at the
-            // last item, and startOverPage later steps the page number back by one.
+            // The current page starts past the last item. The range is pulled back one page to
+            // end at the last item, and startOverPage later steps the page number back by one.
             if (start > totalItems - 1)
             {                
                 end = totalItems - 1;
-                start = (totalItems - 1) - RowsVisible();
+                start = start - (RowsVisible() * ColsVisible());
                 startOverPage = true;
             }
             if (start == 0)

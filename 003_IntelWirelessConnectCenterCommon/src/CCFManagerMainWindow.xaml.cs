@@ -27,6 +27,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             STCAssist.Instance.PropertyChanged += OnSTCAssistPropertyChanged;
             STCIdentityRegistrationUtilities.PropertyChanged += OnIdentityPropertyChangedViaCOM;
 
+            ICCAvatarPicker.SelectionChanged += OnAvatarSelectionChanged;
             ICCAvatarPicker.LoadPopUp(this);
         }
 

@@ -572,10 +572,10 @@ namespace Intel.Wireless.ConnectCenter.Common
             // Include Module and Method in message?
             if (s_bIncludeModuleInfo)
             {
-                // Frame 0 is this method and frame 1 is LogEvent, so 2 is the public Event or
-                // Exception wrapper and not its caller. Changing the call depth changes which
+                // Frame 0 is this method, frame 1 is LogEvent and frame 2 the public Event or
+                // Exception wrapper, so 3 is its caller. Changing the call depth changes which
                 // frame is reported.
-                int callingFrameIndex = 2;
+                int callingFrameIndex = 3;
                 StackFrame callFrame = new StackFrame(callingFrameIndex, true);
 
                 // A null file name means no PDB is available. In that case the module and method
@@ -732,10 +732,10 @@ namespace Intel.Wireless.ConnectCenter.Common
             // Save off the newRotatedLogIndex for subsequent tasks/threads/processes
             SaveCurrentRotatedLogIndex(newRotatedLogIndex);
 
-            // Every ".log" in the path is replaced, not just the extension. For example, index 2
-            // turns "ICCDash_bob.log" into "ICCDash_bob.002.log". A ".txt" name stays unchanged,
-            // so Move would rename the file onto itself.
-            return s_sLogFilename.Replace(".log", "." + newRotatedLogIndex.ToString("d3") + ".log");
+            // The index goes before the extension, whatever it is. For example, index 2 turns
+            // "ICCDash_bob.log" into "ICCDash_bob.002.log" and "ICCDash_bob.txt" into
+            // "ICCDash_bob.002.txt".
+            return Path.ChangeExtension(s_sLogFilename, newRotatedLogIndex.ToString("d3") + Path.GetExtension(s_sLogFilename));
         }
 
         private static int LoadCurrentRotatedLogIndex()

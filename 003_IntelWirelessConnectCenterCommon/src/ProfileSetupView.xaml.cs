@@ -10,10 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows.Media.Imaging;
 using System.Windows.Markup;
-using STCAsst;
 using Intel.Wireless.ConnectCenter.Common;
-using Intel.Wireless.ConnectCenter.Common.Controls;
-using Intel.Wireless.ConnectCenter.Backend;
 
 namespace Intel.Wireless.ConnectCenter.Common
 {

@@ -1,14 +1,8 @@
 using System.Windows;
 using System.Windows.Input;
-using Intel.AppServicesCenter.Localization;
-using Intel.Wireless.ConnectCenter.Common.ViewModels;
 using System.Diagnostics;
 using System.Windows.Controls;
-using Intel.Wireless.ConnectCenter.Common.Controls;
-using STCAsst;
-using Intel.Wireless.ConnectCenter.Backend.BI;
 using System.Windows.Media.Animation;
-using Intel.Wireless.ConnectCenter.Backend;
 
 namespace Intel.Wireless.ConnectCenter.Common
 {

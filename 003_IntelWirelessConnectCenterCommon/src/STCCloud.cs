@@ -12,9 +12,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Intel.STC.Devices;
 
-using Intel.Wireless.DebugLogger;
 
 
 namespace Intel.Wireless.ConnectCenter.Common

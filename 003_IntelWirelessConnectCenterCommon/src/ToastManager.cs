@@ -68,6 +68,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 							{
 								Logging.WriteAgentLog(STCLoggingModule.STC_LOGGING_MODULE_CLIENTAPP, STCLoggingLevel.STC_LOGGINGLEVEL_WARN, "This invite is a dupliate of one that is already being shown, so the invite will be rejected.");
 								objToast.RespondWithRejection();
+								return;
 							}
 						}
 					}
