@@ -489,53 +489,53 @@ namespace Intel.Wireless.ConnectCenter.Common
                             appguid = STCAssist.CHAT_GUID;
                         }
                         // First determine module of Trace --> match to STCLoggingModule
-                        STCLoggingModule stcModule = STCLoggingModule.BASE;
+                        STCLoggingModule stcModule = STCLoggingModule.LogModule_Base;
                         if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Cloud))
                         {
-                            stcModule = STCLoggingModule.CLOUD;
+                            stcModule = STCLoggingModule.LogModule_Cloud;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.People))
                         {
                             // GUI expects People or Gadgets -- they are the same
-                            stcModule = STCLoggingModule.GUI;
+                            stcModule = STCLoggingModule.LogModule_GUI;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Gadgets))
                         {
                             // GUI expects People or Gadgets -- they have Gadgets have taken place of People
-                            stcModule = STCLoggingModule.GUI;
+                            stcModule = STCLoggingModule.LogModule_GUI;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Crowd))
                         {
-                            stcModule = STCLoggingModule.CROWD;
+                            stcModule = STCLoggingModule.LogModule_Crowd;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.STC))
                         {
-                            stcModule = STCLoggingModule.API;
+                            stcModule = STCLoggingModule.LogModule_API;
                         }
                         else
                         {
-                            stcModule = STCLoggingModule.BASE;
+                            stcModule = STCLoggingModule.LogModule_Base;
                         }
                         // Second determine level of Trace --> match to STCLoggingLevel
-                        STCLoggingLevel stcLevel = STCLoggingLevel.CONFIG;
+                        STCLoggingLevel stcLevel = STCLoggingLevel.LogLevel_Config;
                         // TraceLevel maps onto agent severities as follows: Error becomes FATAL,
                         // Warning becomes WARNING, Info becomes VERBOSE, and Verbose or anything
                         // else becomes CONFIG.
                         if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Error))
                         {
-                            stcLevel = STCLoggingLevel.FATAL;
+                            stcLevel = STCLoggingLevel.LogLevel_Fatal;
                         }
                         else if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Warning))
                         {
-                            stcLevel = STCLoggingLevel.WARNING;
+                            stcLevel = STCLoggingLevel.LogLevel_Warning;
                         }
                         else if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Info))
                         {
-                            stcLevel = STCLoggingLevel.VERBOSE;
+                            stcLevel = STCLoggingLevel.LogLevel_Verbose;
                         }
                         else
                         {
-                            stcLevel = STCLoggingLevel.CONFIG;
+                            stcLevel = STCLoggingLevel.LogLevel_Config;
                         }
                         // Write to agent.log
                         Intel.STC.Api.STCLogging.WriteAgentLog(appguid, stcModule, stcLevel, sMsg, null, 0, null);

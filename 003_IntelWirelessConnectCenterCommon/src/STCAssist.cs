@@ -39,8 +39,8 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// <summary>
         /// The file transfer and chat gadgets.
         /// </summary>
-        public static readonly Guid FTP_GUID = STCGadget.FILEDROPGUID;
-        public static readonly Guid CHAT_GUID = STCGadget.CHATGUID;
+        public static readonly Guid FTP_GUID = Intel.STC.Api.STCGadget.FILEDROPGUID;
+        public static readonly Guid CHAT_GUID = Intel.STC.Api.STCGadget.CHATGUID;
         #endregion
 
         #region Members

@@ -352,7 +352,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 // Note: there is no support to un-register a device in runtime as STC SDK has
                 // no support to un-register, To un-register application will have to
                 // be restarted.
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.INFO, "About to call CheckCloudAuthorization.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Info, "About to call CheckCloudAuthorization.");
                 // Set before the call so that a synchronous callback's CloudAvailable is not
                 // overwritten afterwards.
                 _cloudStatus = CloudStatusEnum.WaitingForCloud;
@@ -362,14 +362,14 @@ namespace Intel.Wireless.ConnectCenter.Common
                 // becomes CloudNotAvailable, but the registered callback is not cancelled.
                 if (!_waitingForCloudAuthorization.WaitOne(5000))
                 {
-                    Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.ERROR, "Registration failed because the CheckCloudAuthorization callback was not received from the stack within the allotted timeout period of 5 seconds.");
+                    Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Error, "Registration failed because the CheckCloudAuthorization callback was not received from the stack within the allotted timeout period of 5 seconds.");
                     _cloudStatus = CloudStatusEnum.CloudNotAvailable;
                 }
 
             }
             else
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.ERROR, "Registration failed because STCResponder's CloudAuthorization member is null.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Error, "Registration failed because STCResponder's CloudAuthorization member is null.");
                 _cloudStatus = CloudStatusEnum.CloudNotAvailable;
             }
 
@@ -448,7 +448,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             // 5-second wait has expired still sets CloudAvailable, replacing CloudNotAvailable.
             if (Application.Current.Dispatcher.CheckAccess())
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.INFO, "The CheckCloudAuthorization callback was received from the stack.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Info, "The CheckCloudAuthorization callback was received from the stack.");
 
                 // let the calling thread continue
                 if (_waitingForCloudAuthorization != null)
@@ -475,11 +475,11 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             if (e.IsAvailable)
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.INFO, "The internet is available.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Info, "The internet is available.");
             }
             else
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.WARNING, "The internet is unavailable.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Warning, "The internet is unavailable.");
             }
 
             // PropertyChanged fires only on an actual change, whereas CloudInternetConnectionEvent
@@ -594,11 +594,11 @@ namespace Intel.Wireless.ConnectCenter.Common
             bool bInternetAvailable = Utilities.IsInternetAvailable();
             if (bInternetAvailable)
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.INFO, "The internet is available.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Info, "The internet is available.");
             }
             else
             {
-                Logging.WriteAgentLog(STCLoggingModule.STC_APP, STCLoggingLevel.WARNING, "The internet is unavailable.");
+                Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Warning, "The internet is unavailable.");
             }
 
             // The field starts true, so the first check raises PropertyChanged only when the

@@ -202,7 +202,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         #region Invite Button Handlers
         private void OnActionButtonClick(object sender, RoutedEventArgs e)
         {
-            Logging.WriteAgentLog(STCLoggingModule.MODULE_CCFMANAGER, STCLoggingLevel.LEVEL_INFO, string.Format("CCF Manager will be instructing the stack to accept the invitation. :: inviteHandle={0}", _inviteHandle));
+            Logging.WriteAgentLog(STCLoggingModule.LogModule_CCFManager, STCLoggingLevel.LogLevel_Info, string.Format("CCF Manager will be instructing the stack to accept the invitation. :: inviteHandle={0}", _inviteHandle));
             STCAssist.Instance.SendResponse(_inviteHandle, BrideNo.InviteResponse_t.AcceptInvitation);
             // The response is sent before the toast is removed, so the accept reaches the stack
             // even if closing has side effects.
@@ -313,13 +313,13 @@ namespace Intel.Wireless.ConnectCenter.Common
 
         public void HandleTimeOutOccurred()
         {
-            Logging.WriteAgentLog(STCLoggingModule.MODULE_CCFMANAGER, STCLoggingLevel.LEVEL_INFO, string.Format("CCF Manager will be instructing the stack to reject the invitation because the user did not respond to the toast withing the allotted timeout peried. :: inviteHandle={0}", _inviteHandle));
+            Logging.WriteAgentLog(STCLoggingModule.LogModule_CCFManager, STCLoggingLevel.LogLevel_Info, string.Format("CCF Manager will be instructing the stack to reject the invitation because the user did not respond to the toast withing the allotted timeout peried. :: inviteHandle={0}", _inviteHandle));
             STCAssist.Instance.SendResponse(_inviteHandle, BrideNo.InviteResponse_t.TimedOutInvitation);
         }
 
         public void RespondWithRejection()
         {
-            Logging.WriteAgentLog(STCLoggingModule.MODULE_CCFMANAGER, STCLoggingLevel.LEVEL_INFO, string.Format("CCF Manager will be instructing the stack to reject the invitation. :: inviteHandle={0}", _inviteHandle));
+            Logging.WriteAgentLog(STCLoggingModule.LogModule_CCFManager, STCLoggingLevel.LogLevel_Info, string.Format("CCF Manager will be instructing the stack to reject the invitation. :: inviteHandle={0}", _inviteHandle));
             STCAssist.Instance.SendResponse(_inviteHandle, BrideNo.InviteResponse_t.RejectInvitation);
         }
 

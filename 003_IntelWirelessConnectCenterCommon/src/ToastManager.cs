@@ -54,7 +54,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 				// pop-up type is still shown.
 				if (true == shouldIRejectInvite && (ToastTypeEnum.FileTransfer == objToast.ToastContent.ToastType || ToastTypeEnum.FriendSendInvite == objToast.ToastContent.ToastType || ToastTypeEnum.FriendReceiveInvite == objToast.ToastContent.ToastType))
 				{
-					Logging.WriteAgentLog(STCLoggingModule.STC_LOGGING_MODULE_CLIENTAPP, STCLoggingLevel.STC_LOGGINGLEVEL_INFO, "'Do not disturb' is on, so the invite will be rejected.");
+					Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Info, "'Do not disturb' is on, so the invite will be rejected.");
 					objToast.RespondWithRejection();
 				}
 				else
@@ -66,7 +66,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 						{
 							if (toast.ToastContent.ToastType == objToast.ToastContent.ToastType)
 							{
-								Logging.WriteAgentLog(STCLoggingModule.STC_LOGGING_MODULE_CLIENTAPP, STCLoggingLevel.STC_LOGGINGLEVEL_WARN, "This invite is a dupliate of one that is already being shown, so the invite will be rejected.");
+								Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Warning, "This invite is a dupliate of one that is already being shown, so the invite will be rejected.");
 								objToast.RespondWithRejection();
 								return;
 							}
