@@ -52,7 +52,8 @@ namespace ICCCommon.Tests
 
         private string LiveLog()
         {
-            return File.ReadAllText(Directory.GetFiles(_folder).Single(f => Path.GetFileName(f).Count(c => c == '.') == 1));
+            // Rotated logs carry a ".NNN" index before the extension.
+            return File.ReadAllText(Directory.GetFiles(_folder).Single(f => !Path.GetFileName(f).Contains(".00")));
         }
 
         [Fact]
