@@ -489,53 +489,53 @@ namespace Intel.Wireless.ConnectCenter.Common
                             appguid = STCAssist.CHAT_GUID;
                         }
                         // First determine module of Trace --> match to STCLoggingModule
-                        STCLoggingModule stcModule = STCLoggingModule.BASE;
+                        STCLoggingModule stcModule = STCLoggingModule.LogModule_Base;
                         if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Cloud))
                         {
-                            stcModule = STCLoggingModule.CLOUD;
+                            stcModule = STCLoggingModule.LogModule_Cloud;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.People))
                         {
                             // GUI expects People or Gadgets -- they are the same
-                            stcModule = STCLoggingModule.GUI;
+                            stcModule = STCLoggingModule.LogModule_GUI;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Gadgets))
                         {
                             // GUI expects People or Gadgets -- they have Gadgets have taken place of People
-                            stcModule = STCLoggingModule.GUI;
+                            stcModule = STCLoggingModule.LogModule_GUI;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.Crowd))
                         {
-                            stcModule = STCLoggingModule.CROWD;
+                            stcModule = STCLoggingModule.LogModule_Crowd;
                         }
                         else if (EqualityComparer<TraceModule>.Default.Equals(eModule, TraceModule.STC))
                         {
-                            stcModule = STCLoggingModule.API;
+                            stcModule = STCLoggingModule.LogModule_API;
                         }
                         else
                         {
-                            stcModule = STCLoggingModule.BASE;
+                            stcModule = STCLoggingModule.LogModule_Base;
                         }
                         // Second determine level of Trace --> match to STCLoggingLevel
-                        STCLoggingLevel stcLevel = STCLoggingLevel.CONFIG;
+                        STCLoggingLevel stcLevel = STCLoggingLevel.LogLevel_Config;
                         // TraceLevel maps onto agent severities as follows: Error becomes FATAL,
                         // Warning becomes WARNING, Info becomes VERBOSE, and Verbose or anything
                         // else becomes CONFIG.
                         if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Error))
                         {
-                            stcLevel = STCLoggingLevel.FATAL;
+                            stcLevel = STCLoggingLevel.LogLevel_Fatal;
                         }
                         else if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Warning))
                         {
-                            stcLevel = STCLoggingLevel.WARNING;
+                            stcLevel = STCLoggingLevel.LogLevel_Warning;
                         }
                         else if (EqualityComparer<TraceLevel>.Default.Equals(eLevel, TraceLevel.Info))
                         {
-                            stcLevel = STCLoggingLevel.VERBOSE;
+                            stcLevel = STCLoggingLevel.LogLevel_Verbose;
                         }
                         else
                         {
-                            stcLevel = STCLoggingLevel.CONFIG;
+                            stcLevel = STCLoggingLevel.LogLevel_Config;
                         }
                         // Write to agent.log
                         Intel.STC.Api.STCLogging.WriteAgentLog(appguid, stcModule, stcLevel, sMsg, null, 0, null);
@@ -572,10 +572,10 @@ namespace Intel.Wireless.ConnectCenter.Common
             // Include Module and Method in message?
             if (s_bIncludeModuleInfo)
             {
-                // Frame 0 is this method and frame 1 is LogEvent, so 2 is the public Event or
-                // Exception wrapper and not its caller. Changing the call depth changes which
+                // Frame 0 is this method, frame 1 is LogEvent and frame 2 the public Event or
+                // Exception wrapper, so 3 is its caller. Changing the call depth changes which
                 // frame is reported.
-                int callingFrameIndex = 2;
+                int callingFrameIndex = 3;
                 StackFrame callFrame = new StackFrame(callingFrameIndex, true);
 
                 // A null file name means no PDB is available. In that case the module and method
@@ -732,10 +732,10 @@ namespace Intel.Wireless.ConnectCenter.Common
             // Save off the newRotatedLogIndex for subsequent tasks/threads/processes
             SaveCurrentRotatedLogIndex(newRotatedLogIndex);
 
-            // Every ".log" in the path is replaced, not just the extension. For example, index 2
-            // turns "ICCDash_bob.log" into "ICCDash_bob.002.log". A ".txt" name stays unchanged,
-            // so Move would rename the file onto itself.
-            return s_sLogFilename.Replace(".log", "." + newRotatedLogIndex.ToString("d3") + ".log");
+            // The index goes before the extension, whatever it is. For example, index 2 turns
+            // "ICCDash_bob.log" into "ICCDash_bob.002.log" and "ICCDash_bob.txt" into
+            // "ICCDash_bob.002.txt".
+            return Path.ChangeExtension(s_sLogFilename, newRotatedLogIndex.ToString("d3") + Path.GetExtension(s_sLogFilename));
         }
 
         private static int LoadCurrentRotatedLogIndex()
