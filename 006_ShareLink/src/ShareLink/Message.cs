@@ -8,6 +8,11 @@ using ShareLink.DataStructure;
 namespace ShareLink
 {
     /// <summary>
+    /// Callback through which the engine and the views hand each other messages.
+    /// </summary>
+    public delegate void EventHandler(Message msg);
+
+    /// <summary>
     /// Payload passed through callbacks. Arg stays 0 and Data stays null unless set.
     /// </summary>
     public class Message

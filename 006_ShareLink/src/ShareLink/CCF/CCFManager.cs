@@ -10,7 +10,6 @@ using System.ServiceProcess;
 using System.Windows.Controls;
 
 using ShareLink.Transfer;
-using ShareLink.ViewModel;
 using ShareLink.DataStructure;
 using ShareLink.TrustList;
 using ShareLink.Utility;
@@ -364,8 +363,8 @@ namespace ShareLink.CCF
                 // below can run.
                 if (ReceiveDeviceInfo == null)
                     ReceiveDeviceInfo = new TrustListSQLiteItem(RemoteSession.User.Name, null, RemoteSession.Id.ToString());
-                // Trusted peers start straight away with Accepted. Others get StreamReady.
-                InVokeCallBack(new Message(ReceiveDeviceInfo.Trusted ? MessageType.Accepted : MessageType.StreamReady, this));
+                // Trusted peers start straight away with AutoAccepted. Others get Accepted.
+                InVokeCallBack(new Message(ReceiveDeviceInfo.Trusted ? MessageType.AutoAccepted : MessageType.Accepted, this));
                 TransferStateMachine.ProtocolType = ProtocolType.CCF;
                 // A session name starting with "android" in any case marks an Android peer. Every
                 // other name counts as Windows.

@@ -106,6 +106,22 @@ namespace ShareLink.GoogleAnalytics
         }
 
         /// <summary>
+        /// An event with a label only, no value and no custom dimensions.
+        /// </summary>
+        public Task sendEvent(bool canTrim, string category, string action, string label)
+        {
+            return sendEvent(canTrim, category, action, label, null, null);
+        }
+
+        /// <summary>
+        /// A timing with no label and no custom dimensions.
+        /// </summary>
+        public Task sendTiming(bool canTrim, string category, string variableName, long time)
+        {
+            return sendTiming(canTrim, category, variableName, time, null, null);
+        }
+
+        /// <summary>
         /// A failed post or non-success status does not throw to the caller; the report is appended
         /// to the queue file on a pool thread, and a success triggers a flush of earlier queued
         /// reports.
@@ -331,11 +347,13 @@ namespace ShareLink.GoogleAnalytics
                 bool canTrim = false;
                 int value1 = 0;
                 bool isSuccessToBool = bool.TryParse(ct, out canTrim);
-                bool isSuccessToInt = int.TryParse(value, out value1);
-                // Lines whose ct or numeric field does not parse are silently dropped.
+                // An empty ev field means the event had no value.
+                bool hasValue = !String.IsNullOrEmpty(value);
+                bool isSuccessToInt = !hasValue || int.TryParse(value, out value1);
+                // Lines whose ct or a present numeric field does not parse are silently dropped.
                 if (isSuccessToBool && isSuccessToInt)
                 {
-                    sendEvent(canTrim, category, action, label, value1, dimensions);
+                    sendEvent(canTrim, category, action, label, hasValue ? value1 : (int?)null, dimensions);
                 }
             }
             else if (type.Equals("timing"))

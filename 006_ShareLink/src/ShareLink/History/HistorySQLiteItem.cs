@@ -1,7 +1,6 @@
 using System.Text;
 using System.Data.Linq.Mapping;
 using ShareLink.Transfer;
-using ShareLink.Transfer.Briveria;
 using ShareLink.Utility;
 using System.Data.SQLite;
 

@@ -96,8 +96,8 @@ namespace ShareLink.Transfer
                 list.totalSize += newItem.length;
                 items.Add(newItem);
 
-                HistoryQueue.Enqueue(new HistorySQLiteItem(item.Name, (FileType) (item.IsDirectory ? FileType.DIRECTORY : FileType.FILE),
-                    item.FullName, newItem.length, StatusType.Cancelled, ModeType.Send));
+                HistoryQueue.Enqueue(new HistorySQLiteItem(item.Name, (FileType) (item.IsDirectory ? FileType.Directory : FileType.File),
+                    item.FullName, newItem.length, StatusType.Cancelled, ModeType.Send, TransferStateMachine.RemoteName, DateTime.Now.Ticks));
                 // One null goes after each top-level entry, so PathList holds its own top-level
                 // separator between sibling entries.
                 PathList.Add(null);

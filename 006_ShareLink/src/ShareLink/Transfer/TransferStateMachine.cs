@@ -59,7 +59,7 @@ namespace ShareLink.Transfer
                 CCFManager = null;
                 if (null != TCPManager)
                 {
-                    TCPManager.Init(TransferManagerCallBack);
+                    TCPManager.Deinit(TransferManagerCallBack);
                 }
                 TCPManager = null;
             }
@@ -508,7 +508,7 @@ namespace ShareLink.Transfer
         public static TransferType TransferType;
         public static ProtocolType ProtocolType;
         public static GoogleAnalyticsSDK GoogleAnalyticsSDK = GoogleAnalyticsSDK.getInstance();
-        private static TrustList.TrustState TrustState;
+        private static TrustState TrustState;
 
         public static Boolean UserCancel = false;
 

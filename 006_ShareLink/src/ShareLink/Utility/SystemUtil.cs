@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.IO;
-using Newtonsoft.Json;
 using System.Management;
 using System.Diagnostics;
 using System.Threading;
