@@ -246,11 +246,11 @@ namespace ShareLink.Dialog
             Hide();
             // Same order as the neutral button: hide, mark the item Trusted, save it, then report
             // it.
-            ReceiveItem.SetTrustState(TrustState.Trusted);
+            ReceiveItem.SetTrustState(TrustState.Already_Trust);
             TrustListSQLiteTable.Insert(ReceiveItem);
             GoogleAnalyticsSDK.sendEvent(true, GoogleAnalytics.Category.UserOperation.ToString(),
                                                GoogleAnalytics.UserOperation.TrustList.ToString(),
-                                               TrustState.Trusted.ToString());
+                                               TrustState.Already_Trust.ToString());
 
         }
     }

@@ -163,7 +163,7 @@
 
                 // An unknown sender is offered for trust. A known one has its stored record
                 // updated instead.
-                if (RemoteDevice.TrustState == TrustState.UnKnown)
+                if (RemoteDevice.TrustState == (byte)TrustState.Unknown)
                 {
                     AddToTrustListDialog.Show(RemoteDevice);
                 }
