@@ -490,11 +490,10 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                 while ((!mInterrupted) && (index != aLength)
                     && (!isRejectForIndex((int)mReceivingIdx)))
                 {
-                    // Stream.Read returns 0 at end, not -1. A body shorter than its length header
-                    // then loops until the index reaches aLength, a stop, or a rejection.
+                    // Stream.Read returns 0 at the end of the body.
                     rc = inputStream.Read(buffer, 0, buffer.Length);
                     
-                    if (rc == -1)
+                    if (rc == 0)
                     {
                         BRIVERIADebug.WriteLine(LogType.Debug, TAG, "Receive file reached stream end at position" + index);
                         break;
