@@ -138,11 +138,11 @@ namespace ShareLink.CCF
                 {
                     bool llsuccess = STCLogging.StartAgent(
                         APP_GUID, "Share Link", STCLoggingMode.LogToFile, 
-                        "ShareLink.log", 63, STCLoggingLevel.Information);
+                        "ShareLink.log", 63, STCLoggingLevel.LogLevel_Info);
                     BRIVERIADebug.WriteLine(TAG, "Enable log:" + llsuccess);
                     STCLogging.WriteAgentLog(
-                        APP_GUID, STCLoggingModule.Application,
-                        STCLoggingLevel.Information, "start logging");
+                        APP_GUID, STCLoggingModule.LogModule_Application,
+                        STCLoggingLevel.LogLevel_Info, "start logging");
                 }
 
                 Guid sid = STCSession.GetLocalSession().Id;
@@ -277,7 +277,7 @@ namespace ShareLink.CCF
         private void onInviteResponded(object sender, STCInitiator.InviteeRespondedEventArgs e)
         {
             // Any response other than Accepted clears RemoteSession and reports Rejected.
-            if (e.Response == InviteResponse.Accepted)
+            if (e.Response == InviteResponse.ACCEPTED)
                 BRIVERIADebug.WriteLine(TAG, "Invite was accepted by remote user");
             else
             {
