@@ -332,12 +332,12 @@ namespace ShareLink
                 case MessageType.InitFail:
                     break;
                 case MessageType.DeviceAdd:
-                    DeviceList.AddDevice(new DeviceInfo((String)msg.Data));
+                    DeviceList.AddDevice(new DeviceInfo(msg.Data));
                     DiscoverUI.DeviceListUpate();
 
                     break;
                 case MessageType.DeviceRemove:
-                    DeviceList.RemoveDevice((String)msg.Data);
+                    DeviceList.RemoveDevice(msg.Data);
                     DiscoverUI.DeviceListUpate();
                     
                     break;

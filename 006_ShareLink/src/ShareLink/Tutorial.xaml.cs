@@ -1,4 +1,3 @@
-using ShareLink.Component;
 using ShareLink.Dialog;
 using ShareLink.Utility;
 using System.Diagnostics;

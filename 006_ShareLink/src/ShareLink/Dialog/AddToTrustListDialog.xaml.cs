@@ -115,6 +115,8 @@ namespace ShareLink.Dialog
         {
             InitializeComponent();
             Visibility = Visibility.Collapsed;
+            SetPositiveButton(SystemUtil.GetString("STR_TRUST"), null);
+            SetNeutralButton(SystemUtil.GetString("STR_NEVER"), null);
         }
         private void SetDialogType(DialogType type)
         {

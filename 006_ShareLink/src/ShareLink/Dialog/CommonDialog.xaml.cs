@@ -140,7 +140,7 @@ namespace ShareLink.Dialog
             SetDialogType(DialogType.Text);
         }
 
-        public void SetContent(string content, string[] list)
+        public void SetContent(string content, params string[] list)
         {
             contentText = content;
             // Cleared first so the new list replaces the old one. A null list leaves it empty.

@@ -12,5 +12,23 @@ namespace ShareLink.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8080/sharelink/tickets")]
+        public string UserVoiceUrl {
+            get {
+                return ((string)(this["UserVoiceUrl"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8080/sharelink/update.json")]
+        public string UpgradeUrl {
+            get {
+                return ((string)(this["UpgradeUrl"]));
+            }
+        }
     }
 }

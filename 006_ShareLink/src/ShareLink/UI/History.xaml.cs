@@ -20,7 +20,7 @@ namespace ShareLink.UI
     public partial class History : TabItem
     {
         private string TAG = "History";
-        private MyEvent.EventHandler OnUICallBack = (Message param) => {};
+        private EventHandler OnUICallBack = (Message param) => {};
         public ObservableList<ShareLink.History.HistorySQLiteItem> _HistoryList = new ObservableList<ShareLink.History.HistorySQLiteItem>();
         public ObservableList<ShareLink.History.HistorySQLiteItem> HistoryList
         {
@@ -29,7 +29,7 @@ namespace ShareLink.UI
         }
 
 
-        public History(MyEvent.EventHandler handler)
+        public History(EventHandler handler)
         {
             InitializeComponent();
             OnUICallBack += handler;

@@ -128,6 +128,8 @@
 
             public void SetRemoteName(string name)
             {
+                RemoteName = name;
+                NotifyPropertyChanged("ReceiveFrom");
             }
 
             public void UpdateReceiveList(TrustListSQLiteItem device)

@@ -44,7 +44,7 @@
             {
                 get
                 {
-                    if (TransferStateMachine.UserName != null)
+                    if (TransferStateMachine.RemoteName != null)
                     {
                         return TransferStateMachine.RemoteName;
                     }

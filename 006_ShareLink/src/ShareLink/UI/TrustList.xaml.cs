@@ -13,7 +13,7 @@ namespace ShareLink.UI
     {
         private static string TAG = "TrustList";
 
-        private MyEvent.EventHandler OnUICallBack = delegate { };
+        private EventHandler OnUICallBack = delegate { };
         private Microsoft.Win32.OpenFileDialog FilePickerDialog = new Microsoft.Win32.OpenFileDialog();
         private ObservableList<TrustListSQLiteItem> _List = new ObservableList<TrustListSQLiteItem>();
         public ObservableList<TrustListSQLiteItem> TrustedDeviceList

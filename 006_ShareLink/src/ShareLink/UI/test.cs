@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ShareLink.Network;
 using ShareLink.UI;
-using ShareLink.UI.Service;
-using ShareLink.Network.Packet;
 
 namespace ShareLink.UI
 {
