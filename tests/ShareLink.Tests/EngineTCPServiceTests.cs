@@ -47,28 +47,37 @@ namespace ShareLink.Tests
         }
 
         /// <summary>
-        /// Sends a query from a socket on 127.0.0.2 to 127.0.0.1 and returns the reply, or null.
+        /// Sends a query from 127.0.0.2 to 127.0.0.1 and returns the reply, which comes back to
+        /// port 13001 of 127.0.0.2, or null. Sockets on the discovery port share it, and the
+        /// kernel picks one by the sender's port, so the query goes out from a few ports in case
+        /// another service in this process has the port too.
         /// </summary>
         private static string Query(string uid, int wait)
         {
             TCPServiceInfo info = new TCPServiceInfo("peer-session", "Peer", 0);
             info.UserID = uid;
+            byte[] query = Encoding.UTF8.GetBytes("QM" + JsonConvertor.SerializeToString(info));
             using (UdpClient peer = new UdpClient())
             {
                 peer.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 peer.Client.Bind(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 13001));
                 peer.Client.ReceiveTimeout = wait;
-                byte[] query = Encoding.UTF8.GetBytes("QM" + JsonConvertor.SerializeToString(info));
-                peer.Send(query, query.Length, new IPEndPoint(IPAddress.Loopback, 13001));
-                try
+                for (int i = 0; i < 8; i++)
                 {
-                    IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-                    return Encoding.UTF8.GetString(peer.Receive(ref from));
+                    using (UdpClient sender = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 0)))
+                    {
+                        sender.Send(query, query.Length, new IPEndPoint(IPAddress.Loopback, 13001));
+                    }
+                    try
+                    {
+                        IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                        return Encoding.UTF8.GetString(peer.Receive(ref from));
+                    }
+                    catch (SocketException)
+                    {
+                    }
                 }
-                catch (SocketException)
-                {
-                    return null;
-                }
+                return null;
             }
         }
 
@@ -77,17 +86,17 @@ namespace ShareLink.Tests
         {
             TrustListSQLiteTable.Clear();
             Fixture.Service.SetServiceIsVisible(false);
-            Assert.Null(Query("stranger", 1500));
+            Assert.Null(Query("stranger", 200));
 
             Trust("Peer", "friend", "friend-session");
-            string reply = Query("friend", 5000);
+            string reply = Query("friend", 1000);
             Assert.StartsWith("RE", reply);
             TCPServiceInfo info = JsonConvertor.Deserialize<TCPServiceInfo>(reply.Substring(2));
             Assert.Equal(RegistryUtil.GetUserID(), info.UserID);
             Assert.Equal(RegistryUtil.getUserName(), info.Name);
 
             Fixture.Service.SetServiceIsVisible(true);
-            Assert.StartsWith("RE", Query("stranger", 5000));
+            Assert.StartsWith("RE", Query("stranger", 1000));
             Fixture.Service.SetServiceIsVisible(false);
         }
 
