@@ -10,7 +10,6 @@ using System.ServiceProcess;
 using System.Windows.Controls;
 
 using ShareLink.Transfer;
-using ShareLink.ViewModel;
 using ShareLink.DataStructure;
 using ShareLink.TrustList;
 using ShareLink.Utility;
@@ -139,11 +138,11 @@ namespace ShareLink.CCF
                 {
                     bool llsuccess = STCLogging.StartAgent(
                         APP_GUID, "Share Link", STCLoggingMode.LogToFile, 
-                        "ShareLink.log", 63, STCLoggingLevel.Information);
+                        "ShareLink.log", 63, STCLoggingLevel.LogLevel_Info);
                     BRIVERIADebug.WriteLine(TAG, "Enable log:" + llsuccess);
                     STCLogging.WriteAgentLog(
-                        APP_GUID, STCLoggingModule.Application,
-                        STCLoggingLevel.Information, "start logging");
+                        APP_GUID, STCLoggingModule.LogModule_Application,
+                        STCLoggingLevel.LogLevel_Info, "start logging");
                 }
 
                 Guid sid = STCSession.GetLocalSession().Id;
@@ -278,7 +277,7 @@ namespace ShareLink.CCF
         private void onInviteResponded(object sender, STCInitiator.InviteeRespondedEventArgs e)
         {
             // Any response other than Accepted clears RemoteSession and reports Rejected.
-            if (e.Response == InviteResponse.Accepted)
+            if (e.Response == InviteResponse.ACCEPTED)
                 BRIVERIADebug.WriteLine(TAG, "Invite was accepted by remote user");
             else
             {
@@ -364,8 +363,8 @@ namespace ShareLink.CCF
                 // below can run.
                 if (ReceiveDeviceInfo == null)
                     ReceiveDeviceInfo = new TrustListSQLiteItem(RemoteSession.User.Name, null, RemoteSession.Id.ToString());
-                // Trusted peers start straight away with Accepted. Others get StreamReady.
-                InVokeCallBack(new Message(ReceiveDeviceInfo.Trusted ? MessageType.Accepted : MessageType.StreamReady, this));
+                // Trusted peers start straight away with AutoAccepted. Others get Accepted.
+                InVokeCallBack(new Message(ReceiveDeviceInfo.Trusted ? MessageType.AutoAccepted : MessageType.Accepted, this));
                 TransferStateMachine.ProtocolType = ProtocolType.CCF;
                 // A session name starting with "android" in any case marks an Android peer. Every
                 // other name counts as Windows.

@@ -128,6 +128,8 @@
 
             public void SetRemoteName(string name)
             {
+                RemoteName = name;
+                NotifyPropertyChanged("ReceiveFrom");
             }
 
             public void UpdateReceiveList(TrustListSQLiteItem device)
@@ -163,7 +165,7 @@
 
                 // An unknown sender is offered for trust. A known one has its stored record
                 // updated instead.
-                if (RemoteDevice.TrustState == TrustState.UnKnown)
+                if (RemoteDevice.TrustState == (byte)TrustState.Unknown)
                 {
                     AddToTrustListDialog.Show(RemoteDevice);
                 }
