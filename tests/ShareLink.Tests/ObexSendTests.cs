@@ -62,54 +62,13 @@ namespace ShareLink.Tests
             }
         }
 
-        /// <summary>
-        /// Stands in for the analytics host as the HTTP proxy on loopback, answering 200 OK.
-        /// </summary>
-        private static int StartProxy(Action onRequest)
-        {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    using (TcpClient client = listener.AcceptTcpClient())
-                    {
-                        NetworkStream stream = client.GetStream();
-                        byte[] buffer = new byte[65536];
-                        string text = "";
-                        while (!text.Contains("\r\n\r\n") || text.Length < text.IndexOf("\r\n\r\n") + 4 + ContentLength(text))
-                        {
-                            text += Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
-                        }
-                        byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-                        stream.Write(reply, 0, reply.Length);
-                        onRequest();
-                    }
-                }
-            }) { IsBackground = true }.Start();
-            return ((IPEndPoint)listener.LocalEndpoint).Port;
-        }
-
-        private static int ContentLength(string text)
-        {
-            foreach (string line in text.Split('\n'))
-            {
-                if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
-                {
-                    return int.Parse(line.Substring(15).Trim());
-                }
-            }
-            return 0;
-        }
-
         [Fact]
         public void StartSendingPutsTheListFilesAndFoldersOverTcp()
         {
             EngineTestEnv.LayDeviceID();
-            CountdownEvent analytics = new CountdownEvent(5);
-            int proxyPort = StartProxy(() => { if (analytics.CurrentCount > 0) analytics.Signal(); });
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + proxyPort + "/");
+            LoopbackProxy proxy = new LoopbackProxy();
+            proxy.Status = "200 OK";
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)proxy.Listener.LocalEndpoint).Port + "/");
             HistorySQLiteTable.Init(new SQLiteHelper(1));
             HistorySQLiteTable.Clear();
             TransferStateMachine.RemoteName = "Peer";
@@ -205,7 +164,11 @@ namespace ShareLink.Tests
             Assert.All(sent.Take(sent.Count - 1), m => Assert.Equal(MessageType.UpdateProgress, m.Type));
 
             // The analytics reports have gone out before the next test takes the proxy
-            Assert.True(analytics.Wait(20000));
+            string report;
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.True(proxy.Requests.TryTake(out report, 20000));
+            }
         }
     }
 }
