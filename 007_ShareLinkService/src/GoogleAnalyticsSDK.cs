@@ -140,13 +140,11 @@ namespace ShareLinkService
             catch (Exception ex)
             {
                 Trace.WriteLine("sendEvent() exception: " + ex.ToString());
-                // The failed hit is written to disk on a worker thread, so the returned Task
-                // completes without waiting for the write.
-                ThreadPool.QueueUserWorkItem(callback => {
-                    // A null value becomes "" here, so saveToFile writes "ev:" with nothing after
-                    // it. sendPendingData reads that empty text back as no value.
-                    saveToFile(canTrim, "event", category, action, label, value.ToString(), dimensions);
-                });
+                // The failed hit is written to disk before the returned Task completes, so a
+                // replay that ends the program right after it keeps the hit.
+                // A null value becomes "" here, so saveToFile writes "ev:" with nothing after
+                // it. sendPendingData reads that empty text back as no value.
+                saveToFile(canTrim, "event", category, action, label, value.ToString(), dimensions);
             }
         }
 
@@ -189,11 +187,9 @@ namespace ShareLinkService
             catch (Exception ex)
             {
                 Trace.WriteLine("sendTiming() exception: " + ex.ToString());
-                ThreadPool.QueueUserWorkItem(callback => {
-                    // The argument order matches the timing branch of saveToFile: arg0 is the
-                    // variable name, arg1 is the time and arg2 is the label.
-                    saveToFile(canTrim, "timing", category, variableName, time.ToString(), label, dimensions);
-                });
+                // The argument order matches the timing branch of saveToFile: arg0 is the
+                // variable name, arg1 is the time and arg2 is the label.
+                saveToFile(canTrim, "timing", category, variableName, time.ToString(), label, dimensions);
             }
         }
 

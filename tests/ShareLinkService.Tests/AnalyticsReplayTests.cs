@@ -37,9 +37,6 @@ namespace ShareLinkService.Tests
 
             await sdk.loadFromFile();
 
-            // A refused hit is queued again on a worker thread.
-            for (int i = 0; i < 100 && !File.Exists(queue); i++)
-                Thread.Sleep(100);
             lock (bodies)
             {
                 Assert.Equal(3, bodies.Count);
