@@ -14,7 +14,8 @@ namespace Intel.Wireless.ConnectCenter.Common
     /// Singleton over the platform for the profile window, the setup wizard and the invitation
     /// toasts: the local identity (user name, device name, avatar) through the identity
     /// registration server, and invite responses through the invite assistant. It connects on a
-    /// worker thread; STCAssistState tells whether the platform answered.
+    /// worker thread; the calls that need the platform wait until that attempt has ended, and
+    /// STCAssistState tells whether the platform answered.
     /// </summary>
     public class STCAssist : INotifyPropertyChanged
     {
@@ -49,6 +50,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         private STCAssistStateEnum _stcAssistState = STCAssistStateEnum.Initializing;
         private STCIdentityRegistration _identity = null;
         private ISTCInviteAssistant _inviteAssistant = null;
+        private readonly ManualResetEvent _connectionEnded = new ManualResetEvent(false);
 
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion
@@ -67,6 +69,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 
         private void Connect(object state)
         {
+            STCAssistStateEnum connectedState = STCAssistStateEnum.NotRunning;
             try
             {
                 _identity = new STCIdentityRegistration();
@@ -76,14 +79,20 @@ namespace Intel.Wireless.ConnectCenter.Common
                 _identity.ServerShuttingDown += delegate { SetState(STCAssistStateEnum.NotRunning); };
 
                 _inviteAssistant = new STCInviteAssistantClass();
-                SetState(STCAssistStateEnum.Running);
+                connectedState = STCAssistStateEnum.Running;
             }
             catch (Exception ex)
             {
                 // No platform: the window shows its "not running" part.
                 Logging.Exception(TraceModule.STC, TraceLevel.Error, ex);
-                SetState(STCAssistStateEnum.NotRunning);
             }
+            finally
+            {
+                // Released before the state is announced, so a handler that reads the profile
+                // does not wait on this thread.
+                _connectionEnded.Set();
+            }
+            SetState(connectedState);
         }
         #endregion
 
@@ -145,6 +154,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// </summary>
         public void UpdateUI()
         {
+            _connectionEnded.WaitOne();
             if (_inviteAssistant != null)
             {
                 try
@@ -173,6 +183,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         public void SendResponse(uint inviteHandle, InviteResponse_t response)
         {
             Logging.Event(TraceModule.STC, TraceLevel.Info, string.Format("STCAssist - SendResponse {0} for invite {1}", response, inviteHandle));
+            _connectionEnded.WaitOne();
             if (_inviteAssistant == null)
             {
                 Logging.Event(TraceModule.STC, TraceLevel.Warning, "STCAssist - SendResponse: the platform is not running.");
@@ -206,10 +217,12 @@ namespace Intel.Wireless.ConnectCenter.Common
         }
 
         /// <summary>
-        /// Runs a call on the identity server; a missing or failing server is logged, not thrown.
+        /// Runs a call on the identity server once the connection attempt has ended; a missing or
+        /// failing server is logged, not thrown.
         /// </summary>
         private void Call(Action call)
         {
+            _connectionEnded.WaitOne();
             if (_identity == null)
             {
                 return;
