@@ -51,7 +51,7 @@ namespace Intel.Wireless.ConnectCenter.Metro
         /// <summary>
         /// Enumerates the HRESULT return codes.
         /// </summary>
-        public enum HRESULT : long
+        public enum HRESULT : uint
         {
             /// <summary>
             /// Only the codes compared or expected here are listed; any other HRESULT still arrives
@@ -90,6 +90,7 @@ namespace Intel.Wireless.ConnectCenter.Metro
             // Advanced COM interop
             // http://msdn.microsoft.com/en-us/library/wfkech1d.aspx
 
+            [PreserveSig]
             HRESULT GetAppVisibilityOnMonitor(
                 [In] IntPtr hMonitor,
                 out MONITOR_APP_VISIBILITY pMode
@@ -99,13 +100,16 @@ namespace Intel.Wireless.ConnectCenter.Metro
             /// The four methods keep their vtable order; reordering or inserting one would call the
             /// wrong native slot.
             /// </summary>
+            [PreserveSig]
             HRESULT IsLauncherVisible(out bool pfVisible);
 
+            [PreserveSig]
             HRESULT Advise([In]
                 IAppVisibilityEvents pCallback,
                 out int pdwCookie
             );
 
+            [PreserveSig]
             HRESULT Unadvise(
                 [In] int dwCookie
             );

@@ -128,6 +128,12 @@ namespace Intel.Wireless.ConnectCenter.Metro
         /// <param name="e"></param>
         private void ToastActivated(ToastNotification sender, object e)
         {
+            // Events of an earlier toast that a later ShowMetroToast replaced are not this toast's.
+            if (sender != _toastMetro)
+            {
+                return;
+            }
+
             // Clearing these first makes a later RemoveMetroToast return false for a toast that
             // has already finished.
             _toastMetro = null;
@@ -150,6 +156,12 @@ namespace Intel.Wireless.ConnectCenter.Metro
         /// <param name="e"></param>
         private void ToastDismissed(ToastNotification sender, ToastDismissedEventArgs e)
         {
+            // Events of an earlier toast that a later ShowMetroToast replaced are not this toast's.
+            if (sender != _toastMetro)
+            {
+                return;
+            }
+
             // Each terminal event clears the same fields, so whichever event fires first ends the
             // toast's state.
             _toastMetro = null;
@@ -187,6 +199,12 @@ namespace Intel.Wireless.ConnectCenter.Metro
         /// <param name="e"></param>
         private void ToastFailed(ToastNotification sender, ToastFailedEventArgs e)
         {
+            // Events of an earlier toast that a later ShowMetroToast replaced are not this toast's.
+            if (sender != _toastMetro)
+            {
+                return;
+            }
+
             _toastMetro = null;
             _toastNotifier = null;
 
