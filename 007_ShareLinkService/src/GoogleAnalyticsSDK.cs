@@ -78,12 +78,12 @@ namespace ShareLinkService
             if (hasQueuedData())
             {
                 // Trimming runs before replay so that the file being resent is kept within the
-                // size cap. The work runs on the thread pool, and this method returns before it
-                // finishes.
-                ThreadPool.QueueUserWorkItem(callback => {
+                // size cap. The work runs on the thread pool, and this method returns after it
+                // finishes, so a program may call it just before exiting.
+                Task.Run(() => {
                     trimQueuedData();
-                    loadFromFile();
-                });
+                    return loadFromFile();
+                }).Wait();
             }
         }
 
@@ -215,6 +215,7 @@ namespace ShareLinkService
 
                 StreamReader originFile = new StreamReader(GA_QUEUED_FILE_PATH, Encoding.UTF8);
                 StreamWriter trimmedFile = new StreamWriter(GA_TEMP_FILE_PATH);
+                bool trimmed = false;
 
                 try
                 {
@@ -234,6 +235,12 @@ namespace ShareLinkService
                             trimmedFile.WriteLine(line);
                         }
                     }
+                    trimmed = true;
+                }
+                catch (Exception ex)
+                {
+                    // A line that cannot be read or parsed leaves the queue untrimmed.
+                    Trace.WriteLine("trimQueuedData() exception: " + ex.ToString());
                 }
                 finally
                 {
@@ -246,18 +253,22 @@ namespace ShareLinkService
                         trimmedFile.Close();
                     }
 
-                    // The filtered copy replaces the queue only after both streams are closed, so
-                    // neither file is still open when it is overwritten or deleted.
-                    File.Copy(GA_TEMP_FILE_PATH, GA_QUEUED_FILE_PATH, true);
-                    File.Delete(GA_TEMP_FILE_PATH);
-
-                    long fileLength2 = new FileInfo(GA_QUEUED_FILE_PATH).Length;
-                    // If the entries kept after trimming still exceed 5,242,880 bytes, the whole
-                    // queue is discarded, including entries that must not be trimmed.
-                    if (fileLength2 > MAX_QUEUE_FILE_SIZE)
+                    // The filtered copy replaces the queue only after every line was read and both
+                    // streams are closed, so neither file is still open when it is overwritten or
+                    // deleted.
+                    if (trimmed)
                     {
-                        Trace.WriteLine("Queued file size still over than " + MAX_QUEUE_FILE_SIZE + "KB, delete this file");
-                        File.Delete(GA_QUEUED_FILE_PATH);
+                        File.Copy(GA_TEMP_FILE_PATH, GA_QUEUED_FILE_PATH, true);
+                        File.Delete(GA_TEMP_FILE_PATH);
+
+                        long fileLength2 = new FileInfo(GA_QUEUED_FILE_PATH).Length;
+                        // If the entries kept after trimming still exceed 5,242,880 bytes, the whole
+                        // queue is discarded, including entries that must not be trimmed.
+                        if (fileLength2 > MAX_QUEUE_FILE_SIZE)
+                        {
+                            Trace.WriteLine("Queued file size still over than " + MAX_QUEUE_FILE_SIZE + "KB, delete this file");
+                            File.Delete(GA_QUEUED_FILE_PATH);
+                        }
                     }
                 }
             }

@@ -12,6 +12,12 @@ namespace ShareLinkService.Tests
 {
     public class AnalyticsReplayTests
     {
+        // The analytics host is stood in for by a proxy on loopback: hits whose body names
+        // "fail" are refused, the others accepted. The proxy is read at the first request, so
+        // all cases share it.
+        private static readonly List<string> bodies = new List<string>();
+        private static readonly TcpListener listener = StartProxy();
+
         [Fact]
         public async Task ReplaySendsQueuedHitsAgainAndKeepsTheFailedOnes()
         {
@@ -19,13 +25,8 @@ namespace ShareLinkService.Tests
             Directory.CreateDirectory("/BRIVERIA/Share Link");
             File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
 
-            // The analytics host is stood in for by a proxy on loopback: hits whose body names
-            // "fail" are refused, the others accepted.
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-            var bodies = new List<string>();
-            new Thread(() => Serve(listener, bodies)) { IsBackground = true }.Start();
+            lock (bodies)
+                bodies.Clear();
 
             GoogleAnalyticsSDK sdk = GoogleAnalyticsSDK.getInstance();
             string queue = SystemUtil.LocalDataPath + "\\ga\\GA.queue";
@@ -46,7 +47,51 @@ namespace ShareLinkService.Tests
             string[] left = File.ReadAllLines(queue);
             Assert.Single(left);
             Assert.Contains("utv:fail", left[0]);
-            listener.Stop();
+        }
+
+        [Fact]
+        public void FlushReturnsAfterTheQueuedHitsAreSent()
+        {
+            Directory.CreateDirectory("/BRIVERIA/Share Link");
+            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
+            GoogleAnalyticsSDK sdk = GoogleAnalyticsSDK.getInstance();
+            string queue = SystemUtil.LocalDataPath + "\\ga\\GA.queue";
+            File.WriteAllLines(queue, new[] { "ct:True\tt:event\tec:Setting\tea:Flush" });
+
+            sdk.flushQueuedData();
+
+            lock (bodies)
+                Assert.Contains(bodies, b => b.Contains("ea=Flush"));
+            Assert.False(File.Exists(queue));
+        }
+
+        [Fact]
+        public void FlushKeepsAnOversizedQueueWhoseLineCannotBeParsed()
+        {
+            Directory.CreateDirectory("/BRIVERIA/Share Link");
+            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
+            GoogleAnalyticsSDK sdk = GoogleAnalyticsSDK.getInstance();
+            string queue = SystemUtil.LocalDataPath + "\\ga\\GA.queue";
+            var lines = new List<string>();
+            for (int i = 0; i < 6; i++)
+                lines.Add("ct:True\tt:event\tec:Fill\tea:" + new string('x', 1024 * 1024));
+            // A blank line, then a hit that must not be trimmed and that the host refuses.
+            lines.Add("");
+            lines.Add("ct:False\tt:event\tec:Keep\tea:fail");
+            File.WriteAllLines(queue, lines);
+
+            sdk.flushQueuedData();
+
+            Assert.Contains("ec:Keep", File.ReadAllText(queue));
+        }
+
+        private static TcpListener StartProxy()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+            new Thread(() => Serve(listener, bodies)) { IsBackground = true }.Start();
+            return listener;
         }
 
         private static void Serve(TcpListener listener, List<string> bodies)
