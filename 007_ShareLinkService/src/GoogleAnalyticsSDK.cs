@@ -98,7 +98,7 @@ namespace ShareLinkService
 
             try
             {
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
                 var requestData = new Dictionary<string, string>();
                 requestData.Add("v", PROTOCAL_VERSION);
                 requestData.Add("tid", GA_ID);
@@ -128,7 +128,7 @@ namespace ShareLinkService
                 // Disables the "Expect: 100-continue" handshake, so the form body is sent together
                 // with the headers.
                 httpClient.DefaultRequestHeaders.ExpectContinue = false;
-                var response = await httpClient.PostAsync(GOOGLE_ANALYTICS_URL, content);
+                using var response = await httpClient.PostAsync(GOOGLE_ANALYTICS_URL, content);
                 Trace.WriteLine(String.Format("sendEvent Response: {0}", (int)response.StatusCode));
                 if (!response.IsSuccessStatusCode)
                 {
@@ -154,7 +154,7 @@ namespace ShareLinkService
 
             try
             {
-                var httpClient = new HttpClient();
+                using var httpClient = new HttpClient();
                 var requestData = new Dictionary<string, string>();
                 requestData.Add("v", PROTOCAL_VERSION);
                 requestData.Add("tid", GA_ID);
@@ -177,7 +177,7 @@ namespace ShareLinkService
                 }
                 var content = new FormUrlEncodedContent(requestData);
                 httpClient.DefaultRequestHeaders.ExpectContinue = false;
-                var response = await httpClient.PostAsync(GOOGLE_ANALYTICS_URL, content);
+                using var response = await httpClient.PostAsync(GOOGLE_ANALYTICS_URL, content);
                 Trace.WriteLine(String.Format("sendTiming Response: {0}", (int)response.StatusCode));
                 if (!response.IsSuccessStatusCode)
                 {
@@ -366,8 +366,11 @@ namespace ShareLinkService
                 // The queue is moved aside before replaying, so any resend that fails again is
                 // appended to a fresh GA.queue by saveToFile instead of to the file being read
                 // here.
-                File.Copy(GA_QUEUED_FILE_PATH, GA_TEMP_FILE_PATH, true);
-                File.Delete(GA_QUEUED_FILE_PATH);
+                lock (locker)
+                {
+                    File.Copy(GA_QUEUED_FILE_PATH, GA_TEMP_FILE_PATH, true);
+                    File.Delete(GA_QUEUED_FILE_PATH);
+                }
                 
                 file = new StreamReader(GA_TEMP_FILE_PATH, Encoding.UTF8);
                 string line = null;
