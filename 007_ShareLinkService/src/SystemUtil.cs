@@ -142,11 +142,11 @@ namespace ShareLinkService
                     return idefault;
 
                 // A value of another type fails the cast, and the catch returns the default.
-                int val = (int)regKey.GetValue(KeyName, idefault);
+                object val = regKey.GetValue(KeyName, idefault);
 
                 regKey.Close();
 
-                return val;
+                return (int)val;
             }
             catch (Exception)
             {
