@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using BrideNo;
 using Intel.STC.Net;
 using Xunit;
@@ -108,6 +111,44 @@ namespace stcapi_clr.Tests
 
             Assert.Equal(new[] { true, false }, seen);
             stream.Close();
+            platform.Listener.Stop();
+        }
+
+        [Fact]
+        public void CommunicatorDeliversAMessageAndDoesNotReserveALengthThatNeverArrives()
+        {
+            var platform = new LoopbackStream();
+            NetStream stream = NetStream.Open(platform);
+            var session = (Intel.STC.Api.STCSession)Activator.CreateInstance(typeof(Intel.STC.Api.STCSession),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { Guid.NewGuid() }, null);
+            var communicator = new Communicator(Guid.NewGuid());
+            var received = new BlockingCollection<byte[]>();
+            var ended = new ManualResetEventSlim();
+            long grown = -1;
+            long before = GC.GetTotalMemory(false);
+            communicator.MessageReceived += (sender, e) => received.Add(e.data);
+            communicator.SessionDisconnect += (sender, e) =>
+            {
+                if (Interlocked.CompareExchange(ref grown, GC.GetTotalMemory(false) - before, -1) == -1)
+                    ended.Set();
+            };
+            typeof(Communicator).GetMethod("OnCommStarted", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(communicator, new object[] { null, new Intel.STC.Api.CommunicationStartedEventArgs(stream, session) });
+            using (Socket peer = platform.Listener.AcceptSocket())
+            {
+                peer.Send(new byte[] { 1, 0, 0, 0, 8, 9, 8, 7 });
+                byte[] message;
+                Assert.True(received.TryTake(out message, 10000));
+                Assert.Equal(new byte[] { 9, 8, 7 }, message);
+
+                // A header declaring 1 GB, then three bytes and the end of the stream.
+                peer.Send(new byte[] { 1, 0x40, 0, 0, 5, 1, 2, 3 });
+                peer.Shutdown(SocketShutdown.Send);
+                Assert.True(ended.Wait(10000));
+                Assert.InRange(grown, long.MinValue, 64L * 1024 * 1024);
+                Assert.Equal(0, received.Count);
+            }
+            communicator.Disconnect();
             platform.Listener.Stop();
         }
 

@@ -335,8 +335,9 @@ namespace Intel.STC.Net
                             && IPAddress.NetworkToHostOrder(hdr.nLength) >= Marshal.SizeOf(typeof(header_t)))
                         {
                             int nLength = IPAddress.NetworkToHostOrder(hdr.nLength) - Marshal.SizeOf(typeof(header_t));
-                            byte[] chunk = new byte[nLength];
-                            byte[] bytes = new byte[nLength];
+                            // The buffers grow with the bytes that arrive, not with the length the peer declares.
+                            byte[] chunk = new byte[Math.Min(nLength, 64 * 1024)];
+                            System.IO.MemoryStream bytes = new System.IO.MemoryStream();
 
                             int offset = 0;
 
@@ -344,7 +345,7 @@ namespace Intel.STC.Net
                             {
                                 try
                                 {
-                                    bread = sb._stream.Read(chunk, nLength);
+                                    bread = sb._stream.Read(chunk, Math.Min(nLength, chunk.Length));
                                 }
                                 catch
                                 {
@@ -358,7 +359,7 @@ namespace Intel.STC.Net
                                 }
                                 else if (bread <= nLength)
                                 {
-                                    Array.Copy(chunk, 0, bytes, offset, bread);
+                                    bytes.Write(chunk, 0, bread);
                                     offset += bread;
                                     nLength -= bread;
                                 }
@@ -367,7 +368,7 @@ namespace Intel.STC.Net
                             if (!bExitNow)
                             {
                                 if (MessageReceived != null)
-                                    MessageReceived(this, new MessageReceivedEventArgs(bytes, sb._qs));
+                                    MessageReceived(this, new MessageReceivedEventArgs(bytes.ToArray(), sb._qs));
                             }
                         }
                         else
