@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
 using Intel.STC.Api;
 using Xunit;
@@ -50,6 +52,29 @@ namespace stcapi_clr.Tests
             Assert.False(parsed);
             Assert.False(gadget.IsAvailable);
             Assert.Equal("Share", gadget.Name);
+        }
+
+        [Fact]
+        public void ExitOfAGadgetLaunchedWithoutASessionIsReported()
+        {
+            var gadget = new STCGadget(GadgetId, 1);
+            var done = new List<STCGadget.ProcessDoneEventArgs>();
+            gadget.ProcessDoneEvent += (sender, e) => done.Add(e);
+
+            // The process Launch starts for the app-transfer gadget when no session is given.
+            Type myProcess = typeof(STCGadget).GetNestedType("MyProcess", BindingFlags.NonPublic);
+            var process = (Process)Activator.CreateInstance(myProcess, true);
+            myProcess.GetProperty("originalInviteGadgetId").SetValue(process, GadgetId);
+            process.StartInfo = new ProcessStartInfo("/bin/sh", "-c \"exit 3\"") { UseShellExecute = false };
+            process.Start();
+            process.WaitForExit();
+            typeof(STCGadget).GetMethod("_process_Exited", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(gadget, new object[] { process, EventArgs.Empty });
+
+            Assert.Single(done);
+            Assert.Equal(GadgetId, done[0].invitedGadget);
+            Assert.Null(done[0].session);
+            Assert.Equal(3, done[0].errorCode);
         }
     }
 }

@@ -189,7 +189,7 @@ namespace Intel.STC.Api
                                         {
 						MyProcess g = sender as MyProcess;
 
-                                                outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Firing process has exited for gadget with ID {0}. : Session {1}", g.originalInviteGadgetId.ToString(), g.originalInviteSession.Id.ToString()));
+                                                outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Firing process has exited for gadget with ID {0}. : Session {1}", g.originalInviteGadgetId.ToString(), (null == g.originalInviteSession) ? "is null" : g.originalInviteSession.Id.ToString()));
 						
 						ProcessDoneEvent(sender, new ProcessDoneEventArgs(
 							this, 
