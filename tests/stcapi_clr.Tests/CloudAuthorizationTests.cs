@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml;
 using Intel.STC.Cloud;
 using Xunit;
@@ -103,6 +105,25 @@ namespace stcapi_clr.Tests
             // Both entries were dropped: a second result for id 2 waits for a new callback.
             table.signal(source, new STCCloudAuthorizationMessage(new Exception(), 2));
             Assert.Equal(2, received.Count);
+        }
+
+        [Fact]
+        public void UnreadableAuthorizationResultReachesTheCallbackOfItsJob()
+        {
+            // The authorizer comes from the platform, so the object is made without its constructor.
+            var authorization = (STCCloudAuthorization)FormatterServices.GetUninitializedObject(typeof(STCCloudAuthorization));
+            var table = new CallbackTable<uint, STCCloudAuthorizationMessage>();
+            typeof(STCCloudAuthorization).GetField("_authorizationCallbacks", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(authorization, table);
+            var received = new List<STCCloudAuthorizationMessage>();
+            table.registerCallback(5, (sender, message) => received.Add(message));
+
+            typeof(STCCloudAuthorization).GetMethod("_comAuth_AuthorizationUpdate", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(authorization, new object[] { "<authorization", 5u });
+
+            Assert.Single(received);
+            Assert.Equal(5u, ((IRequestID<uint>)received[0]).RequestID);
+            Assert.IsAssignableFrom<XmlException>(received[0].ErrorException);
         }
     }
 }

@@ -106,11 +106,10 @@ namespace Intel.STC.Cloud
                 }
                 catch(Exception ex)
                 {
-                    // This message carries INVALID_REQUEST_ID, so signal stores it under that ID;
-                    // a callback waiting on authJobID never receives it.
-                    message = new STCCloudAuthorizationMessage(ex, AuthorizationEvent.INVALID_REQUEST_ID);
+                    // Kept under authJobID so the callback waiting on it gets the error.
+                    message = new STCCloudAuthorizationMessage(ex, authJobID);
                     outputDebugToAgent(STCLoggingLevel.LogLevel_Error,
-                        String.Format("Exception occurred handling authorization update! : Invalid request ID : authJobID = {0} : {1}", authJobID.ToString(), ex.Message.ToString()));
+                        String.Format("Exception occurred handling authorization update! : authJobID = {0} : {1}", authJobID.ToString(), ex.Message.ToString()));
                 }
 
             }
