@@ -157,7 +157,11 @@ namespace Intel.STC.Net
         private void OnStreamSuspend(object sender, StreamSuspendEventArgs args)
         {
             Boolean isSuspended = args.IsSuspended;
-            KeyValuePair<Guid, streamBundle> foundPair = _myStreams.FirstOrDefault(u => u.Value._stream == sender as NetStream);
+            KeyValuePair<Guid, streamBundle> foundPair;
+            lock (_myStreams)
+            {
+                foundPair = _myStreams.FirstOrDefault(u => u.Value._stream == sender as NetStream);
+            }
             if (foundPair.Key != Guid.Empty)
                 if (Suspend != null)
                     Suspend(this, new SuspendEventArgs(foundPair.Key, isSuspended));
@@ -247,7 +251,7 @@ namespace Intel.STC.Net
         {
             lock (_myStreams)
             {
-                if (_myStreams.Count == 0 && data is ISendComplete)
+                if (data is ISendComplete && !_myStreams.Keys.Any(predicate))
                 {
                     ISendComplete sc = (ISendComplete)data;
                     sc.AddRef();
@@ -287,7 +291,11 @@ namespace Intel.STC.Net
         {
             _bShutDown = true;
 
-            List<Guid> keys = _myStreams.Keys.ToList();
+            List<Guid> keys;
+            lock (_myStreams)
+            {
+                keys = _myStreams.Keys.ToList();
+            }
             foreach (Guid key in keys)
             {
                 Disconnect(key);
