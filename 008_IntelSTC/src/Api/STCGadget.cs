@@ -450,7 +450,7 @@ namespace Intel.STC.Api
 
 			pathname = sb.ToString().Trim(new char[] { '"' });
 
-			argnames = filename.Replace(sb.ToString(), "");
+			argnames = filename.Substring(sb.Length);
 		}
 
         #region Public Fields
@@ -775,7 +775,8 @@ namespace Intel.STC.Api
 				else
 				{
 					// The returned process is not kept, so no exit notice is raised for it.
-					Process.Start(info);
+					Process started = Process.Start(info);
+					if (null != started) started.Dispose();
 				}
 			}
 		}
@@ -1017,7 +1018,7 @@ namespace Intel.STC.Api
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _id.GetHashCode() ^ _dwVersion;
 		}
 
 		/// <summary>

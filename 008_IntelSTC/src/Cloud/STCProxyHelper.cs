@@ -12,7 +12,7 @@ namespace Intel.STC.Cloud
             string temp = serverHostName;
             if (!(string.IsNullOrEmpty(serverHostName)))
             {
-                if (temp.Substring(0, 4) != "http")
+                if (!temp.StartsWith("http", StringComparison.Ordinal))
                 {
                     temp = "https://" + temp;
                 }
