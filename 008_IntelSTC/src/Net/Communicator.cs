@@ -157,7 +157,11 @@ namespace Intel.STC.Net
         private void OnStreamSuspend(object sender, StreamSuspendEventArgs args)
         {
             Boolean isSuspended = args.IsSuspended;
-            KeyValuePair<Guid, streamBundle> foundPair = _myStreams.FirstOrDefault(u => u.Value._stream == sender as NetStream);
+            KeyValuePair<Guid, streamBundle> foundPair;
+            lock (_myStreams)
+            {
+                foundPair = _myStreams.FirstOrDefault(u => u.Value._stream == sender as NetStream);
+            }
             if (foundPair.Key != Guid.Empty)
                 if (Suspend != null)
                     Suspend(this, new SuspendEventArgs(foundPair.Key, isSuspended));
@@ -247,7 +251,7 @@ namespace Intel.STC.Net
         {
             lock (_myStreams)
             {
-                if (_myStreams.Count == 0 && data is ISendComplete)
+                if (data is ISendComplete && !_myStreams.Keys.Any(predicate))
                 {
                     ISendComplete sc = (ISendComplete)data;
                     sc.AddRef();
@@ -287,7 +291,11 @@ namespace Intel.STC.Net
         {
             _bShutDown = true;
 
-            List<Guid> keys = _myStreams.Keys.ToList();
+            List<Guid> keys;
+            lock (_myStreams)
+            {
+                keys = _myStreams.Keys.ToList();
+            }
             foreach (Guid key in keys)
             {
                 Disconnect(key);
@@ -335,8 +343,9 @@ namespace Intel.STC.Net
                             && IPAddress.NetworkToHostOrder(hdr.nLength) >= Marshal.SizeOf(typeof(header_t)))
                         {
                             int nLength = IPAddress.NetworkToHostOrder(hdr.nLength) - Marshal.SizeOf(typeof(header_t));
-                            byte[] chunk = new byte[nLength];
-                            byte[] bytes = new byte[nLength];
+                            // The buffers grow with the bytes that arrive, not with the length the peer declares.
+                            byte[] chunk = new byte[Math.Min(nLength, 64 * 1024)];
+                            System.IO.MemoryStream bytes = new System.IO.MemoryStream();
 
                             int offset = 0;
 
@@ -344,7 +353,7 @@ namespace Intel.STC.Net
                             {
                                 try
                                 {
-                                    bread = sb._stream.Read(chunk, nLength);
+                                    bread = sb._stream.Read(chunk, Math.Min(nLength, chunk.Length));
                                 }
                                 catch
                                 {
@@ -358,7 +367,7 @@ namespace Intel.STC.Net
                                 }
                                 else if (bread <= nLength)
                                 {
-                                    Array.Copy(chunk, 0, bytes, offset, bread);
+                                    bytes.Write(chunk, 0, bread);
                                     offset += bread;
                                     nLength -= bread;
                                 }
@@ -367,7 +376,7 @@ namespace Intel.STC.Net
                             if (!bExitNow)
                             {
                                 if (MessageReceived != null)
-                                    MessageReceived(this, new MessageReceivedEventArgs(bytes, sb._qs));
+                                    MessageReceived(this, new MessageReceivedEventArgs(bytes.ToArray(), sb._qs));
                             }
                         }
                         else
