@@ -192,6 +192,12 @@ namespace Intel.Wireless.ConnectCenter.Common
         [DllImport("user32.dll")]
         private static extern IntPtr GetDC(IntPtr ptr);
 
+        /// <summary>
+        /// http://msdn.microsoft.com/en-us/library/windows/desktop/dd162920(v=vs.85).aspx
+        /// </summary>
+        [DllImport("user32.dll")]
+        private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         private static APPBARDATA CreateAppBarData()
         {
             var data = new APPBARDATA();
@@ -255,13 +261,14 @@ namespace Intel.Wireless.ConnectCenter.Common
 
         /// <summary>
         /// Reads only the horizontal DPI of the desktop DC and assumes the vertical one is equal.
-        /// The DC from GetDC is not released here.
+        /// The DC from GetDC is released once the DPI is read.
         /// </summary>
         public static int GetDesktopDPI()
         {
             IntPtr hWnd = TaskbarInfo.GetDesktopWindow();
             IntPtr hdc = TaskbarInfo.GetDC(hWnd);
             int currentDPI = GetDeviceCaps(hdc, (int)TaskbarInfo.DeviceCap.LOGPIXELSX);
+            TaskbarInfo.ReleaseDC(hWnd, hdc);
             return currentDPI;
         }
     }
