@@ -90,7 +90,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// <returns></returns>
         private static bool SetupLogging()
         {
-            // Setup runs at most once per process, and this check is not under a lock. Registry
+            // Setup runs at most once per process; LogEvent calls this under the lock. Registry
             // edits made after the first trace therefore take effect only after a restart.
             if (!s_bTraceReady)
             {
@@ -398,7 +398,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// This is the main tracing engine
         /// Posts traces (sMsg) if eLevel is active
         /// eModule corresponds to a Trace Module which corresponds to a TraceLevel (if being used)
-        /// If agent logging is enabled, the trace is also written to agent.log
+        /// If agent logging is enabled or bLogToAgent is set, the trace is also written to agent.log
         /// </summary>
         /// <param name="eModule"></param>
         /// <param name="eLevel"></param>
@@ -409,9 +409,12 @@ namespace Intel.Wireless.ConnectCenter.Common
             // If we haven't set up our config settings, do so now
             if (!s_bTraceReady)
             {
-                // The first trace from any thread triggers setup. Calls that race here may both
-                // run it.
-                SetupLogging();
+                // The first trace from any thread triggers setup. Calls that race here wait for
+                // the lock, and SetupLogging's own check lets only the first one run it.
+                lock (_lockObj)
+                {
+                    SetupLogging();
+                }
             }
 
             // Modules not listed in the switch, such as None, use the default level.
@@ -474,7 +477,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                         LogEventToFile(PrepareLogEntry(sMsg));
                     }
                     // LOG To Agent?
-                    if (RegistryCurrentUserSettings.AgentLoggingMode > 0)
+                    if (bLogToAgent || RegistryCurrentUserSettings.AgentLoggingMode > 0)
                     {
                         // Default to Dash AppGuid
                         Guid appguid = STCAssist.DASHBOARD_GUID;
