@@ -56,13 +56,15 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // Opened read-only. A missing key is not an error here and simply gives the
                 // default.
-                RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
-                if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB) == null)
+                using (RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false))
                 {
-                    return false;
-                }
+                    if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB) == null)
+                    {
+                        return false;
+                    }
 
-                return Convert.ToBoolean(currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB));
+                    return Convert.ToBoolean(currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB));
+                }
             }
 
             set
@@ -83,6 +85,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 {
                     currentUserKey.SetValue(REGISTRY_VALUE_DONOTDISTURB, 0, RegistryValueKind.DWord);
                 }
+                currentUserKey.Close();
             }
 		}
 
@@ -151,6 +154,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 
                 // The integer is stored unchanged as a DWORD.
                 currentUserKey.SetValue(REGISTRY_VALUE_SECUREPROTOCOL, value, RegistryValueKind.DWord);
+                currentUserKey.Close();
             }
         }
 
@@ -463,14 +467,16 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             get
             {
-                RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
-                if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX) == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY) == null)
+                using (RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false))
                 {
-                    return new Point(-1, -1);
-                }
+                    if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX) == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY) == null)
+                    {
+                        return new Point(-1, -1);
+                    }
 
-                return new Point(Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX)),
-                                 Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY)));
+                    return new Point(Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX)),
+                                     Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY)));
+                }
             }
 
             set
@@ -484,6 +490,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 // The coordinates are stored as string values, so fractional positions are kept.
                 currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX, value.X, RegistryValueKind.String);
                 currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY, value.Y, RegistryValueKind.String);
+                currentUserKey.Close();
             }
         }
 
@@ -518,6 +525,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     // The size is stored as strings, the same way as the location.
                     currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPSIZEWIDTH, value.Value.Width, RegistryValueKind.String);
                     currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPSIZEHEIGHT, value.Value.Height, RegistryValueKind.String);
+                    currentUserKey.Close();
                 }
             }
         }

@@ -58,6 +58,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     subKey = Registry.CurrentUser.CreateSubKey(REGISTRY_SUBKEY_CUSTOMAVATARS, RegistryKeyPermissionCheck.Default);
                 }
                 subKey.SetValue(avatarPath, "", RegistryValueKind.String);
+                subKey.Close();
             }
         }
 
@@ -66,10 +67,12 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// </summary>
         public static void RemoveAvatar(string avatarPath)
         {
-            RegistryKey subKey = Registry.CurrentUser.OpenSubKey(REGISTRY_SUBKEY_CUSTOMAVATARS, true);
-            if (subKey != null && subKey.GetValue(avatarPath) != null)
+            using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(REGISTRY_SUBKEY_CUSTOMAVATARS, true))
             {
-                subKey.DeleteValue(avatarPath);
+                if (subKey != null && subKey.GetValue(avatarPath) != null)
+                {
+                    subKey.DeleteValue(avatarPath);
+                }
             }
         }
     }
