@@ -193,6 +193,7 @@ namespace Intel.Wireless.ConnectCenter.Common {
 
             LoadAvatars();
 
+            pageIndicator.PageChanged -= OnPageChanged;
             pageIndicator.PageChanged += OnPageChanged;
             SetRowsControlsToShow();
             SetPagingInfo();
@@ -403,6 +404,7 @@ namespace Intel.Wireless.ConnectCenter.Common {
                 PARTpopupMsg1.Visibility = Visibility.Hidden;
                 PART_popup.Placement = System.Windows.Controls.Primitives.PlacementMode.Right;
                 PART_popup.StaysOpen = true;
+                Window.GetWindow(PART_avatarButton).LocationChanged -= OnWindowLocationChanged;
                 Window.GetWindow(PART_avatarButton).LocationChanged += OnWindowLocationChanged;
             }
             else
@@ -410,6 +412,7 @@ namespace Intel.Wireless.ConnectCenter.Common {
                 PARTpopupMsg1.Visibility = Visibility.Visible;
                 PART_popup.Placement = System.Windows.Controls.Primitives.PlacementMode.Bottom;
                 PART_popup.StaysOpen = false;  
+                PART_popup.Closed -= OnPopupClosed;
                 PART_popup.Closed += OnPopupClosed;
             }
             // The popup is opened after placement and StaysOpen are set, so it opens in the right
@@ -558,11 +561,11 @@ namespace Intel.Wireless.ConnectCenter.Common {
             }
 
             // This runs after the end-of-page check, so on page 1 it overrides the earlier
-            // Back/Next state. Next is re-enabled when at least one full page of 21 items exists.
+            // Back/Next state. Next is re-enabled when more than one page of 21 items exists.
             if (beginOfPage)
             {
                 btnBack.IsEnabled = false;
-                if (RowsVisible() * ColsVisible() <= totalItems)
+                if (RowsVisible() * ColsVisible() < totalItems)
                 {
                     btnNext.IsEnabled = true;
                 }
