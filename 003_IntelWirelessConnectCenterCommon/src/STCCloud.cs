@@ -241,50 +241,52 @@ namespace Intel.Wireless.ConnectCenter.Common
                 try
                 {
                     // attempt to load the file from Application Data\intel\STC
-                    XmlTextReader xmlReader = new XmlTextReader(xmlPath);
-                    // DTDs are ignored and the resolver is null, so parsing the file never fetches
-                    // external resources.
-                    xmlReader.DtdProcessing = DtdProcessing.Ignore;
-                    xmlReader.XmlResolver = null;
-                    bool foundClient = false;
-
-                    // read XML document into file
-                    while (xmlReader.Read())
+                    using (XmlTextReader xmlReader = new XmlTextReader(xmlPath))
                     {
-                        if (xmlReader.NodeType == XmlNodeType.Element)
+                        // DTDs are ignored and the resolver is null, so parsing the file never fetches
+                        // external resources.
+                        xmlReader.DtdProcessing = DtdProcessing.Ignore;
+                        xmlReader.XmlResolver = null;
+                        bool foundClient = false;
+
+                        // read XML document into file
+                        while (xmlReader.Read())
                         {
-                            // Matching is positional. A setting element counts only after a Client
-                            // element whose ApplicationId equals the given id, ignoring case.
-                            // Setting elements seen earlier are skipped.
-                            if (xmlReader.Name == "Client")
+                            if (xmlReader.NodeType == XmlNodeType.Element)
                             {
-                                // look for client node and compare the app id attribute
-                                while (xmlReader.MoveToNextAttribute())
+                                // Matching is positional. A setting element counts only after a Client
+                                // element whose ApplicationId equals the given id, ignoring case.
+                                // Setting elements seen earlier are skipped.
+                                if (xmlReader.Name == "Client")
                                 {
-                                    if (xmlReader.Name == "ApplicationId")
+                                    // look for client node and compare the app id attribute
+                                    while (xmlReader.MoveToNextAttribute())
                                     {
-                                        // A null applicationId throws NullReferenceException here.
-                                        // Only XmlException is caught below, so it propagates to
-                                        // the caller.
-                                        if (xmlReader.Value.ToUpperInvariant() == applicationId.ToUpperInvariant())
+                                        if (xmlReader.Name == "ApplicationId")
                                         {
-                                            foundClient = true;
-                                            // Leaves only the attribute loop. Element reading
-                                            // continues so the setting element inside this client
-                                            // can be found.
-                                            break;
+                                            // A null applicationId throws NullReferenceException here.
+                                            // Only XmlException is caught below, so it propagates to
+                                            // the caller.
+                                            if (xmlReader.Value.ToUpperInvariant() == applicationId.ToUpperInvariant())
+                                            {
+                                                foundClient = true;
+                                                // Leaves only the attribute loop. Element reading
+                                                // continues so the setting element inside this client
+                                                // can be found.
+                                                break;
+                                            }
                                         }
                                     }
                                 }
-                            }
-                            else if (xmlReader.Name == xmlSettingKey)
-                            {
-                                // look for client key and read its value
-                                if (foundClient == true)
+                                else if (xmlReader.Name == xmlSettingKey)
                                 {
-                                    clientValue = xmlReader.ReadElementContentAsString();
-                                    // The first matching value wins. Later elements are not read.
-                                    break; // found what we're looking for.
+                                    // look for client key and read its value
+                                    if (foundClient == true)
+                                    {
+                                        clientValue = xmlReader.ReadElementContentAsString();
+                                        // The first matching value wins. Later elements are not read.
+                                        break; // found what we're looking for.
+                                    }
                                 }
                             }
                         }
@@ -364,6 +366,10 @@ namespace Intel.Wireless.ConnectCenter.Common
                 {
                     Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Error, "Registration failed because the CheckCloudAuthorization callback was not received from the stack within the allotted timeout period of 5 seconds.");
                     _cloudStatus = CloudStatusEnum.CloudNotAvailable;
+                    if (CloudStatusChangedEvent != null)
+                    {
+                        CloudStatusChangedEvent();
+                    }
                 }
 
             }

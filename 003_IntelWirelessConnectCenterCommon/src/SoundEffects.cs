@@ -85,7 +85,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     }                    
 
                     // Set Position
-                    _myMP.Position = TimeSpan.MinValue;
+                    _myMP.Position = TimeSpan.Zero;
 
                     // Set Media Volume
                     _myMP.Volume = 100;
