@@ -56,15 +56,13 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // Opened read-only. A missing key is not an error here and simply gives the
                 // default.
-                using (RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false))
+                using RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
+                if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB) == null)
                 {
-                    if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB) == null)
-                    {
-                        return false;
-                    }
-
-                    return Convert.ToBoolean(currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB));
+                    return false;
                 }
+
+                return Convert.ToBoolean(currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB));
             }
 
             set
@@ -467,16 +465,14 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             get
             {
-                using (RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false))
+                using RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
+                if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX) == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY) == null)
                 {
-                    if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX) == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY) == null)
-                    {
-                        return new Point(-1, -1);
-                    }
-
-                    return new Point(Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX)),
-                                     Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY)));
+                    return new Point(-1, -1);
                 }
+
+                return new Point(Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX)),
+                                 Convert.ToDouble(currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY)));
             }
 
             set

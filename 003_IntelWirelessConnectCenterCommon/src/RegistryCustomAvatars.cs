@@ -67,12 +67,10 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// </summary>
         public static void RemoveAvatar(string avatarPath)
         {
-            using (RegistryKey subKey = Registry.CurrentUser.OpenSubKey(REGISTRY_SUBKEY_CUSTOMAVATARS, true))
+            using RegistryKey subKey = Registry.CurrentUser.OpenSubKey(REGISTRY_SUBKEY_CUSTOMAVATARS, true);
+            if (subKey != null && subKey.GetValue(avatarPath) != null)
             {
-                if (subKey != null && subKey.GetValue(avatarPath) != null)
-                {
-                    subKey.DeleteValue(avatarPath);
-                }
+                subKey.DeleteValue(avatarPath);
             }
         }
     }

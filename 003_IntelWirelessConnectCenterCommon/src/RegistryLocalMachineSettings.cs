@@ -38,19 +38,17 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // The key is reopened on every property read, so a value changed by an installer
                 // is seen on the next read without restarting.
-                using (RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI))
+                using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI);
+                if (StcRegSubKey != null
+                    && StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER) != null)
                 {
-                    if (StcRegSubKey != null
-                        && StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER) != null)
-                    {
-                        // Convert.ToString turns a DWORD or string value into text, so either registry
-                        // type yields a usable result.
-                        return Convert.ToString(StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER));
-                    }
-                    else
-                    {
-                        return string.Empty;
-                    }
+                    // Convert.ToString turns a DWORD or string value into text, so either registry
+                    // type yields a usable result.
+                    return Convert.ToString(StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER));
+                }
+                else
+                {
+                    return string.Empty;
                 }
             }
         }
@@ -65,17 +63,15 @@ namespace Intel.Wireless.ConnectCenter.Common
             get
             {
                 // The same STC key also holds InstallLocation; both getters read it independently.
-                using (RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_STC))
+                using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_STC);
+                if (StcRegSubKey != null
+                    && StcRegSubKey.GetValue(REGISTRY_VALUE_CCFVERSION) != null)
                 {
-                    if (StcRegSubKey != null
-                        && StcRegSubKey.GetValue(REGISTRY_VALUE_CCFVERSION) != null)
-                    {
-                        return Convert.ToString(StcRegSubKey.GetValue(REGISTRY_VALUE_CCFVERSION));
-                    }
-                    else
-                    {
-                        return string.Empty;
-                    }
+                    return Convert.ToString(StcRegSubKey.GetValue(REGISTRY_VALUE_CCFVERSION));
+                }
+                else
+                {
+                    return string.Empty;
                 }
             }
         }
@@ -89,20 +85,18 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             // strGuid is appended directly to the gadgets path, which already ends with a
             // backslash, so pass the bare GUID with no leading separator.
-            using (RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid))
+            using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid);
+            if (StcRegSubKey != null && StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION) != null)
             {
-                if (StcRegSubKey != null && StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION) != null)
-                {
-                    // Convert.ToInt32 accepts a DWORD or a numeric string; a non-numeric string value
-                    // throws FormatException to the caller.
-                    return Convert.ToInt32(StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION));
-                }
-                else
-                {
-                    // A missing key or value counts as 0, meaning integration stays enabled by
-                    // default.
-                    return 0;
-                }
+                // Convert.ToInt32 accepts a DWORD or a numeric string; a non-numeric string value
+                // throws FormatException to the caller.
+                return Convert.ToInt32(StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION));
+            }
+            else
+            {
+                // A missing key or value counts as 0, meaning integration stays enabled by
+                // default.
+                return 0;
             }
         }
 

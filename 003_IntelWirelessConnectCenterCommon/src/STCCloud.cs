@@ -241,52 +241,50 @@ namespace Intel.Wireless.ConnectCenter.Common
                 try
                 {
                     // attempt to load the file from Application Data\intel\STC
-                    using (XmlTextReader xmlReader = new XmlTextReader(xmlPath))
-                    {
-                        // DTDs are ignored and the resolver is null, so parsing the file never fetches
-                        // external resources.
-                        xmlReader.DtdProcessing = DtdProcessing.Ignore;
-                        xmlReader.XmlResolver = null;
-                        bool foundClient = false;
+                    using XmlTextReader xmlReader = new XmlTextReader(xmlPath);
+                    // DTDs are ignored and the resolver is null, so parsing the file never fetches
+                    // external resources.
+                    xmlReader.DtdProcessing = DtdProcessing.Ignore;
+                    xmlReader.XmlResolver = null;
+                    bool foundClient = false;
 
-                        // read XML document into file
-                        while (xmlReader.Read())
+                    // read XML document into file
+                    while (xmlReader.Read())
+                    {
+                        if (xmlReader.NodeType == XmlNodeType.Element)
                         {
-                            if (xmlReader.NodeType == XmlNodeType.Element)
+                            // Matching is positional. A setting element counts only after a Client
+                            // element whose ApplicationId equals the given id, ignoring case.
+                            // Setting elements seen earlier are skipped.
+                            if (xmlReader.Name == "Client")
                             {
-                                // Matching is positional. A setting element counts only after a Client
-                                // element whose ApplicationId equals the given id, ignoring case.
-                                // Setting elements seen earlier are skipped.
-                                if (xmlReader.Name == "Client")
+                                // look for client node and compare the app id attribute
+                                while (xmlReader.MoveToNextAttribute())
                                 {
-                                    // look for client node and compare the app id attribute
-                                    while (xmlReader.MoveToNextAttribute())
+                                    if (xmlReader.Name == "ApplicationId")
                                     {
-                                        if (xmlReader.Name == "ApplicationId")
+                                        // A null applicationId throws NullReferenceException here.
+                                        // Only XmlException is caught below, so it propagates to
+                                        // the caller.
+                                        if (xmlReader.Value.ToUpperInvariant() == applicationId.ToUpperInvariant())
                                         {
-                                            // A null applicationId throws NullReferenceException here.
-                                            // Only XmlException is caught below, so it propagates to
-                                            // the caller.
-                                            if (xmlReader.Value.ToUpperInvariant() == applicationId.ToUpperInvariant())
-                                            {
-                                                foundClient = true;
-                                                // Leaves only the attribute loop. Element reading
-                                                // continues so the setting element inside this client
-                                                // can be found.
-                                                break;
-                                            }
+                                            foundClient = true;
+                                            // Leaves only the attribute loop. Element reading
+                                            // continues so the setting element inside this client
+                                            // can be found.
+                                            break;
                                         }
                                     }
                                 }
-                                else if (xmlReader.Name == xmlSettingKey)
+                            }
+                            else if (xmlReader.Name == xmlSettingKey)
+                            {
+                                // look for client key and read its value
+                                if (foundClient == true)
                                 {
-                                    // look for client key and read its value
-                                    if (foundClient == true)
-                                    {
-                                        clientValue = xmlReader.ReadElementContentAsString();
-                                        // The first matching value wins. Later elements are not read.
-                                        break; // found what we're looking for.
-                                    }
+                                    clientValue = xmlReader.ReadElementContentAsString();
+                                    // The first matching value wins. Later elements are not read.
+                                    break; // found what we're looking for.
                                 }
                             }
                         }

@@ -80,12 +80,10 @@ namespace Intel.Wireless.ConnectCenter.Common
                     // Serialize the avatar to a folder so the shell toast has an image to use
                     _sUserIconPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + _sToastImageFilePath;
                     // Goes through the property, which returns the path just assigned above.
-                    using (FileStream fs = new FileStream(ToastTitleIconPath, FileMode.Create))
-                    {
-                        var encoder = new PngBitmapEncoder { Frames = { BitmapFrame.Create(UserAvatar.Source as BitmapSource) } };
-                        encoder.Save(fs);
-                        fs.Close();
-                    }
+                    using FileStream fs = new FileStream(ToastTitleIconPath, FileMode.Create);
+                    var encoder = new PngBitmapEncoder { Frames = { BitmapFrame.Create(UserAvatar.Source as BitmapSource) } };
+                    encoder.Save(fs);
+                    fs.Close();
                 }
                 catch (Exception)
                 {
