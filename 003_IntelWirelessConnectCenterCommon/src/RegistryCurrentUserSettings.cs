@@ -56,7 +56,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // Opened read-only. A missing key is not an error here and simply gives the
                 // default.
-                RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
+                using RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
                 if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_DONOTDISTURB) == null)
                 {
                     return false;
@@ -83,6 +83,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 {
                     currentUserKey.SetValue(REGISTRY_VALUE_DONOTDISTURB, 0, RegistryValueKind.DWord);
                 }
+                currentUserKey.Close();
             }
 		}
 
@@ -151,6 +152,7 @@ namespace Intel.Wireless.ConnectCenter.Common
 
                 // The integer is stored unchanged as a DWORD.
                 currentUserKey.SetValue(REGISTRY_VALUE_SECUREPROTOCOL, value, RegistryValueKind.DWord);
+                currentUserKey.Close();
             }
         }
 
@@ -463,7 +465,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             get
             {
-                RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
+                using RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(RegistryCurrentUserSettings.REGISTRY_SUBKEY_CONNECTCENTER, false);
                 if (currentUserKey == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX) == null || currentUserKey.GetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY) == null)
                 {
                     return new Point(-1, -1);
@@ -484,6 +486,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 // The coordinates are stored as string values, so fractional positions are kept.
                 currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONX, value.X, RegistryValueKind.String);
                 currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPLOCATIONY, value.Y, RegistryValueKind.String);
+                currentUserKey.Close();
             }
         }
 
@@ -518,6 +521,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     // The size is stored as strings, the same way as the location.
                     currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPSIZEWIDTH, value.Value.Width, RegistryValueKind.String);
                     currentUserKey.SetValue(REGISTRY_VALUE_APPSTARTUPSIZEHEIGHT, value.Value.Height, RegistryValueKind.String);
+                    currentUserKey.Close();
                 }
             }
         }

@@ -38,7 +38,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // The key is reopened on every property read, so a value changed by an installer
                 // is seen on the next read without restarting.
-                RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI);
+                using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI);
                 if (StcRegSubKey != null
                     && StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER) != null)
                 {
@@ -63,7 +63,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             get
             {
                 // The same STC key also holds InstallLocation; both getters read it independently.
-                RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_STC);
+                using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_STC);
                 if (StcRegSubKey != null
                     && StcRegSubKey.GetValue(REGISTRY_VALUE_CCFVERSION) != null)
                 {
@@ -85,7 +85,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             // strGuid is appended directly to the gadgets path, which already ends with a
             // backslash, so pass the bare GUID with no leading separator.
-            RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid);
+            using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid);
             if (StcRegSubKey != null && StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION) != null)
             {
                 // Convert.ToInt32 accepts a DWORD or a numeric string; a non-numeric string value

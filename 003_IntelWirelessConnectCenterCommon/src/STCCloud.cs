@@ -241,7 +241,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 try
                 {
                     // attempt to load the file from Application Data\intel\STC
-                    XmlTextReader xmlReader = new XmlTextReader(xmlPath);
+                    using XmlTextReader xmlReader = new XmlTextReader(xmlPath);
                     // DTDs are ignored and the resolver is null, so parsing the file never fetches
                     // external resources.
                     xmlReader.DtdProcessing = DtdProcessing.Ignore;
@@ -364,6 +364,10 @@ namespace Intel.Wireless.ConnectCenter.Common
                 {
                     Logging.WriteAgentLog(STCLoggingModule.LogModule_Application, STCLoggingLevel.LogLevel_Error, "Registration failed because the CheckCloudAuthorization callback was not received from the stack within the allotted timeout period of 5 seconds.");
                     _cloudStatus = CloudStatusEnum.CloudNotAvailable;
+                    if (CloudStatusChangedEvent != null)
+                    {
+                        CloudStatusChangedEvent();
+                    }
                 }
 
             }
