@@ -19,12 +19,21 @@ namespace ShareLink.Tests
     {
         public readonly BlockingCollection<Tuple<TcpClient, TrustListSQLiteItem>> Connections = new BlockingCollection<Tuple<TcpClient, TrustListSQLiteItem>>();
         public readonly TCPService Service;
+        public volatile bool FailNext;
 
         public EngineTCPServiceFixture()
         {
             EngineTestEnv.LayDeviceID();
             TrustListSQLiteTable.Init(new SQLiteHelper(1));
-            Service = new TCPService((client, item) => Connections.Add(Tuple.Create(client, item)));
+            Service = new TCPService((client, item) =>
+            {
+                if (FailNext)
+                {
+                    FailNext = false;
+                    throw new InvalidOperationException();
+                }
+                Connections.Add(Tuple.Create(client, item));
+            });
         }
     }
 
@@ -140,8 +149,15 @@ namespace ShareLink.Tests
                 accepted.Item1.Close();
             }
 
-            // Visible: anyone is handed on
+            // Visible: anyone is handed on; a client whose handling fails is closed and the
+            // service goes on accepting
             Fixture.Service.SetServiceIsVisible(true);
+            Fixture.FailNext = true;
+            using (TcpClient client = Connect("127.0.0.4", port))
+            {
+                client.ReceiveTimeout = 5000;
+                Assert.Equal(0, client.GetStream().Read(new byte[1], 0, 1));
+            }
             using (TcpClient client = Connect("127.0.0.4", port))
             {
                 Assert.True(Fixture.Connections.TryTake(out accepted, 5000));

@@ -88,6 +88,10 @@ namespace ShareLink.TCP
                 }
                 catch
                 {
+                    if (client != null)
+                    {
+                        client.Close();
+                    }
                     client = null;
                 }
                 finally
@@ -140,26 +144,35 @@ namespace ShareLink.TCP
                 while (IsServiceStart)
                 {
                     TcpClient client = server.AcceptTcpClient();
-                    client.ReceiveTimeout = 60000;
-                    client.SendTimeout = 60000;
-                    TrustListSQLiteItem item;
-                    FoundDevicesInTrustList.TryGetValue(((IPEndPoint)client.Client.RemoteEndPoint).Address, out item);
-                    if (item != null && item.Trusted)
+                    try
                     {
-                        CommunicationDone(client, item);
-                    }
-                    else
-                    {
-                        if (IsServiceRegistered)
+                        client.ReceiveTimeout = 60000;
+                        client.SendTimeout = 60000;
+                        TrustListSQLiteItem item;
+                        FoundDevicesInTrustList.TryGetValue(((IPEndPoint)client.Client.RemoteEndPoint).Address, out item);
+                        if (item != null && item.Trusted)
                         {
                             CommunicationDone(client, item);
                         }
                         else
                         {
-                            BRIVERIADebug.WriteLine(TAG, "service is not registered," +
-                                " close connection from " + ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString());
-                            client.Close();
+                            if (IsServiceRegistered)
+                            {
+                                CommunicationDone(client, item);
+                            }
+                            else
+                            {
+                                BRIVERIADebug.WriteLine(TAG, "service is not registered," +
+                                    " close connection from " + ((IPEndPoint)client.Client.RemoteEndPoint).Address.ToString());
+                                client.Close();
+                            }
                         }
+                    }
+                    catch (Exception e)
+                    {
+                        // One client failing is logged and closed; the loop goes on accepting.
+                        BRIVERIADebug.WriteLine(LogType.Warning, TAG, e.ToString());
+                        client.Close();
                     }
                 }
             }
