@@ -43,5 +43,16 @@ namespace ShareLink.Tests
             list.ClearTCPDevice();
             Assert.Empty(list.GetDeviceList());
         }
+
+        [Fact]
+        public void TCPPeerWithoutSessionIsRemovedByItsUserID()
+        {
+            TCPServiceInfo tcp = new TCPServiceInfo(null, "Ann", 4000);
+            DeviceList list = new DeviceList();
+            list.AddDevice(new DeviceInfo(tcp));
+
+            list.RemoveDevice(tcp);
+            Assert.Empty(list.GetDeviceList());
+        }
     }
 }

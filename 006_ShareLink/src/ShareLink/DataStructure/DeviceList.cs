@@ -197,7 +197,8 @@ namespace ShareLink.DataStructure
             else if (service is TCPServiceInfo)
             {
                 TCPServiceInfo tcpDevice = service as TCPServiceInfo;
-                RemoveDeviceByType(ServiceType.TCP, tcpDevice.SessionID);
+                // Looked up by the same key AddSupportService stored the device under.
+                RemoveDeviceByType(ServiceType.TCP, tcpDevice.SessionID == null ? tcpDevice.UserID : tcpDevice.SessionID);
             }
         }
 
