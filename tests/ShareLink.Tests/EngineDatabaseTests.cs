@@ -1,3 +1,4 @@
+using System.Data.SQLite;
 using System.Linq;
 using ShareLink.Database;
 using ShareLink.History;
@@ -62,14 +63,43 @@ namespace ShareLink.Tests
             Assert.Equal((byte)TrustState.Never, found.TrustState);
             Assert.Null(TrustListSQLiteTable.GetFromTrustList(new TrustListSQLiteItem("x", "uid-9", "sid-9")));
 
-            TrustListSQLiteTable.Update(new TrustListSQLiteItem("Renamed PC", "uid-1", "sid-1"));
+            TrustListSQLiteItem renamed = new TrustListSQLiteItem("Renamed PC", "uid-1", "sid-1");
+            renamed.SetTrustState(TrustState.Already_Trust);
+            TrustListSQLiteTable.Update(renamed);
             found = TrustListSQLiteTable.GetFromTrustList(new TrustListSQLiteItem("x", "uid-1", null));
             Assert.Equal("Renamed PC", found.DeviceName);
             Assert.True(found.Trusted);
 
+            // A changed trust state is stored
+            found.SetTrustState(TrustState.Never);
+            TrustListSQLiteTable.Update(found);
+            Assert.Empty(TrustListSQLiteTable.QueryTrusted(10, 0));
+            Assert.Equal((byte)TrustState.Never, TrustListSQLiteTable.GetFromTrustList(found).TrustState);
+
             TrustListSQLiteTable.Delete(found);
             Assert.Null(TrustListSQLiteTable.GetFromTrustList(found));
             Assert.Empty(TrustListSQLiteTable.QueryTrusted(10, 0));
+        }
+
+        [Fact]
+        public void ReaderHeldOpenWhileOtherStatementsRunKeepsItsRows()
+        {
+            SQLiteHelper helper = new SQLiteHelper(1);
+            TrustListSQLiteTable.Init(helper);
+            TrustListSQLiteTable.Clear();
+            TrustListSQLiteTable.Insert(new TrustListSQLiteItem("First PC", "uid-1", "sid-1"));
+            TrustListSQLiteTable.Insert(new TrustListSQLiteItem("Second PC", "uid-2", "sid-2"));
+
+            // A reader one thread still holds while another runs a query and an insert
+            SQLiteDataReader reader = helper.ExecuteQuery("SELECT DeviceName FROM TrustList WHERE UUID IN (?, ?);", new object[] { "uid-1", "uid-2" });
+            Assert.True(reader.Read());
+            Assert.Equal("First PC", reader["DeviceName"]);
+            Assert.Equal("Second PC", TrustListSQLiteTable.GetFromTrustList(new TrustListSQLiteItem("x", "uid-2", null)).DeviceName);
+            TrustListSQLiteTable.Insert(new TrustListSQLiteItem("Third PC", "uid-3", "sid-3"));
+            Assert.True(reader.Read());
+            Assert.Equal("Second PC", reader["DeviceName"]);
+            Assert.False(reader.Read());
+            reader.Close();
         }
     }
 }

@@ -43,8 +43,8 @@ namespace ShareLink.Database
                 connection.Open();
             }
 
-            // One command object is reused for every statement; the locks below serialise its use
-            // across threads.
+            // One command object is reused for every statement but queries; the locks below
+            // serialise its use across threads.
             Command = connection.CreateCommand();
         }
 
@@ -83,21 +83,21 @@ namespace ShareLink.Database
 
                 SQLiteDataReader reader = null;
 
-                Command.Parameters.Clear();
-                Command.CommandText = command;
+                // Each reader gets its own command, since the reader stays open on it after the
+                // lock is released and the shared command serves the next statement.
+                SQLiteCommand query = Command.Connection.CreateCommand();
+                query.CommandText = command;
 
                 if (parameters != null)
                 {
                     foreach (object item in parameters)
                     {
                         SQLiteParameter p1 = new SQLiteParameter(DbType.Object, item);
-                        Command.Parameters.Add(p1);
+                        query.Parameters.Add(p1);
                     }
                 }
 
-                // The lock is released when this returns, but the reader stays open on the shared
-                // command, so callers must close it before the next statement.
-                reader = Command.ExecuteReader();
+                reader = query.ExecuteReader();
 
                 return reader;
             }

@@ -104,10 +104,11 @@ namespace ShareLink.TrustList
         #region Update
         public static void Update(TrustListSQLiteItem item)
         {
-            // Parameter order must follow the placeholders in the SQL text: DeviceName, the
-            // optional UUID and SessionID, then the two WHERE keys.
+            // Parameter order must follow the placeholders in the SQL text: DeviceName, TrustState,
+            // the optional UUID and SessionID, then the two WHERE keys.
             List<object> parameters = new List<object>();
             parameters.Add(item.DeviceName ?? "");
+            parameters.Add(item.TrustState);
             // A null UUID or SessionID leaves that column unchanged instead of overwriting it with
             // NULL.
             if (item.UUID != null)
@@ -122,7 +123,7 @@ namespace ShareLink.TrustList
             parameters.Add(item.SessionID);
 
             // Every row matching either key is updated, so several rows can change at once.
-            SQLiteHelper.ExecuteNonQuery("UPDATE " + TableName + " SET DeviceName = ?" +
+            SQLiteHelper.ExecuteNonQuery("UPDATE " + TableName + " SET DeviceName = ?, TrustState = ?" +
                                          (item.UUID == null ? "" : ", UUID = ?") +
                                          (item.SessionID == null ? "" : ", SessionID = ?") + 
                                          " WHERE UUID = ? OR SessionID = ?;", parameters.ToArray());
