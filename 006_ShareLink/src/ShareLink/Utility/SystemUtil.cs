@@ -75,16 +75,22 @@ namespace ShareLink.Utility
             try
             {
                 // The folder lookup, its creation and the Explorer launch run on a new thread, so
-                // the try/catch here only covers starting the thread. Exceptions inside the thread
-                // are not caught.
+                // the try/catch here only covers starting the thread; the thread catches its own.
                 Thread t = new Thread((ThreadStart)(() =>
                 {
-                    string path = RegistryUtil.GetSaveFilePath();
-                    if (!Directory.Exists(path))
+                    try
                     {
-                        Directory.CreateDirectory(path);
+                        string path = RegistryUtil.GetSaveFilePath();
+                        if (!Directory.Exists(path))
+                        {
+                            Directory.CreateDirectory(path);
+                        }
+                        Process.Start(path);
                     }
-                    Process.Start(path);
+                    catch (Exception ex)
+                    {
+                        BRIVERIADebug.WriteLine(TAG, ex.ToString());
+                    }
                 }));
                 t.Start();
             }
