@@ -272,7 +272,17 @@ namespace ShareLink.GoogleAnalytics
                     string data;
                     while ((data = reader.ReadLine()) != null)
                     {
-                        Dictionary<string, string> dic = parseMessage(data);
+                        Dictionary<string, string> dic;
+                        try
+                        {
+                            dic = parseMessage(data);
+                        }
+                        catch (Exception e)
+                        {
+                            // A line that fails to parse has no readable ct and is dropped.
+                            BRIVERIADebug.WriteLine(LogType.Error, "trimQueuedData() exception: " + e.ToString());
+                            continue;
+                        }
                         string ct = null;
                         bool canTrim = false;
                         dic.TryGetValue("ct", out ct);
@@ -378,8 +388,8 @@ namespace ShareLink.GoogleAnalytics
         }
 
         /// <summary>
-        /// Each tab-separated field is split at ':' and only the first two pieces are kept, so a
-        /// value containing ':' is cut short and a field with no ':' throws.
+        /// Each tab-separated field is split at its first ':', so a value may contain ':' and a
+        /// field with no ':' throws.
         /// </summary>
         private Dictionary<string, string> parseMessage(string message)
         {
@@ -387,7 +397,7 @@ namespace ShareLink.GoogleAnalytics
             Dictionary<string, string> dic = new Dictionary<string, string>();
             for (int i = 0; i < fields.Length; i++)
             {
-                string[] value = fields[i].Split(new[] { ':' });
+                string[] value = fields[i].Split(new[] { ':' }, 2);
                 dic.Add(value[0], value[1]);
             }
             return dic;
@@ -422,17 +432,25 @@ namespace ShareLink.GoogleAnalytics
                     string data = null;
                     while ((data = reader.ReadLine()) != null)
                     {
-                        // Blank lines are skipped.
+                        // Blank lines are skipped; a line that fails to parse is logged and
+                        // dropped, and the pass goes on with the next.
                         if (data.Length > 0)
                         {
-                            sendPendingData(data);
+                            try
+                            {
+                                sendPendingData(data);
+                            }
+                            catch (Exception e)
+                            {
+                                BRIVERIADebug.WriteLine(LogType.Error, "loadFromFile() exception: " + e.ToString());
+                            }
                         }
                     }
                 }
                 catch (Exception e)
                 {
-                    // A parse or IO error stops the pass; the remaining lines in the temporary
-                    // copy are lost when it is deleted below.
+                    // An IO error stops the pass; the remaining lines in the temporary copy are
+                    // lost when it is deleted below.
                     BRIVERIADebug.WriteLine(LogType.Error, "loadFromFile() exception: " + e.ToString());
                 }
                 finally
