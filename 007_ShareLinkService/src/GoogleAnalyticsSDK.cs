@@ -333,8 +333,8 @@ namespace ShareLinkService
         }
 
         /// <summary>
-        /// Each line is tab-separated key:value fields. Only the text between the first and second
-        /// colon is kept as the value. A field without a colon or a repeated key throws here.
+        /// Each line is tab-separated key:value fields, split at the first colon, so a value may
+        /// contain colons. A field without a colon or a repeated key throws here.
         /// </summary>
         private Dictionary<string, string> parseMessage(string message)
         {
@@ -345,7 +345,7 @@ namespace ShareLinkService
             char[] char2 = { ':' };
             for (int i = 0; i < messageArr.Length; i++)
             {
-                string[] tempArr = messageArr[i].Split(char2);
+                string[] tempArr = messageArr[i].Split(char2, 2);
                 param.Add(tempArr[0], tempArr[1]);
             }
 
@@ -378,10 +378,17 @@ namespace ShareLinkService
                 while ((line = file.ReadLine()) != null)
                 {
                     // Blank lines are skipped, since parseMessage would throw on a field without a
-                    // colon.
+                    // colon; a line that fails to parse is logged and dropped, and the pass goes on.
                     if (line.Length > 0)
                     {
-                        await sendPendingData(line);
+                        try
+                        {
+                            await sendPendingData(line);
+                        }
+                        catch (Exception ex)
+                        {
+                            Trace.WriteLine("loadFromFile() exception: " + ex.ToString());
+                        }
                     }
                 }
             }
