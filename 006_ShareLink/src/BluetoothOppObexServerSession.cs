@@ -314,8 +314,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                     }
                     saveDirInfo = Directory.CreateDirectory(fullPath + name);
 
-                    //update folder name in UIReceiveList
-                    if (TotalReceiveList[(int) mReceivingIdx].IsRoot)
+                    //update folder name in UIReceiveList; a list that failed to parse has no entry
+                    if (mReceivingIdx < TotalReceiveList.Count && TotalReceiveList[(int) mReceivingIdx].IsRoot)
                     {
                         UIReceiveList[TotalReceiveList[(int) mReceivingIdx].UIIndex].UpdateFullName(saveDirInfo.FullName);
                     }
@@ -346,8 +346,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                 }
                 fullPath += name;
 
-                //update file name in UIReceiveList
-                if (TotalReceiveList[(int)mReceivingIdx].IsRoot)
+                //update file name in UIReceiveList; a list that failed to parse has no entry
+                if (mReceivingIdx < TotalReceiveList.Count && TotalReceiveList[(int)mReceivingIdx].IsRoot)
                 {
                     UIReceiveList[TotalReceiveList[(int)mReceivingIdx].UIIndex].UpdateFullName(fullPath);
                 }
