@@ -469,7 +469,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
             error = true;
         }
 
-        int index = 0;
+        long index = 0;
 
         if (!error && aOutputStream != null)
         {

@@ -342,7 +342,7 @@ namespace ShareLink.Transfer
 
                     if (!err)
                     {
-                        int num2 = 0;
+                        long num2 = 0;
                         int num3 = 0;
 
                         bool flag = false; //marks if it is normal progress.
