@@ -84,5 +84,15 @@ namespace ShareLink.Tests
             Assert.Equal("image/png", list.items[2].MimeType);
             Assert.Null(list.items[0].items);
         }
+
+        [Fact]
+        public void AFileGoneBeforeTheListIsBuiltStillSignalsTheCaller()
+        {
+            EngineTestEnv.LayDeviceID();
+            EventWaitHandle ready = new EventWaitHandle(false, EventResetMode.ManualReset);
+            new FileListGenerator("uid", "Me", "session", new List<SendItem> {
+                new SendItem(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())) }, ready);
+            Assert.True(ready.WaitOne(10000));
+        }
     }
 }

@@ -33,17 +33,25 @@ namespace ShareLink.Transfer
 
         private string JsonFileList;
         /// <summary>
-        /// Builds the list on a worker thread. No getter may be read until ewh is signalled.
+        /// Builds the list on a worker thread. No getter may be read until ewh is signalled. ewh is
+        /// signalled even when a file or folder cannot be read; GetJson then returns null.
         /// </summary>
         public FileListGenerator(String sid, String sname, String suuid, List<SendItem> files, EventWaitHandle ewh)
         {
             new Thread(() =>
                 {
-                    list = new FileList(sid, sname, suuid);
-                    PathList = new List<PathInfo>();
-                    HistoryQueue = new Queue<HistorySQLiteItem>();
-                    parseFileListIntoFileInfos(files);
-                    JsonFileList = JsonConvertor.SerializeToString<FileList>(list);
+                    try
+                    {
+                        list = new FileList(sid, sname, suuid);
+                        PathList = new List<PathInfo>();
+                        HistoryQueue = new Queue<HistorySQLiteItem>();
+                        parseFileListIntoFileInfos(files);
+                        JsonFileList = JsonConvertor.SerializeToString<FileList>(list);
+                    }
+                    catch (Exception e)
+                    {
+                        BRIVERIADebug.WriteLine(LogType.Error, TAG, e.ToString());
+                    }
                     ewh.Set();
                 }).Start();
         }
