@@ -32,13 +32,14 @@ namespace ShareLink.Tests
         private class RecordingHandler : ServerRequestHandler
         {
             public long Count;
+            public int ConnectCode = ResponseCodes.OBEX_HTTP_OK;
             public List<Put> Puts = new List<Put>();
             public bool Disconnected;
 
             public override int onConnect(HeaderSet request, HeaderSet reply)
             {
                 Count = (long)request.getHeader(HeaderSet.COUNT);
-                return ResponseCodes.OBEX_HTTP_OK;
+                return ConnectCode;
             }
 
             public override int onPut(Operation op)
@@ -59,6 +60,17 @@ namespace ShareLink.Tests
             public override void onDisconnect(HeaderSet request, HeaderSet reply)
             {
                 Disconnected = true;
+            }
+        }
+
+        /// <summary>
+        /// Sends over a TCP connection made by the test.
+        /// </summary>
+        private class LoopbackManager : TransferManager
+        {
+            public LoopbackManager(TcpClient client)
+            {
+                mTransport1 = new TCPTransport(client);
             }
         }
 
@@ -166,6 +178,47 @@ namespace ShareLink.Tests
             // The analytics reports have gone out before the next test takes the proxy
             string report;
             for (int i = 0; i < 5; i++)
+            {
+                Assert.True(proxy.Requests.TryTake(out report, 20000));
+            }
+        }
+
+        [Fact]
+        public void ARefusedConnectSendsNothingAndCancels()
+        {
+            EngineTestEnv.LayDeviceID();
+            LoopbackProxy proxy = new LoopbackProxy();
+            proxy.Status = "200 OK";
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((IPEndPoint)proxy.Listener.LocalEndpoint).Port + "/");
+            HistorySQLiteTable.Init(new SQLiteHelper(1));
+            string file = Path.Combine(Path.GetTempPath(), "refused-" + Guid.NewGuid() + ".txt");
+            File.WriteAllText(file, "0123456789");
+            ManualResetEvent listReady = new ManualResetEvent(false);
+            FileListGenerator files = new FileListGenerator("sid", "Me", "uid", new List<SendItem> { new SendItem(file) }, listReady);
+            Assert.True(listReady.WaitOne(10000));
+
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            TcpClient client = new TcpClient();
+            client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+            RecordingHandler handler = new RecordingHandler();
+            handler.ConnectCode = ResponseCodes.OBEX_HTTP_FORBIDDEN;
+            new ServerSession(new TCPTransport(listener.AcceptTcpClient()), handler, null);
+            listener.Stop();
+            LoopbackManager manager = new LoopbackManager(client);
+            List<MessageType> messages = new List<MessageType>();
+            manager.OnTransferCallBack += (Message msg) => messages.Add(msg.Type);
+
+            manager.StartSending(files);
+            manager.StopTransfering();
+
+            Assert.Empty(handler.Puts);
+            Assert.Contains(MessageType.Cancel, messages);
+            Assert.DoesNotContain(MessageType.Finished, messages);
+
+            // The size, status and type reports have gone out before the next test takes the proxy
+            string report;
+            for (int i = 0; i < 3; i++)
             {
                 Assert.True(proxy.Requests.TryTake(out report, 20000));
             }

@@ -165,12 +165,22 @@ namespace ShareLink.Transfer
                     BRIVERIADebug.WriteLine(LogType.Error, TAG, "OBEX session connect error");
                 }
             }
+            // Without a connected session nothing is sent: the items count as failed and the
+            // transfer is cancelled.
+            if (!this.mConnected)
+            {
+                this.IsInterrupted = true;
+                this.InVokeCallBack(new Message(MessageType.Cancel));
+            }
 
             Thread.Sleep(1000);
 
             byte[] tmpBytes = Encoding.UTF8.GetBytes(FileList.GetJson());
 
-            this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+            if (!this.IsInterrupted)
+            {
+                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+            }
 
             foreach (PathInfo tmpPath in fileList)
             {
@@ -459,7 +469,7 @@ namespace ShareLink.Transfer
             {
                 try
                 {
-                    if (!err)
+                    if (!err && op != null)
                     {
                         param = op.getResponseCode();
                         if (param != -1)
