@@ -33,8 +33,8 @@ namespace ShareLink.Transfer
         private static Thread HandleThread;
         private static ConcurrentQueue<Message> MessageQueue = null;
         /// <summary>
-        /// Manual reset: the loop clears it before waiting, so a Set that comes in while a message
-        /// is being handled is not lost.
+        /// Manual reset: the loop clears it after waking, so a Set that comes in while a message
+        /// is being handled, or just before the wait, is not lost.
         /// </summary>
         private static EventWaitHandle MessageWaitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
 
@@ -426,10 +426,9 @@ namespace ShareLink.Transfer
                     catch (Exception exp)
                     {
                         BRIVERIADebug.WriteLine(LogType.Error, TAG, exp.ToString());
-                        // Both queues Cancel and calls TransitionTo directly from this worker
-                        // thread, outside the message loop.
+                        // Only queues Cancel; the message loop handles it like any other Cancel
+                        // and makes the transition on its own thread.
                         AddMessageToQueue(new Message(MessageType.Cancel));
-                        TransitionTo(mInitialState);
                     }
                 })).Start();
             }
@@ -617,12 +616,12 @@ namespace ShareLink.Transfer
                     }
                 }
 
-                // Resets only when the queue is empty; an Enqueue plus Set that lands between the
-                // check and Reset can wait until the next message.
+                // Waits only when the queue is empty and resets after waking; an Enqueue plus Set
+                // that lands after the check ends the wait at once, and the loop then dequeues it.
                 if (forever && 0 == MessageQueue.Count)
                 {
-                    MessageWaitHandle.Reset();
                     MessageWaitHandle.WaitOne();
+                    MessageWaitHandle.Reset();
                 }
             }
         }
