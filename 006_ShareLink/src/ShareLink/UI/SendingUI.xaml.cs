@@ -179,7 +179,11 @@
                     SendGA(Status.Failed);
                 }
                 StatusDescription = SystemUtil.GetString("STR_CANCELLED");
-                SendingStoryBoard.Stop();
+                // Called from the state machine's thread; the storyboard is the UI thread's.
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    SendingStoryBoard.Stop();
+                }));
             }
 
             public void UpdateProgress(double sended)
@@ -201,7 +205,11 @@
                 {
                     // Raised so the button text switches to all-done.
                     PropertyChanged(this, new PropertyChangedEventArgs("CancelContent"));
-                    SendingStoryBoard.Stop();
+                    // Called from the sending thread; the storyboard is the UI thread's.
+                    Application.Current.Dispatcher.Invoke(new Action(() =>
+                    {
+                        SendingStoryBoard.Stop();
+                    }));
                 }
             }
 
