@@ -43,7 +43,8 @@ namespace ShareLink.Dialog
         public event ButtonClickTrigger NegativeButtonClickTrigger = delegate { };
         /// <summary>
         /// Starting with an empty delegate lets the click handlers invoke these without a null
-        /// check. Each Set*Button call adds its trigger, and earlier triggers stay subscribed.
+        /// check. SetPositiveButton and SetNegativeButton replace their trigger, so each Show
+        /// answers only its own invitation; SetNeutralButton adds its trigger.
         /// </summary>
         public event ButtonClickTrigger NeutralButtonClickTrigger = delegate { };
         public event ButtonClickTrigger PositiveButtonClickTrigger = delegate { };
@@ -175,7 +176,7 @@ namespace ShareLink.Dialog
             this.negativeText = negativeText;
             if (trigger != null)
             {
-                NegativeButtonClickTrigger += trigger;
+                NegativeButtonClickTrigger = trigger;
             }
             PropertyChanged(this, new PropertyChangedEventArgs("NegativeText"));
         }
@@ -198,7 +199,7 @@ namespace ShareLink.Dialog
             PositiveButton.Visibility = Visibility.Visible;
             if (trigger != null)
             {
-                PositiveButtonClickTrigger += trigger;
+                PositiveButtonClickTrigger = trigger;
             }
             PropertyChanged(this, new PropertyChangedEventArgs("PositiveText"));
         }
@@ -269,7 +270,12 @@ namespace ShareLink.Dialog
         private void InitTimer()
         {
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so UpdateTimeLeft
-            // marshals to the UI thread.
+            // marshals to the UI thread. The timer of an earlier Show stops, so it no longer counts
+            // this invitation down.
+            if (mTimer != null)
+            {
+                mTimer.Stop();
+            }
             mTimer = new Timer(UPDATE_INTERVAL);
             mTimer.Elapsed += UpdateTimeLeft;
             // Fires every interval until Stop is called.
