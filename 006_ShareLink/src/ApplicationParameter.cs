@@ -68,15 +68,15 @@ public sealed class ApplicationParameter
     public void addAPPHeader(byte tag, byte len, byte[] value)
     {
         byte[] mOutString;
-        // When the array grows, it grows to the current length plus four times len. That always
-        // leaves room for this triplet's 2 + len bytes, e.g. from 999 used with len 8 it becomes
-        // 1031.
+        // When the array grows, it grows to the current length plus 2 plus four times len. That
+        // always leaves room for this triplet's 2 + len bytes, even with len 0, e.g. from 999 used
+        // with len 8 it becomes 1033.
         if (mLength + len + 2 > mMaxLength)
         {//更新mArray的大小
-            mOutString = new byte[mLength + 4 * len];
+            mOutString = new byte[mLength + 2 + 4 * len];
             Array.Copy(mArray, 0, mOutString, 0, mLength);
             mArray = mOutString;
-            mMaxLength = mLength + 4 * len;
+            mMaxLength = mLength + 2 + 4 * len;
         }
         mArray[mLength++] = tag;
         mArray[mLength++] = len;
