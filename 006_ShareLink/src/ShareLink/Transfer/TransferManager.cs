@@ -19,7 +19,7 @@ namespace ShareLink.Transfer
         protected ObexTransport mTransport1;
         protected ClientSession mCs;
         protected bool mConnected;
-        private bool IsInterrupted = false;
+        private volatile bool IsInterrupted = false;
         private Dictionary<Status, int> FileStatus;
         private Dictionary<string, int> FileSizeRange;
 
@@ -508,6 +508,8 @@ namespace ShareLink.Transfer
                     {
                         op.close();
                     }
+                    // Closed on every path, also when the put or the send failed.
+                    stream.Close();
                 }
                 catch (IOException)
                 {
