@@ -97,6 +97,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
         catch (IOException e)
         {
             BRIVERIADebug.WriteLine(LogType.Error, TAG, "Create server session error" + e);
+            // No request will be served, so the receiving is cancelled.
+            CallBack(new Message(MessageType.Cancel));
         }
     }
 
