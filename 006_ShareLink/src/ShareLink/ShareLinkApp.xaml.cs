@@ -56,6 +56,11 @@ namespace ShareLink
         private static bool IsUserDrag = false;
         
         
+        /// <summary>
+        /// One delegate for every activation, so RemoveHook finds the one added before.
+        /// </summary>
+        private static readonly HwndSourceHook WndProcHook = WndProc;
+
         static IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
             // Handle messages...
@@ -147,9 +152,10 @@ namespace ShareLink
             }
 
             // The window handle exists only once the window is shown. Activated fires on every
-            // activation, so this line runs each time.
+            // activation, so the hook added before is taken off first and only one stays.
             HwndSource source = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
-            source.AddHook(WndProc);
+            source.RemoveHook(WndProcHook);
+            source.AddHook(WndProcHook);
 
             if (RegistryUtil.ShouldShowTutorial())
             {
