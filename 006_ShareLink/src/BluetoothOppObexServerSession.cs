@@ -97,6 +97,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
         catch (IOException e)
         {
             BRIVERIADebug.WriteLine(LogType.Error, TAG, "Create server session error" + e);
+            // No request will be served, so the receiving is cancelled.
+            CallBack(new Message(MessageType.Cancel));
         }
     }
 
@@ -314,8 +316,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                     }
                     saveDirInfo = Directory.CreateDirectory(fullPath + name);
 
-                    //update folder name in UIReceiveList
-                    if (TotalReceiveList[(int) mReceivingIdx].IsRoot)
+                    //update folder name in UIReceiveList; a list that failed to parse has no entry
+                    if (mReceivingIdx < TotalReceiveList.Count && TotalReceiveList[(int) mReceivingIdx].IsRoot)
                     {
                         UIReceiveList[TotalReceiveList[(int) mReceivingIdx].UIIndex].UpdateFullName(saveDirInfo.FullName);
                     }
@@ -346,8 +348,8 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                 }
                 fullPath += name;
 
-                //update file name in UIReceiveList
-                if (TotalReceiveList[(int)mReceivingIdx].IsRoot)
+                //update file name in UIReceiveList; a list that failed to parse has no entry
+                if (mReceivingIdx < TotalReceiveList.Count && TotalReceiveList[(int)mReceivingIdx].IsRoot)
                 {
                     UIReceiveList[TotalReceiveList[(int)mReceivingIdx].UIIndex].UpdateFullName(fullPath);
                 }
@@ -469,7 +471,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
             error = true;
         }
 
-        int index = 0;
+        long index = 0;
 
         if (!error && aOutputStream != null)
         {

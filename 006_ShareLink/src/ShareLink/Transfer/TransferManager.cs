@@ -19,7 +19,7 @@ namespace ShareLink.Transfer
         protected ObexTransport mTransport1;
         protected ClientSession mCs;
         protected bool mConnected;
-        private bool IsInterrupted = false;
+        private volatile bool IsInterrupted = false;
         private Dictionary<Status, int> FileStatus;
         private Dictionary<string, int> FileSizeRange;
 
@@ -165,12 +165,22 @@ namespace ShareLink.Transfer
                     BRIVERIADebug.WriteLine(LogType.Error, TAG, "OBEX session connect error");
                 }
             }
+            // Without a connected session nothing is sent: the items count as failed and the
+            // transfer is cancelled.
+            if (!this.mConnected)
+            {
+                this.IsInterrupted = true;
+                this.InVokeCallBack(new Message(MessageType.Cancel));
+            }
 
             Thread.Sleep(1000);
 
             byte[] tmpBytes = Encoding.UTF8.GetBytes(FileList.GetJson());
 
-            this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+            if (!this.IsInterrupted)
+            {
+                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+            }
 
             foreach (PathInfo tmpPath in fileList)
             {
@@ -342,7 +352,7 @@ namespace ShareLink.Transfer
 
                     if (!err)
                     {
-                        int num2 = 0;
+                        long num2 = 0;
                         int num3 = 0;
 
                         bool flag = false; //marks if it is normal progress.
@@ -459,7 +469,7 @@ namespace ShareLink.Transfer
             {
                 try
                 {
-                    if (!err)
+                    if (!err && op != null)
                     {
                         param = op.getResponseCode();
                         if (param != -1)
@@ -498,6 +508,8 @@ namespace ShareLink.Transfer
                     {
                         op.close();
                     }
+                    // Closed on every path, also when the put or the send failed.
+                    stream.Close();
                 }
                 catch (IOException)
                 {
