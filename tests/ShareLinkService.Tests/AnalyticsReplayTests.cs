@@ -18,6 +18,13 @@ namespace ShareLinkService.Tests
         private static readonly List<string> bodies = new List<string>();
         private static readonly TcpListener listener = StartProxy();
 
+        static AnalyticsReplayTests()
+        {
+            // ShareLink's tests may run at the same time in another process and keep their own
+            // queue under the same data folder, so these cases use a folder of their own.
+            SystemUtil.LocalDataPath = Path.Combine(Path.GetTempPath(), "ShareLinkService-" + Guid.NewGuid());
+        }
+
         [Fact]
         public async Task ReplaySendsQueuedHitsAgainAndKeepsTheFailedOnes()
         {
