@@ -133,7 +133,7 @@ namespace ShareLink.GoogleAnalytics
             try
             {
 
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
                 var values = new Dictionary<string, string>();
                 values.Add("v", PROTOCAL_VERSION);
@@ -163,7 +163,7 @@ namespace ShareLink.GoogleAnalytics
 
                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
                 client.DefaultRequestHeaders.ExpectContinue = false;
-                var response = await client.PostAsync(GOOGLE_ANALYTICS_URL, content);
+                using var response = await client.PostAsync(GOOGLE_ANALYTICS_URL, content);
                 BRIVERIADebug.WriteLine(LogType.Debug, "sendEvent Response: " + (int)response.StatusCode);
 
                 if (!response.IsSuccessStatusCode)
@@ -196,7 +196,7 @@ namespace ShareLink.GoogleAnalytics
             BRIVERIADebug.WriteLine(LogType.Debug, message);
             try
             {
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
                 var values = new Dictionary<string, string>();
                 values.Add("v", PROTOCAL_VERSION);
@@ -221,7 +221,7 @@ namespace ShareLink.GoogleAnalytics
 
                 FormUrlEncodedContent content = new FormUrlEncodedContent(values);
                 client.DefaultRequestHeaders.ExpectContinue = false;
-                var response = await client.PostAsync(GOOGLE_ANALYTICS_URL, content);
+                using var response = await client.PostAsync(GOOGLE_ANALYTICS_URL, content);
                 BRIVERIADebug.WriteLine(LogType.Debug, "sendTiming Response: " + (int)response.StatusCode);
 
                 if (!response.IsSuccessStatusCode)

@@ -81,7 +81,7 @@ namespace ShareLink.TCP
                 packageBuf = queryStream.ToArray();
             }
 
-            Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            using Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
             while (QueryStarted)
             {
