@@ -23,15 +23,14 @@ namespace ShareLinkService.Tests
             // ShareLink's tests may run at the same time in another process and keep their own
             // queue under the same data folder, so these cases use a folder of their own.
             SystemUtil.LocalDataPath = Path.Combine(Path.GetTempPath(), "ShareLinkService-" + Guid.NewGuid());
+            // The installer leaves the DeviceID file that the client reads when it is made.
+            Directory.CreateDirectory("/BRIVERIA/Share Link");
+            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
         }
 
         [Fact]
         public async Task ReplaySendsQueuedHitsAgainAndKeepsTheFailedOnes()
         {
-            // The installer leaves the DeviceID file that the client reads when it is made.
-            Directory.CreateDirectory("/BRIVERIA/Share Link");
-            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
-
             lock (bodies)
                 bodies.Clear();
 
@@ -59,8 +58,6 @@ namespace ShareLinkService.Tests
         [Fact]
         public void FlushReturnsAfterTheQueuedHitsAreSent()
         {
-            Directory.CreateDirectory("/BRIVERIA/Share Link");
-            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
             GoogleAnalyticsSDK sdk = GoogleAnalyticsSDK.getInstance();
             string queue = SystemUtil.LocalDataPath + "\\ga\\GA.queue";
             File.WriteAllLines(queue, new[] { "ct:True\tt:event\tec:Setting\tea:Flush" });
@@ -75,8 +72,6 @@ namespace ShareLinkService.Tests
         [Fact]
         public void FlushKeepsAnOversizedQueueWhoseLineCannotBeParsed()
         {
-            Directory.CreateDirectory("/BRIVERIA/Share Link");
-            File.WriteAllText("/BRIVERIA/Share Link/DeviceID", "device-007\n");
             GoogleAnalyticsSDK sdk = GoogleAnalyticsSDK.getInstance();
             string queue = SystemUtil.LocalDataPath + "\\ga\\GA.queue";
             var lines = new List<string>();
