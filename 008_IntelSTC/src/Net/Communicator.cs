@@ -347,8 +347,6 @@ namespace Intel.STC.Net
                             byte[] chunk = new byte[Math.Min(nLength, 64 * 1024)];
                             System.IO.MemoryStream bytes = new System.IO.MemoryStream();
 
-                            int offset = 0;
-
                             do
                             {
                                 try
@@ -368,7 +366,6 @@ namespace Intel.STC.Net
                                 else if (bread <= nLength)
                                 {
                                     bytes.Write(chunk, 0, bread);
-                                    offset += bread;
                                     nLength -= bread;
                                 }
                             } while (nLength > 0 && !bExitNow);
