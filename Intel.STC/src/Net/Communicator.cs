@@ -39,21 +39,21 @@ namespace Intel.STC.Net
 
         public class DisconnectEventArgs : EventArgs
         {
-            public Guid qsGuid;
-            public DisconnectEventArgs(Guid qsGuid)
+            public Guid sessionId;
+            public DisconnectEventArgs(Guid sessionId)
             {
-                this.qsGuid = qsGuid;
+                this.sessionId = sessionId;
             }
         }
 
         public class MessageReceivedEventArgs : EventArgs
         {
             public byte[] data;
-            public STCSession qu;
-            public MessageReceivedEventArgs(byte[] data, STCSession qu)
+            public STCSession session;
+            public MessageReceivedEventArgs(byte[] data, STCSession session)
             {
                 this.data = data;
-                this.qu = qu;
+                this.session = session;
             }
         }
 
@@ -99,7 +99,7 @@ namespace Intel.STC.Net
         #region streamBundle
         private struct streamBundle
         {
-            public STCSession _qs;
+            public STCSession _session;
             public NetStream _stream;
             public ThreadPriorityQueue<object, int> _sendQue;
         }
@@ -134,7 +134,7 @@ namespace Intel.STC.Net
                 sb._stream = stream;
                 stream.StreamSuspend += OnStreamSuspend;
                 sb._sendQue = new ThreadPriorityQueue<object, int>(new IntPriorityConverter());
-                sb._qs = session;
+                sb._session = session;
                 lock (_myStreams)
                 {
                     _myStreams.Add(session.Id, sb);
@@ -235,9 +235,9 @@ namespace Intel.STC.Net
             }
         }
         
-        public void Invite(STCSession qs)
+        public void Invite(STCSession session)
         {
-            _initiator.Start(qs, null);
+            _initiator.Start(session, null);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Intel.STC.Net
                             if (!bExitNow)
                             {
                                 if (MessageReceived != null)
-                                    MessageReceived(this, new MessageReceivedEventArgs(bytes.ToArray(), sb._qs));
+                                    MessageReceived(this, new MessageReceivedEventArgs(bytes.ToArray(), sb._session));
                             }
                         }
                         else
@@ -397,10 +397,10 @@ namespace Intel.STC.Net
 
             if (SessionDisconnect != null)
             {
-                SessionDisconnect(this, new DisconnectEventArgs(sb._qs.Id));
+                SessionDisconnect(this, new DisconnectEventArgs(sb._session.Id));
             }
 
-            Disconnect(sb._qs.Id);
+            Disconnect(sb._session.Id);
         }
 
         private void StartThreads(streamBundle sb)
@@ -460,15 +460,15 @@ namespace Intel.STC.Net
 
                     // Marshal the header struct into a byte array.
                     int nHeaderSize = Marshal.SizeOf(hdr);
-                    byte[] bytesZ = new byte[nHeaderSize];
+                    byte[] headerBytes = new byte[nHeaderSize];
                     IntPtr ptr = Marshal.AllocHGlobal(nHeaderSize);
                     Marshal.StructureToPtr(hdr, ptr, true);
-                    Marshal.Copy(ptr, bytesZ, 0, nHeaderSize);
+                    Marshal.Copy(ptr, headerBytes, 0, nHeaderSize);
                     Marshal.FreeHGlobal(ptr);
 
                     try
                     {
-                        sb._stream.Write(bytesZ, Marshal.SizeOf(hdr));
+                        sb._stream.Write(headerBytes, Marshal.SizeOf(hdr));
                         int nTotalBytes = bytes.GetLength(0);
                         sb._stream.Write(bytes, nTotalBytes);
                     }
@@ -496,10 +496,10 @@ namespace Intel.STC.Net
 
             if (SessionDisconnect != null)
             {
-                SessionDisconnect(this, new DisconnectEventArgs(sb._qs.Id));
+                SessionDisconnect(this, new DisconnectEventArgs(sb._session.Id));
             }
 
-            Disconnect(sb._qs.Id);
+            Disconnect(sb._session.Id);
         }
     }
 }
