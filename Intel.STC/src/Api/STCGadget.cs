@@ -187,15 +187,15 @@ namespace Intel.STC.Api
 				{
                                         if (sender is MyProcess)
                                         {
-						MyProcess g = sender as MyProcess;
+						MyProcess process = sender as MyProcess;
 
-                                                outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Firing process has exited for gadget with ID {0}. : Session {1}", g.originalInviteGadgetId.ToString(), (null == g.originalInviteSession) ? "is null" : g.originalInviteSession.Id.ToString()));
+                                                outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Firing process has exited for gadget with ID {0}. : Session {1}", process.originalInviteGadgetId.ToString(), (null == process.originalInviteSession) ? "is null" : process.originalInviteSession.Id.ToString()));
 						
 						ProcessDoneEvent(sender, new ProcessDoneEventArgs(
 							this, 
-							g.originalInviteGadgetId,
-							g.originalInviteSession, 
-							(sender as Process).ExitCode));
+							process.originalInviteGadgetId,
+							process.originalInviteSession, 
+							process.ExitCode));
 					}
 				}
 			}
@@ -239,26 +239,26 @@ namespace Intel.STC.Api
 		/// </summary>
 		public static void Start()
 		{
-			if (null == _qr)
+			if (null == _registrar)
 			{
-				_qr = new BrideNo.STCRegistrar();
+				_registrar = new BrideNo.STCRegistrar();
 			}
 		}
 
 		public static void Stop()
 		{
-			if (null != _qr)
+			if (null != _registrar)
 			{
 				// After this, GetManifestBySession returns false until Start runs again.
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(_qr);
-				_qr = null;
+				System.Runtime.InteropServices.Marshal.ReleaseComObject(_registrar);
+				_registrar = null;
 			}
 		}
 
-		static BrideNo.STCRegistrar _qr = null;
+		static BrideNo.STCRegistrar _registrar = null;
 		static BrideNo.STCRegistrar GetSTCRegistrar()
 		{
-                        return _qr; // _qr is the single instance of the STCRegistrar. If it's null, business logic is wrong somewhere
+                        return _registrar; // _registrar is the single instance of the STCRegistrar. If it's null, business logic is wrong somewhere
 		}
 
 		bool LoadXML()
@@ -678,9 +678,9 @@ namespace Intel.STC.Api
 		}
 
                 // launch the gadget
-		public void Launch(STCSession qs, string extraParams)
+		public void Launch(STCSession session, string extraParams)
 		{
-                        outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Attempting to launch gadget '{0}' with ID {1}. : Session {2} : Extra parameters = {3}", Name, Id.ToString(), (null == qs) ? "is null" : qs.Id.ToString(), extraParams));
+                        outputDebugToAgent(STCLoggingLevel.LogLevel_Verbose, String.Format("Attempting to launch gadget '{0}' with ID {1}. : Session {2} : Extra parameters = {3}", Name, Id.ToString(), (null == session) ? "is null" : session.Id.ToString(), extraParams));
 
 			if (_filename.Length == 0)return;
 
@@ -691,17 +691,17 @@ namespace Intel.STC.Api
 			{
                                 // sets arguments for local gadget
 				string parms = "";
-				if (null != qs && qs.Id != Guid.Empty)
+				if (null != session && session.Id != Guid.Empty)
 				{
 					parms = _serverArgs;
-					parms = parms.Replace("%1", qs.Id.ToString("B"));
+					parms = parms.Replace("%1", session.Id.ToString("B"));
 					// The doubled trailing backslash is written back into the session's user
 					// object, not into a local copy.
-					if (qs.User.Name.EndsWith("\\"))qs.User.Name += "\\";
-					parms = parms.Replace("%2", qs.User.Name);
+					if (session.User.Name.EndsWith("\\"))session.User.Name += "\\";
+					parms = parms.Replace("%2", session.User.Name);
 					parms += " ";
 				}
-				else if (null == qs)
+				else if (null == session)
 				{
                                     if (null != _STCLaunchArgs)
                                     {
@@ -719,7 +719,7 @@ namespace Intel.STC.Api
 					parms += extraParams;
 				}
 
-				outputDebugToAgent(STCLoggingLevel.LogLevel_Debug, String.Format("Launching gadget '{0}' with ID {1}. : Session {2} : Pathname = {3}", Name, Id.ToString(), (null == qs) ? "is null" : qs.Id.ToString(), pathname));
+				outputDebugToAgent(STCLoggingLevel.LogLevel_Debug, String.Format("Launching gadget '{0}' with ID {1}. : Session {2} : Pathname = {3}", Name, Id.ToString(), (null == session) ? "is null" : session.Id.ToString(), pathname));
 
                                 // builds the process which will launch the gadget
 				ProcessStartInfo info = new ProcessStartInfo(pathname, parms);
@@ -761,7 +761,7 @@ namespace Intel.STC.Api
 					// originalInviteGadget is left unset; the exit handler reports this gadget
 					// itself instead.
 					p.originalInviteGadgetId = inviteGuidObject;
-					p.originalInviteSession = qs;
+					p.originalInviteSession = session;
 
 					// wait exit event
 					p.EnableRaisingEvents = true;
