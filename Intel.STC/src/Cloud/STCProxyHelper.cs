@@ -9,25 +9,25 @@ namespace Intel.STC.Cloud
     {
         public static XmlDocument queryProxyForSTC(string serverHostName)
         {
-            string temp = serverHostName;
+            string address = serverHostName;
             if (!(string.IsNullOrEmpty(serverHostName)))
             {
-                if (!temp.StartsWith("http", StringComparison.Ordinal))
+                if (!address.StartsWith("http", StringComparison.Ordinal))
                 {
-                    temp = "https://" + temp;
+                    address = "https://" + address;
                 }
             }
             else
             {
                 // Null or empty input falls back to this default address.
-                temp = "https://api.cloud.example";
+                address = "https://api.cloud.example";
             }
 
-            return queryProxyForSTC(new Uri(temp));
+            return queryProxyForSTC(new Uri(address));
         }
         public static XmlDocument queryProxyForSTC(Uri serverAddress)
         {
-            XmlDocument xdq = new XmlDocument();
+            XmlDocument doc = new XmlDocument();
             IWebProxy webProxy = WebRequest.GetSystemWebProxy();
             Uri proxyURI = webProxy.GetProxy(serverAddress);
             string proxyName, proxyPort, proxyHost;
@@ -49,7 +49,7 @@ namespace Intel.STC.Cloud
                     proxyHost = proxyURI.ToString();
                     proxyPort = "";
                 }
-                XmlElement proxyNode = xdq.CreateElement("proxy");
+                XmlElement proxyNode = doc.CreateElement("proxy");
                 proxyNode.SetAttribute("URI", proxyName);
                 proxyNode.SetAttribute("host", proxyHost);
                 proxyNode.SetAttribute("port", proxyPort);
@@ -57,9 +57,9 @@ namespace Intel.STC.Cloud
                 proxyNode.SetAttribute("userName", "");
                 proxyNode.SetAttribute("domain", "");
                 proxyNode.SetAttribute("password", "");
-                xdq.AppendChild(proxyNode);
+                doc.AppendChild(proxyNode);
             }
-            return xdq;
+            return doc;
         }
     
     }
