@@ -40,10 +40,10 @@ namespace Intel.STC.Cloud
                     // A missing result attribute leaves StatusCode as StcStatusUnknown.
                     if (!String.IsNullOrEmpty(authResultStr))
                     {
-                        string errorCode;
+                        string section;
                         int stcErr;
 
-                        STCErrorParser.splitError(authResultStr, out errorCode,
+                        STCErrorParser.splitError(authResultStr, out section,
                                                  out stcErr);
                         // Only a parsed error of 0 counts as success; any other value is an
                         // authorization failure.
