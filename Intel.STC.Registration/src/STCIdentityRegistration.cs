@@ -116,10 +116,10 @@ namespace Intel.STC.Registration
 
             try
             {
-                ImageConverter t = new ImageConverter();
+                ImageConverter converter = new ImageConverter();
                 // When the service has no avatar, the converter receives null and either returns
                 // null or throws; both end as a null Image, so callers must check for null.
-                image = t.ConvertFrom(GetAvatarAsByteArray()) as Image;
+                image = converter.ConvertFrom(GetAvatarAsByteArray()) as Image;
             }
             catch (Exception)
             {
