@@ -21,19 +21,19 @@ namespace BrisaTec
         /// </summary>
         public int m_dwCookie;
 
-        public void ScreenNameChanged(string a)
+        public void ScreenNameChanged(string newName)
         {
             if ((m_ScreenNameChangedDelegate != null))
             {
-                m_ScreenNameChangedDelegate(a);
+                m_ScreenNameChangedDelegate(newName);
             }
         }
 
-        public void DeviceNameChanged(string a)
+        public void DeviceNameChanged(string newName)
         {
             if ((m_DeviceNameChangedDelegate != null))
             {
-                m_DeviceNameChangedDelegate(a);
+                m_DeviceNameChangedDelegate(newName);
             }
         }
 
@@ -48,11 +48,11 @@ namespace BrisaTec
         /// <summary>
         /// The int is passed through unchanged as the shutdown time in milliseconds.
         /// </summary>
-        public void ShuttingDown(int a)
+        public void ShuttingDown(int timeInMilliseconds)
         {
             if ((m_ShuttingDownDelegate != null))
             {
-                m_ShuttingDownDelegate(a);
+                m_ShuttingDownDelegate(timeInMilliseconds);
             }
         }
 
