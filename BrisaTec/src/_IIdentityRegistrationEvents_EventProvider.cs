@@ -37,7 +37,7 @@ namespace BrisaTec
             // The interface ID of the event interface, passed to FindConnectionPoint.
             Guid tmp_guid = new Guid(0xe0374b77, 0x70d3, 0x48f6, 0xa6, 0xf3, 0x1c, 0xc, 0xa1, 0x3e, 0xb4, 0x4d);
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out tmp);
-            m_ConnectionPoint = (IConnectionPoint)tmp;
+            m_ConnectionPoint = tmp;
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -63,7 +63,7 @@ namespace BrisaTec
 
                 // call the container to hookup the 
                 // sink with the Co-Class's connection point
-                m_ConnectionPoint.Advise((object)tmp, out tmp_int);
+                m_ConnectionPoint.Advise(tmp, out tmp_int);
 
                 // store values
                 tmp.m_dwCookie = tmp_int;
@@ -147,7 +147,7 @@ namespace BrisaTec
 
                 // call the container to hookup the 
                 // sink with the Co-Class's connection point
-                m_ConnectionPoint.Advise((object)tmp, out tmp_int);
+                m_ConnectionPoint.Advise(tmp, out tmp_int);
 
                 // store values
                 tmp.m_dwCookie = tmp_int;
@@ -217,7 +217,7 @@ namespace BrisaTec
 
                 // call the container to hookup the 
                 // sink with the Co-Class's connection point
-                m_ConnectionPoint.Advise((object)tmp, out tmp_int);
+                m_ConnectionPoint.Advise(tmp, out tmp_int);
 
                 // store values
                 tmp.m_dwCookie = tmp_int;
@@ -287,7 +287,7 @@ namespace BrisaTec
 
                 // call the container to hookup the 
                 // sink with the Co-Class's connection point
-                m_ConnectionPoint.Advise((object)tmp, out tmp_int);
+                m_ConnectionPoint.Advise(tmp, out tmp_int);
 
                 // store values
                 tmp.m_dwCookie = tmp_int;
