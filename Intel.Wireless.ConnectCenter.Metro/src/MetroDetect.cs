@@ -126,8 +126,8 @@ namespace Intel.Wireless.ConnectCenter.Metro
 
             // Creates the shell's app visibility object by CLSID; on systems without it,
             // activation throws rather than returning false.
-            Type t = Type.GetTypeFromCLSID(new Guid("7E5FE3D9-985F-4908-91F9-EE19F9FD1514"));
-            appVisibility = (IAppVisibility)Activator.CreateInstance(t);
+            Type appVisibilityType = Type.GetTypeFromCLSID(new Guid("7E5FE3D9-985F-4908-91F9-EE19F9FD1514"));
+            appVisibility = (IAppVisibility)Activator.CreateInstance(appVisibilityType);
             // Any HRESULT other than S_OK leaves the result false, so failure counts as not
             // visible.
             if (MetroDetect.HRESULT.S_OK == appVisibility.IsLauncherVisible(out bMetroVisible))
