@@ -32,22 +32,22 @@ namespace ShareLinkService
             ManagementObjectSearcher st = new ManagementObjectSearcher("select * from  Win32_Processor");
             ManagementObject mo = new ManagementObject("Win32_Processor.DeviceID='CPU0'");
 
-            string mom = "";
+            string baseBoardSerial = "";
 
-            ManagementScope cope = new ManagementScope("\\\\" + System.Environment.MachineName + "\\root\\cimv2");
+            ManagementScope scope = new ManagementScope("\\\\" + System.Environment.MachineName + "\\root\\cimv2");
             // Connects explicitly to the local machine's root\cimv2 namespace before reading the
             // baseboard object.
-            cope.Connect();
-            ManagementObject wmiClass = new ManagementObject(cope, new ManagementPath("Win32_BaseBoard.Tag=\"Base Board\""), new ObjectGetOptions());
+            scope.Connect();
+            ManagementObject wmiClass = new ManagementObject(scope, new ManagementPath("Win32_BaseBoard.Tag=\"Base Board\""), new ObjectGetOptions());
             foreach (PropertyData propertyData in wmiClass.Properties)
             {
                 if (propertyData.Name == "SerialNumber")
                 {
-                    mom = Convert.ToString(propertyData.Value);
+                    baseBoardSerial = Convert.ToString(propertyData.Value);
                 }
             }
 
-            return mom + mo.GetPropertyValue("ProcessorID").ToString();
+            return baseBoardSerial + mo.GetPropertyValue("ProcessorID").ToString();
         }
 
         /// <summary>
@@ -56,9 +56,9 @@ namespace ShareLinkService
         /// <returns></returns>
         public static string GetProductName()
         {
-            System.Reflection.Assembly executingAssemb10ly;
-            executingAssemb10ly = System.Reflection.Assembly.GetExecutingAssembly();
-            System.Diagnostics.FileVersionInfo AssemblyInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(executingAssemb10ly.Location);
+            System.Reflection.Assembly executingAssembly;
+            executingAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+            System.Diagnostics.FileVersionInfo AssemblyInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(executingAssembly.Location);
 
             return AssemblyInfo.ProductVersion;
         }
@@ -71,12 +71,12 @@ namespace ShareLinkService
         {
 
 
-            CultureInfo ciLina = CultureInfo.InstalledUICulture;
-            Console.WriteLine("Installed Language Info:{0}", ciLina.Name);
+            CultureInfo culture = CultureInfo.InstalledUICulture;
+            Console.WriteLine("Installed Language Info:{0}", culture.Name);
 
 
-            ciLina = CultureInfo.CurrentCulture;
-            Console.WriteLine("Current Language Info: {0}", ciLina.Name);
+            culture = CultureInfo.CurrentCulture;
+            Console.WriteLine("Current Language Info: {0}", culture.Name);
 
             // Lowercased UI culture name, e.g. "en-US" becomes "en-us". The two console lines
             // above only log and do not affect the result.
