@@ -261,10 +261,10 @@ namespace ShareLinkService
                         File.Copy(GA_TEMP_FILE_PATH, GA_QUEUED_FILE_PATH, true);
                         File.Delete(GA_TEMP_FILE_PATH);
 
-                        long fileLength2 = new FileInfo(GA_QUEUED_FILE_PATH).Length;
+                        long trimmedFileLength = new FileInfo(GA_QUEUED_FILE_PATH).Length;
                         // If the entries kept after trimming still exceed 5,242,880 bytes, the whole
                         // queue is discarded, including entries that must not be trimmed.
-                        if (fileLength2 > MAX_QUEUE_FILE_SIZE)
+                        if (trimmedFileLength > MAX_QUEUE_FILE_SIZE)
                         {
                             Trace.WriteLine("Queued file size still over than " + MAX_QUEUE_FILE_SIZE + "KB, delete this file");
                             File.Delete(GA_QUEUED_FILE_PATH);
@@ -338,15 +338,15 @@ namespace ShareLinkService
         /// </summary>
         private Dictionary<string, string> parseMessage(string message)
         {
-            char[] char1 = { '\t' };
-            string[] messageArr = message.Split(char1);
+            char[] fieldSeparator = { '\t' };
+            string[] messageArr = message.Split(fieldSeparator);
 
             Dictionary<string, string> param = new Dictionary<string, string>();
-            char[] char2 = { ':' };
+            char[] keyValueSeparator = { ':' };
             for (int i = 0; i < messageArr.Length; i++)
             {
-                string[] tempArr = messageArr[i].Split(char2, 2);
-                param.Add(tempArr[0], tempArr[1]);
+                string[] keyAndValue = messageArr[i].Split(keyValueSeparator, 2);
+                param.Add(keyAndValue[0], keyAndValue[1]);
             }
 
             return param;
