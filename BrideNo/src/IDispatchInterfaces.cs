@@ -91,12 +91,12 @@ namespace BrideNo
     };
 
     // Interface BrideNo._ISTCStreamQoSEvents
-    [ComImport, Guid("46718AEF-F518-4956-AD9E-E4C89EAB098D"), InterfaceType((short)2), TypeLibType((short)0x1000)]
+    [ComImport, Guid("46718AEF-F518-4956-AD9E-E4C89EAB098D"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ISTCStreamQoSEvents
     {
         /// <summary>
-        /// InterfaceType 2 makes this a dispatch-only source interface, so the component calls it
-        /// through IDispatch::Invoke by DispId; renumbering a DispId breaks event delivery.
+        /// InterfaceIsIDispatch makes this a dispatch-only source interface, so the component
+        /// calls it through IDispatch::Invoke by DispId; renumbering a DispId breaks event delivery.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
         void QualityException([In] StreamQoSException_t exceptionType, [In, MarshalAs(UnmanagedType.Struct)] object parameters);
@@ -128,7 +128,7 @@ namespace BrideNo
     public delegate void _ISTCStreamEvents_WriteReadyEventHandler();
 
     // Interface BrideNo._ISTCWiFiDirectInteropEvents
-    [ComImport, InterfaceType((short)2), Guid("00F2BB76-603E-448D-8FDC-D09AC5DD9960"), TypeLibType((short)0x1000)]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00F2BB76-603E-448D-8FDC-D09AC5DD9960"), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ISTCWiFiDirectInteropEvents
     {
         /// <summary>
@@ -153,7 +153,7 @@ namespace BrideNo
     public delegate void _ISTCWiFiDirectInteropEvents_QueryConnectionProcessingCompleteEventHandler([In] uint queryHandle, [In] ConnectionProcessingResult_t result);
 
     // Interface BrideNo._ISTCInviteEvents
-    [ComImport, InterfaceType((short)2), TypeLibType((short)0x1000), Guid("A359371B-C74B-4BE9-A999-E042BECE980A")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable), Guid("A359371B-C74B-4BE9-A999-E042BECE980A")]
     public interface _ISTCInviteEvents
     {
         /// <summary>
@@ -172,7 +172,7 @@ namespace BrideNo
     public delegate void _ISTCServiceEvents_StateChangedEventHandler([In] ServiceState_t priorState, [In] ServiceState_t newState);
 
     // Interface BrideNo._ISTCServiceEvents
-    [ComImport, Guid("9E0D2EB8-9805-4E43-A180-C05995CFBF97"), InterfaceType((short)2), TypeLibType((short)0x1000)]
+    [ComImport, Guid("9E0D2EB8-9805-4E43-A180-C05995CFBF97"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _ISTCServiceEvents
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
@@ -185,7 +185,7 @@ namespace BrideNo
     }
 
     // Interface BrideNo._ISTCStreamEvents
-    [ComImport, TypeLibType((short)0x1000), InterfaceType((short)2), Guid("E35099C6-13D7-4A5C-8582-257F7FE2ADA9")]
+    [ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("E35099C6-13D7-4A5C-8582-257F7FE2ADA9")]
     public interface _ISTCStreamEvents
     {
         /// <summary>

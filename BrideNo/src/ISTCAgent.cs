@@ -8,7 +8,7 @@ namespace BrideNo {
     /// </summary>
     [ComImport]
     [Guid("041F25CB-0464-4CBB-B584-2EF6F8D0BFFD")]
-    [TypeLibType(4288)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface ISTCAgent {
         
         /// <summary>

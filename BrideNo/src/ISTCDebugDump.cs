@@ -7,7 +7,7 @@ namespace BrideNo {
     /// </summary>
     [ComImport]
     [Guid("7A8BA51A-F846-4683-B59F-F1275629015C")]
-    [TypeLibType(4288)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface ISTCDebugDump {
         
         [DispId(1)]

@@ -7,7 +7,7 @@ namespace BrideNo {
     /// </summary>
     [ComImport]
     [Guid("40ABB812-AC26-4A05-B828-22FD2C89ECDF")]
-    [TypeLibType(4288)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface ISTCGadget2 {
         
         /// <summary>

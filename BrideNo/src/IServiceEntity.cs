@@ -9,7 +9,7 @@ namespace BrideNo
     /// <summary>
     ///  Interface IServiceEntity
     /// </summary>
-    [TypeLibType(4288)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     [Guid("50CD8D5F-804C-4ECB-8524-569BA3CDAAA0")]
     [ComImport]
     public interface IServiceEntity

@@ -13,7 +13,7 @@ namespace BrideNo
     [Guid("2B7F43BA-6457-4463-9D27-F90B2345E7FB")]
     [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeLibType(128)]
+    [TypeLibType(TypeLibTypeFlags.FNonExtensible)]
     public interface IServiceEntityEnum : stdole.IEnumVARIANT
     {
 

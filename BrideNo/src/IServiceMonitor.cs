@@ -11,7 +11,7 @@ namespace BrideNo
     /// </summary>
     [Guid("8016A3E6-D9C5-4A60-BEFC-08CC653CCC9F")]
     [ComImport]
-    [TypeLibType(4288)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDual)]
     public interface IServiceMonitor
     {
 

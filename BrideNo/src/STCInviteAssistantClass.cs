@@ -14,8 +14,8 @@ namespace BrideNo
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(BrideNo._ISTCInviteAssistEvents))]
     [System.Runtime.InteropServices.Guid("9F7C8608-2D5D-4430-AFB7-6E6033E97BF3")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(2)))]
-    [System.Runtime.InteropServices.ClassInterface(((short)(0)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class STCInviteAssistantClass : ISTCInviteAssistant, STCInviteAssistant, _ISTCInviteAssistEvents_Event
     {
         /// <summary>

@@ -14,8 +14,8 @@ namespace BrideNo
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(BrideNo._ISTCInviteEvents))]
     [System.Runtime.InteropServices.Guid("94434C82-087A-4AC7-A713-3C4577EB63B9")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(2)))]
-    [System.Runtime.InteropServices.ClassInterface(((short)(0)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class STCInviteClass : ISTCInvite, STCInvite, _ISTCInviteEvents_Event, IObjectSafety
     {
         /// <summary>

@@ -11,8 +11,8 @@ namespace BrideNo
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(BrideNo._ISTCSubscriptionEvents))]
     [System.Runtime.InteropServices.Guid("3ECFF935-40C4-4DDF-97CC-05FC28DEF1C1")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(2)))]
-    [System.Runtime.InteropServices.ClassInterface(((short)(0)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class STCPublicationClass : ISTCPublication, STCPublication, _ISTCSubscriptionEvents_Event, IObjectSafety
     {
         /// <summary>

@@ -11,8 +11,8 @@ namespace BrideNo
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(BrideNo._ISTCRosterEvents))]
     [System.Runtime.InteropServices.Guid("2D30A045-D686-4D49-9D58-096D356D8007")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(2)))]
-    [System.Runtime.InteropServices.ClassInterface(((short)(0)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class STCRosterClass : ISTCRoster, STCRoster, _ISTCRosterEvents_Event, IObjectSafety
     {
         /// <summary>

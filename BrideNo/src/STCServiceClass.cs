@@ -14,8 +14,8 @@ namespace BrideNo
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.ComSourceInterfaces(typeof(BrideNo._ISTCServiceEvents))]
     [System.Runtime.InteropServices.Guid("1F8E0547-3976-4AAF-B459-6D663C643C9A")]
-    [System.Runtime.InteropServices.TypeLibType(((short)(2)))]
-    [System.Runtime.InteropServices.ClassInterface(((short)(0)))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate)]
+    [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
     public class STCServiceClass : ISTCService, STCService, _ISTCServiceEvents_Event, IObjectSafety
     {
         /// <summary>
