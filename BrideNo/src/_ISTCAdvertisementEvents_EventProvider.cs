@@ -26,7 +26,7 @@ namespace BrideNo
 			// share.
 			Guid tmpguid = new Guid(0x962FA5BC, 0xDB04, 0x4C19, 0xAE, 0x11, 0xA4, 0x20, 0x47, 0xE1, 0x45, 0x12);
 			m_ConnectionPointContainer.FindConnectionPoint(ref tmpguid, out tmp);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 		#endregion

@@ -20,7 +20,7 @@ namespace BrideNo {
             IConnectionPoint pConnectionPoint = null;
             System.Guid tmpGuid = new System.Guid(new byte[] {225, 79, 104, 126, 206, 164, 10, 73, 157, 245, 157, 8, 180, 128, 151, 218});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out pConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

@@ -23,14 +23,13 @@ namespace BrideNo {
         
         // Private helper functions
         private void Init() {
-            IConnectionPointContainer tmpConnectionPointContainer = m_ConnectionPointContainer;
             IConnectionPoint tmpConnectionPoint = null;
             // Interface ID of the authentication event source interface requested from the
             // container.
             Guid tmpIID = new Guid(new byte[] {163, 184, 90, 40, 234, 183, 49, 75, 138, 247, 202, 83, 98, 13, 147, 95});
             // Throws if the container lacks this connection point. The field then stays null, and
             // the next add retries.
-            tmpConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
             m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -78,7 +77,7 @@ namespace BrideNo {
                             // Helpers added for the other three events have null here and are
                             // skipped.
                             if (((tmpSinkHelper.m_PairingRequestedDelegate != null) 
-                                        && tmpSinkHelper.m_PairingRequestedDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_PairingRequestedDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 // helperCount was read before RemoveAt, so 1 means no handler of
@@ -141,7 +140,7 @@ namespace BrideNo {
                         do {
                             _ISTCAuthenticationEvents_SinkHelper tmpSinkHelper = ((_ISTCAuthenticationEvents_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_PairingRequestCompleteDelegate != null) 
-                                        && tmpSinkHelper.m_PairingRequestCompleteDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_PairingRequestCompleteDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 if ((helperCount == 1)) {
@@ -200,7 +199,7 @@ namespace BrideNo {
                         do {
                             _ISTCAuthenticationEvents_SinkHelper tmpSinkHelper = ((_ISTCAuthenticationEvents_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_ExAuthenticationStateNotifyDelegate != null) 
-                                        && tmpSinkHelper.m_ExAuthenticationStateNotifyDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_ExAuthenticationStateNotifyDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 if ((helperCount == 1)) {
@@ -258,7 +257,7 @@ namespace BrideNo {
                         do {
                             _ISTCAuthenticationEvents_SinkHelper tmpSinkHelper = ((_ISTCAuthenticationEvents_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_IsSingletonPresentDelegate != null) 
-                                        && tmpSinkHelper.m_IsSingletonPresentDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_IsSingletonPresentDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 if ((helperCount == 1)) {

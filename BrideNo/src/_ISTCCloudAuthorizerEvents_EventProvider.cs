@@ -28,7 +28,7 @@ namespace BrideNo
 			// If FindConnectionPoint throws, neither field is assigned, so the next add calls Init
 			// again.
 			m_ConnectionPointContainer.FindConnectionPoint(ref tmpguid, out tmp);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			// The list is created only here, together with the connection point, so both fields
 			// are null or both are set.
 			m_aEventSinkHelpers = new ArrayList();

@@ -26,7 +26,7 @@ namespace BrideNo
 			// separate connection point from the other providers.
 			Guid tmpguid = new Guid(0x9DB7A87E, 0xAC80, 0x48DA, 0xA9, 0x6A, 0xC5, 0xD4, 0x94, 0x02, 0xAE, 0xC5);
 			m_ConnectionPointContainer.FindConnectionPoint(ref tmpguid, out tmp);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)tmp;
+			m_ConnectionPoint = tmp;
 			m_aEventSinkHelpers = new ArrayList();
 		}
 		#endregion

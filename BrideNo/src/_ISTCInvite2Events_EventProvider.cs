@@ -23,14 +23,13 @@ namespace BrideNo {
         
         // Private helper functions
         private void Init() {
-            IConnectionPointContainer tmpConnectionPointContainer = m_ConnectionPointContainer;
             IConnectionPoint tmpConnectionPoint = null;
             // Interface ID of the event source interface whose connection point this provider
             // attaches to.
             Guid tmpIID = new Guid(new byte[] {78, 128, 181, 147, 164, 38, 174, 75, 137, 47, 153, 113, 158, 6, 7, 229});
             // Throws if the container has no connection point for this interface.
             // m_ConnectionPoint then stays null, so the next add tries again.
-            tmpConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
             m_ConnectionPoint = tmpConnectionPoint;
             // Created only after the connection point is found, so both fields become non-null
             // together.
@@ -87,7 +86,7 @@ namespace BrideNo {
                             // the same method and instance matches. Helpers added for the other
                             // events have null here and are skipped.
                             if (((tmpSinkHelper.m_InviteRenegotiateRequestedDelegate != null) 
-                                        && tmpSinkHelper.m_InviteRenegotiateRequestedDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_InviteRenegotiateRequestedDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 // helperCount was read before RemoveAt, so 1 means the list is now
@@ -152,7 +151,7 @@ namespace BrideNo {
                         do {
                             _ISTCInvite2Events_SinkHelper tmpSinkHelper = ((_ISTCInvite2Events_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_InviteStatusUpdateDelegate != null) 
-                                        && tmpSinkHelper.m_InviteStatusUpdateDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_InviteStatusUpdateDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 if ((helperCount == 1)) {
@@ -210,7 +209,7 @@ namespace BrideNo {
                         do {
                             _ISTCInvite2Events_SinkHelper tmpSinkHelper = ((_ISTCInvite2Events_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_InviteCompleteDelegate != null) 
-                                        && tmpSinkHelper.m_InviteCompleteDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_InviteCompleteDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 if ((helperCount == 1)) {

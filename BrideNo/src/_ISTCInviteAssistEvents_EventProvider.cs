@@ -20,7 +20,7 @@ namespace BrideNo {
             IConnectionPoint pConnectionPoint = null;
             System.Guid tmpGuid = new System.Guid(new byte[] {255, 191, 223, 236, 70, 92, 231, 75, 149, 99, 44, 223, 95, 78, 157, 74});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out pConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

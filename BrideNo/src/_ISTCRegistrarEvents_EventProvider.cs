@@ -19,11 +19,10 @@ namespace BrideNo {
         
         // Private helper functions
         private void Init() {
-            IConnectionPointContainer tmpConnectionPointContainer = m_ConnectionPointContainer;
             IConnectionPoint tmpConnectionPoint = null;
             // Interface ID of the registrar event source interface requested from the container.
             Guid tmpIID = new Guid(new byte[] {237, 199, 118, 86, 38, 114, 202, 71, 151, 145, 106, 53, 220, 80, 45, 160});
-            tmpConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
             m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -68,7 +67,7 @@ namespace BrideNo {
                         do {
                             _ISTCRegistrarEvents_SinkHelper tmpSinkHelper = ((_ISTCRegistrarEvents_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_ManifestReceivedDelegate != null) 
-                                        && tmpSinkHelper.m_ManifestReceivedDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_ManifestReceivedDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 // helperCount predates RemoveAt, so 1 means the list is now empty.

@@ -20,7 +20,7 @@ namespace BrideNo {
             IConnectionPoint pConnectionPoint = null;
             System.Guid tmpGuid = new System.Guid(new byte[] {239, 138, 113, 70, 24, 245, 86, 73, 173, 158, 228, 200, 158, 171, 9, 141});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out pConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

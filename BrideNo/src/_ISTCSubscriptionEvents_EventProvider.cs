@@ -19,11 +19,10 @@ namespace BrideNo {
         
         // Private helper functions
         private void Init() {
-            IConnectionPointContainer tmpConnectionPointContainer = m_ConnectionPointContainer;
             IConnectionPoint tmpConnectionPoint = null;
             // Interface ID of the subscription event source interface looked up on the container.
             Guid tmpIID = new Guid(new byte[] {127, 146, 13, 236, 133, 71, 198, 64, 183, 126, 194, 210, 209, 154, 138, 240});
-            tmpConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
             m_ConnectionPoint = tmpConnectionPoint;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
@@ -66,7 +65,7 @@ namespace BrideNo {
                         do {
                             _ISTCSubscriptionEvents_SinkHelper tmpSinkHelper = ((_ISTCSubscriptionEvents_SinkHelper)(m_aEventSinkHelpers[index]));
                             if (((tmpSinkHelper.m_SubscriptionUpdateDelegate != null) 
-                                        && tmpSinkHelper.m_SubscriptionUpdateDelegate.Equals(((object)(theDelegate))))) {
+                                        && tmpSinkHelper.m_SubscriptionUpdateDelegate.Equals(theDelegate))) {
                                 m_aEventSinkHelpers.RemoveAt(index);
                                 m_ConnectionPoint.Unadvise(tmpSinkHelper.m_dwCookie);
                                 // Count was taken before RemoveAt, so 1 means the last sink is

@@ -20,7 +20,7 @@ namespace BrideNo {
             IConnectionPoint pConnectionPoint = null;
             System.Guid tmpGuid = new System.Guid(new byte[] {251, 195, 21, 15, 7, 211, 114, 75, 133, 133, 251, 74, 218, 27, 64, 39});
             this.m_ConnectionPointContainer.FindConnectionPoint(ref tmpGuid, out pConnectionPoint);
-            this.m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pConnectionPoint));
+            this.m_ConnectionPoint = pConnectionPoint;
             this.m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
