@@ -31,29 +31,29 @@ namespace BrideNo
         /// The array and object arguments are handed to the delegate as received, with no copy or
         /// check.
         /// </summary>
-        public void PairingRequested(uint a, string b, string c, PairingRequestType_t[] d, string e, int f, string g, object h)
+        public void PairingRequested(uint pairingHandle, string remoteSessionGUID, string remoteUserName, PairingRequestType_t[] requestTypes, string requestMessage, int timeoutMS, string localeID, object extendedData)
         {
             // The delegate is read twice, so clearing it from another thread between the test and
             // the call can throw.
             if (this.m_PairingRequestedDelegate != null)
             {
-                this.m_PairingRequestedDelegate(a, b, c, d, e, f, g, h);
+                this.m_PairingRequestedDelegate(pairingHandle, remoteSessionGUID, remoteUserName, requestTypes, requestMessage, timeoutMS, localeID, extendedData);
             }
         }
 
-        public void PairingRequestComplete(uint a, string b, string c, PairingResult_t d, object e)
+        public void PairingRequestComplete(uint pairingHandle, string remoteSessionGUID, string remoteUserName, PairingResult_t result, object extendedData)
         {
             if (this.m_PairingRequestCompleteDelegate != null)
             {
-                this.m_PairingRequestCompleteDelegate(a, b, c, d, e);
+                this.m_PairingRequestCompleteDelegate(pairingHandle, remoteSessionGUID, remoteUserName, result, extendedData);
             }
         }
 
-        public void ExAuthenticationStateNotify(ExAuthenticationState_t a, string b, object c)
+        public void ExAuthenticationStateNotify(ExAuthenticationState_t state, string stateXML, object extendedData)
         {
             if (this.m_ExAuthenticationStateNotifyDelegate != null)
             {
-                this.m_ExAuthenticationStateNotifyDelegate(a, b, c);
+                this.m_ExAuthenticationStateNotifyDelegate(state, stateXML, extendedData);
             }
         }
 

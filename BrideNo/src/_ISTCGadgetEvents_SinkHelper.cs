@@ -27,42 +27,42 @@ namespace BrideNo
             this.m_CloudAuthorizationStatusEventDelegate = null;
         }
 
-        public void HandleInvitationRequest(uint a, string b, string c, string d, string e, uint f, string g)
+        public void HandleInvitationRequest(uint inviteHandle, string remoteSessionGUID, string appGuid, string protocolGuid, string remoteUserName, uint protocolRev, string nonce)
         {
             if (this.m_HandleInvitationRequestDelegate != null)
             {
-                this.m_HandleInvitationRequestDelegate(a, b, c, d, e, f, g);
+                this.m_HandleInvitationRequestDelegate(inviteHandle, remoteSessionGUID, appGuid, protocolGuid, remoteUserName, protocolRev, nonce);
             }
         }
 
         /// <summary>
         /// The stream argument goes to the handler unchanged.
         /// </summary>
-        public void InviteComplete(uint a, InviteStatus_t b, string c, STCStream d)
+        public void InviteComplete(uint inviteHandle, InviteStatus_t status, string remoteSessionGUID, STCStream stream)
         {
             // A missing handler drops the completion, so its stream argument reaches no code.
             if (this.m_InviteCompleteDelegate != null)
             {
-                this.m_InviteCompleteDelegate(a, b, c, d);
+                this.m_InviteCompleteDelegate(inviteHandle, status, remoteSessionGUID, stream);
             }
         }
 
         /// <summary>
         /// Repeated status values are forwarded each time; nothing here filters duplicates.
         /// </summary>
-        public void InviteStatusChange(uint a, InviteStatus_t b)
+        public void InviteStatusChange(uint inviteHandle, InviteStatus_t status)
         {
             if (this.m_InviteStatusChangeDelegate != null)
             {
-                this.m_InviteStatusChangeDelegate(a, b);
+                this.m_InviteStatusChangeDelegate(inviteHandle, status);
             }
         }
 
-        public void CloudAuthorizationStatusEvent(string a, STCCloudAuthorizationReason_t b)
+        public void CloudAuthorizationStatusEvent(string appTypeID, STCCloudAuthorizationReason_t reason)
         {
             if (this.m_CloudAuthorizationStatusEventDelegate != null)
             {
-                this.m_CloudAuthorizationStatusEventDelegate(a, b);
+                this.m_CloudAuthorizationStatusEventDelegate(appTypeID, reason);
             }
         }
     }

@@ -21,12 +21,12 @@ namespace BrideNo
             this.m_ManifestReceivedDelegate = null;
         }
 
-        public void ManifestReceived(string a, string b, string c)
+        public void ManifestReceived(string sessionGUID, string appGuid, string manifestXML)
         {
             // A null delegate means the manifest event is ignored.
             if (this.m_ManifestReceivedDelegate != null)
             {
-                this.m_ManifestReceivedDelegate(a, b, c);
+                this.m_ManifestReceivedDelegate(sessionGUID, appGuid, manifestXML);
             }
         }
     }

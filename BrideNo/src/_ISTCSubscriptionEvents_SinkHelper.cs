@@ -22,12 +22,12 @@ namespace BrideNo
             this.m_SubscriptionUpdateDelegate = null;
         }
 
-        public void SubscriptionUpdate(string a, string b)
+        public void SubscriptionUpdate(string nodeID, string data)
         {
             // With no handler attached the event is dropped silently.
             if (this.m_SubscriptionUpdateDelegate != null)
             {
-                this.m_SubscriptionUpdateDelegate(a, b);
+                this.m_SubscriptionUpdateDelegate(nodeID, data);
             }
         }
     }
