@@ -41,11 +41,11 @@ namespace BrideNo
             }
         }
         
-        public void AuthorizationUpdate(string id, uint status)
+        public void AuthorizationUpdate(string authJobResultXML, uint authJobID)
         {
             if ((this.m_AuthorizationUpdateDelegate != null))
             {
-                this.m_AuthorizationUpdateDelegate(id, status);
+                this.m_AuthorizationUpdateDelegate(authJobResultXML, authJobID);
                 return;
             }
         }

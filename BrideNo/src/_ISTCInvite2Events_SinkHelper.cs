@@ -17,11 +17,11 @@ namespace BrideNo
         
         public int m_dwCookie;
         
-        public void InviteRenegotiateRequested(uint inviteId, uint reason, string message)
+        public void InviteRenegotiateRequested(uint inviteId, uint requestHandle, string message)
         {
             if ((this.m_InviteRenegotiateRequestedDelegate != null))
             {
-                this.m_InviteRenegotiateRequestedDelegate(inviteId, reason, message);
+                this.m_InviteRenegotiateRequestedDelegate(inviteId, requestHandle, message);
                 return;
             }
         }

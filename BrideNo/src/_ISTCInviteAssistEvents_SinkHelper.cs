@@ -68,11 +68,11 @@ namespace BrideNo
             }
         }
 
-        public void RequestUserModeConfiguration(string sessionId, uint flags)
+        public void RequestUserModeConfiguration(string sessionId, uint requestID)
         {
             if (this.m_RequestUserModeConfigurationDelegate != null)
             {
-                this.m_RequestUserModeConfigurationDelegate(sessionId, flags);
+                this.m_RequestUserModeConfigurationDelegate(sessionId, requestID);
             }
         }
 

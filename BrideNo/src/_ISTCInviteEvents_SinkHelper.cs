@@ -21,11 +21,11 @@ namespace BrideNo
         /// The stream argument is passed through unchanged, so the handler decides what to do with
         /// it.
         /// </summary>
-        public void InviteComplete(uint inviteId, InviteStatus_t status, string text, STCStream stream)
+        public void InviteComplete(uint inviteId, InviteStatus_t status, string remoteSessionGUID, STCStream stream)
         {
             if (m_InviteCompleteDelegate != null)
             {
-                m_InviteCompleteDelegate(inviteId, status, text, stream);
+                m_InviteCompleteDelegate(inviteId, status, remoteSessionGUID, stream);
             }
         }
     };

@@ -14,24 +14,24 @@ namespace BrideNo
         /// Connection cookie for this sink; 0 means it is not yet registered with the event source.
         /// </summary>
         public int m_dwCookie;
-        public void ConnectionRetentionChanged(uint connectionId, BrideNo.ConnectionRetentionStatus_t status)
+        public void ConnectionRetentionChanged(uint requestHandle, BrideNo.ConnectionRetentionStatus_t status)
         {
             // A null delegate means nobody subscribed to retention changes, so the call returns
             // without doing anything.
             if (m_ConnectionRetentionChangedDelegate != null)
             {
-                m_ConnectionRetentionChangedDelegate(connectionId, status);
+                m_ConnectionRetentionChangedDelegate(requestHandle, status);
                 return;
             }
         }
 
-        public void QueryConnectionProcessingComplete(uint connectionId, BrideNo.ConnectionProcessingResult_t result)
+        public void QueryConnectionProcessingComplete(uint queryHandle, BrideNo.ConnectionProcessingResult_t result)
         {
             // A null delegate means nobody subscribed to processing results, so the call returns
             // without doing anything.
             if (m_QueryConnectionProcessingCompleteDelegate != null)
             {
-                m_QueryConnectionProcessingCompleteDelegate(connectionId, result);
+                m_QueryConnectionProcessingCompleteDelegate(queryHandle, result);
                 return;
             }
         }
