@@ -36,7 +36,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the Updated event.
 		/// </summary>
-		public void add_Updated(_ISTCAdvertisementEvents_UpdatedEventHandler progressDelegate)
+		public void add_Updated(_ISTCAdvertisementEvents_UpdatedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -54,7 +54,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_UpdatedDelegate = progressDelegate;
+				sinkHelper.m_UpdatedDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -70,7 +70,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the Updated event.
 		/// </summary>
-		public void remove_Updated(_ISTCAdvertisementEvents_UpdatedEventHandler progressDelegate)
+		public void remove_Updated(_ISTCAdvertisementEvents_UpdatedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -84,7 +84,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCAdvertisementEvents_SinkHelper sinkHelper = (_ISTCAdvertisementEvents_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_UpdatedDelegate != null) && (sinkHelper.m_UpdatedDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_UpdatedDelegate != null) && (sinkHelper.m_UpdatedDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -117,7 +117,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the Removed event.
 		/// </summary>
-		public void add_Removed(_ISTCAdvertisementEvents_RemovedEventHandler progressDelegate)
+		public void add_Removed(_ISTCAdvertisementEvents_RemovedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -135,7 +135,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_RemovedDelegate = progressDelegate;
+				sinkHelper.m_RemovedDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -151,7 +151,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the Removed event.
 		/// </summary>
-		public void remove_Removed(_ISTCAdvertisementEvents_RemovedEventHandler progressDelegate)
+		public void remove_Removed(_ISTCAdvertisementEvents_RemovedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -163,7 +163,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCAdvertisementEvents_SinkHelper sinkHelper = (_ISTCAdvertisementEvents_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_RemovedDelegate != null) && (sinkHelper.m_RemovedDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_RemovedDelegate != null) && (sinkHelper.m_RemovedDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);

@@ -40,7 +40,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the CloudURLUpdate event.
 		/// </summary>
-		public void add_CloudURLUpdate(_ISTCCloudAuthorizerEvents_CloudURLUpdateEventHandler progressDelegate)
+		public void add_CloudURLUpdate(_ISTCCloudAuthorizerEvents_CloudURLUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -60,7 +60,7 @@ namespace BrideNo
 				// list, and the finally still releases the lock.
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_CloudURLUpdateDelegate = progressDelegate;
+				sinkHelper.m_CloudURLUpdateDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -76,7 +76,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the CloudURLUpdate event.
 		/// </summary>
-		public void remove_CloudURLUpdate(_ISTCCloudAuthorizerEvents_CloudURLUpdateEventHandler progressDelegate)
+		public void remove_CloudURLUpdate(_ISTCCloudAuthorizerEvents_CloudURLUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -96,7 +96,7 @@ namespace BrideNo
 						// delegate for the same method and instance still matches. Only the first
 						// matching helper is removed per call. A handler that was never added
 						// leaves everything unchanged.
-						if ((sinkHelper.m_CloudURLUpdateDelegate != null) && (sinkHelper.m_CloudURLUpdateDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_CloudURLUpdateDelegate != null) && (sinkHelper.m_CloudURLUpdateDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							// The helper leaves the list before Unadvise. If Unadvise throws, the
@@ -133,7 +133,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the AuthorizationUpdate event.
 		/// </summary>
-		public void add_AuthorizationUpdate(_ISTCCloudAuthorizerEvents_AuthorizationUpdateEventHandler progressDelegate)
+		public void add_AuthorizationUpdate(_ISTCCloudAuthorizerEvents_AuthorizationUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -151,7 +151,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_AuthorizationUpdateDelegate = progressDelegate;
+				sinkHelper.m_AuthorizationUpdateDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -167,7 +167,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the AuthorizationUpdate event.
 		/// </summary>
-		public void remove_AuthorizationUpdate(_ISTCCloudAuthorizerEvents_AuthorizationUpdateEventHandler progressDelegate)
+		public void remove_AuthorizationUpdate(_ISTCCloudAuthorizerEvents_AuthorizationUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -179,7 +179,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCCloudAuthorizerEvents_SinkHelper sinkHelper = (_ISTCCloudAuthorizerEvents_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_AuthorizationUpdateDelegate != null) && (sinkHelper.m_AuthorizationUpdateDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_AuthorizationUpdateDelegate != null) && (sinkHelper.m_AuthorizationUpdateDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -210,7 +210,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the RegistrationStatusChanged event.
 		/// </summary>
-		public void add_RegistrationStatusChanged(_ISTCCloudAuthorizerEvents_RegistrationStatusChangedEventHandler progressDelegate)
+		public void add_RegistrationStatusChanged(_ISTCCloudAuthorizerEvents_RegistrationStatusChangedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -228,7 +228,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_RegistrationStatusChangedDelegate = progressDelegate;
+				sinkHelper.m_RegistrationStatusChangedDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -244,7 +244,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the RegistrationStatusChanged event.
 		/// </summary>
-		public void remove_RegistrationStatusChanged(_ISTCCloudAuthorizerEvents_RegistrationStatusChangedEventHandler progressDelegate)
+		public void remove_RegistrationStatusChanged(_ISTCCloudAuthorizerEvents_RegistrationStatusChangedEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -256,7 +256,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCCloudAuthorizerEvents_SinkHelper sinkHelper = (_ISTCCloudAuthorizerEvents_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_RegistrationStatusChangedDelegate != null) && (sinkHelper.m_RegistrationStatusChangedDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_RegistrationStatusChangedDelegate != null) && (sinkHelper.m_RegistrationStatusChangedDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);

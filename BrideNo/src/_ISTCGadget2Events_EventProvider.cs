@@ -36,7 +36,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the HandleInvitationRequest event.
 		/// </summary>
-		public void add_HandleInvitationRequest(_ISTCGadget2Events_HandleInvitationRequestEventHandler progressDelegate)
+		public void add_HandleInvitationRequest(_ISTCGadget2Events_HandleInvitationRequestEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -54,7 +54,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_HandleInvitationRequestDelegate = progressDelegate;
+				sinkHelper.m_HandleInvitationRequestDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -70,7 +70,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the HandleInvitationRequest event.
 		/// </summary>
-		public void remove_HandleInvitationRequest(_ISTCGadget2Events_HandleInvitationRequestEventHandler progressDelegate)
+		public void remove_HandleInvitationRequest(_ISTCGadget2Events_HandleInvitationRequestEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -84,7 +84,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCGadget2Events_SinkHelper sinkHelper = (_ISTCGadget2Events_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_HandleInvitationRequestDelegate != null) && (sinkHelper.m_HandleInvitationRequestDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_HandleInvitationRequestDelegate != null) && (sinkHelper.m_HandleInvitationRequestDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -116,7 +116,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the InviteStatusUpdate event.
 		/// </summary>
-		public void add_InviteStatusUpdate(_ISTCGadget2Events_InviteStatusUpdateEventHandler progressDelegate)
+		public void add_InviteStatusUpdate(_ISTCGadget2Events_InviteStatusUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -133,7 +133,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_InviteStatusUpdateDelegate = progressDelegate;
+				sinkHelper.m_InviteStatusUpdateDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -149,7 +149,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the InviteStatusUpdate event.
 		/// </summary>
-		public void remove_InviteStatusUpdate(_ISTCGadget2Events_InviteStatusUpdateEventHandler progressDelegate)
+		public void remove_InviteStatusUpdate(_ISTCGadget2Events_InviteStatusUpdateEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -161,7 +161,7 @@ namespace BrideNo
 					for (int index = 0; index < cnt; index++)
 					{
 						_ISTCGadget2Events_SinkHelper sinkHelper = (_ISTCGadget2Events_SinkHelper)m_aEventSinkHelpers[index];
-						if ((sinkHelper.m_InviteStatusUpdateDelegate != null) && (sinkHelper.m_InviteStatusUpdateDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_InviteStatusUpdateDelegate != null) && (sinkHelper.m_InviteStatusUpdateDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -191,7 +191,7 @@ namespace BrideNo
 		/// <summary>
 		/// Subscribes a handler to the InviteComplete event.
 		/// </summary>
-		public void add_InviteComplete(_ISTCGadget2Events_InviteCompleteEventHandler progressDelegate)
+		public void add_InviteComplete(_ISTCGadget2Events_InviteCompleteEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -209,7 +209,7 @@ namespace BrideNo
 				int tmp;
 				m_ConnectionPoint.Advise(sinkHelper, out tmp);
 				sinkHelper.m_dwCookie = tmp;
-				sinkHelper.m_InviteCompleteDelegate = progressDelegate;
+				sinkHelper.m_InviteCompleteDelegate = handler;
 				m_aEventSinkHelpers.Add(sinkHelper);
 			}
 			finally
@@ -225,7 +225,7 @@ namespace BrideNo
 		/// <summary>
 		/// Unsubscribes a handler from the InviteComplete event.
 		/// </summary>
-		public void remove_InviteComplete(_ISTCGadget2Events_InviteCompleteEventHandler progressDelegate)
+		public void remove_InviteComplete(_ISTCGadget2Events_InviteCompleteEventHandler handler)
 		{
 			//  Acquire lock on object to ensure thread synchronization.
 			Monitor.Enter(this);
@@ -239,7 +239,7 @@ namespace BrideNo
 						_ISTCGadget2Events_SinkHelper sinkHelper = (_ISTCGadget2Events_SinkHelper)m_aEventSinkHelpers[index];
 						// Matching uses Delegate.Equals, so an equal delegate built separately
 						// also removes a subscription.
-						if ((sinkHelper.m_InviteCompleteDelegate != null) && (sinkHelper.m_InviteCompleteDelegate.Equals(progressDelegate)))
+						if ((sinkHelper.m_InviteCompleteDelegate != null) && (sinkHelper.m_InviteCompleteDelegate.Equals(handler)))
 						{
 							m_aEventSinkHelpers.RemoveAt(index);
 							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
