@@ -68,11 +68,11 @@ namespace BrideNo
             }
         }
 
-        public void RequestUserModeConfiguration(string sessionId, uint flags)
+        public void RequestUserModeConfiguration(string sessionId, uint requestID)
         {
             if (this.m_RequestUserModeConfigurationDelegate != null)
             {
-                this.m_RequestUserModeConfigurationDelegate(sessionId, flags);
+                this.m_RequestUserModeConfigurationDelegate(sessionId, requestID);
             }
         }
 
@@ -102,68 +102,6 @@ namespace BrideNo
             this.m_ConnectionCompleteDelegate = null;
             this.m_RequestUserModeConfigurationDelegate = null;
             this.m_IsSingletonPresentDelegate = null;
-        }
-    }
-
-    [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
-    public sealed class _ISTCStreamQoSEvents_SinkHelper : _ISTCStreamQoSEvents
-    {
-        public _ISTCStreamQoSEvents_QualityExceptionEventHandler m_QualityExceptionDelegate;
-        public int m_dwCookie;
-
-        public void QualityException(StreamQoSException_t exception, object data)
-        {
-            if (this.m_QualityExceptionDelegate != null)
-            {
-                this.m_QualityExceptionDelegate(exception, data);
-            }
-        }
-
-        internal _ISTCStreamQoSEvents_SinkHelper()
-        {
-            this.m_dwCookie = 0;
-            this.m_QualityExceptionDelegate = null;
-        }
-    }
-
-    [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
-    public sealed class _IServiceMonitorEvents_SinkHelper : _IServiceMonitorEvents
-    {
-        public _IServiceMonitorEvents_PropertyUpdatedEventHandler m_PropertyUpdatedDelegate;
-        public _IServiceMonitorEvents_EntityUpdatedEventHandler m_EntityUpdatedDelegate;
-        public _IServiceMonitorEvents_ConsoleOutputEventHandler m_ConsoleOutputDelegate;
-        public int m_dwCookie;
-
-        public void PropertyUpdated(uint id, ServiceEntity entity, string propertyName, object value)
-        {
-            if (this.m_PropertyUpdatedDelegate != null)
-            {
-                this.m_PropertyUpdatedDelegate(id, entity, propertyName, value);
-            }
-        }
-
-        public void EntityUpdated(uint id, ServiceEntity parent, ServiceEntity entity, ServiceAction_t action)
-        {
-            if (this.m_EntityUpdatedDelegate != null)
-            {
-                this.m_EntityUpdatedDelegate(id, parent, entity, action);
-            }
-        }
-
-        public void ConsoleOutput(string source, int level, string text)
-        {
-            if (this.m_ConsoleOutputDelegate != null)
-            {
-                this.m_ConsoleOutputDelegate(source, level, text);
-            }
-        }
-
-        internal _IServiceMonitorEvents_SinkHelper()
-        {
-            this.m_dwCookie = 0;
-            this.m_PropertyUpdatedDelegate = null;
-            this.m_EntityUpdatedDelegate = null;
-            this.m_ConsoleOutputDelegate = null;
         }
     }
 }
