@@ -218,19 +218,19 @@ namespace Intel.Wireless.ConnectCenter.Common
 			// 100000 is a starting value larger than any real screen coordinate. If no other
 			// pop-up exists, the result is 0. For example, with right 1920 and the leftmost other
 			// pop-up at 1500, the result is 420.
-			double d = 100000;
-			Window wndP = null;
+			double minLeft = 100000;
+			Window leftMostToast = null;
 
 			foreach (Window objWindow in _toastList)
 			{
-				if (objWindow.Left < d && objWindow != toastToPosition)
+				if (objWindow.Left < minLeft && objWindow != toastToPosition)
 				{
-					d = objWindow.Left;
-					wndP = objWindow;
+					minLeft = objWindow.Left;
+					leftMostToast = objWindow;
 				}
 			}
-			if (wndP == null) return 0;
-			return (right - wndP.Left);
+			if (leftMostToast == null) return 0;
+			return (right - leftMostToast.Left);
 		}
 
 		//Uses the ToastManager's internal list of toasts to calculate a horizontal position that is right of all others.
@@ -239,18 +239,18 @@ namespace Intel.Wireless.ConnectCenter.Common
 			// Because the search starts at 0, pop-ups at Left 0 or less are never chosen. For
 			// example, Left 1500 and width 300 give 1500 + 300 - 75 = 1725.
 			double maxLeft = 0;
-			Window wndP = null;
+			Window rightMostToast = null;
 
 			foreach (Window objWindow in _toastList)
 			{
 				if (objWindow.Left > maxLeft && objWindow != toastToPosition)
 				{
 					maxLeft = objWindow.Left;
-					wndP = objWindow;
+					rightMostToast = objWindow;
 				}
 			}
-			if (wndP == null) return 0;
-			return (wndP.Left + wndP.ActualWidth - 75);
+			if (rightMostToast == null) return 0;
+			return (rightMostToast.Left + rightMostToast.ActualWidth - 75);
 		}
 
 		//Uses the ToastManager's internal list of toasts to calculate a vertical position that is above all others.
@@ -258,19 +258,19 @@ namespace Intel.Wireless.ConnectCenter.Common
 		{
 			// The same search runs vertically. For example, with bottom 1080 and the topmost other
 			// pop-up at 900, the result is 180.
-			double d = 100000;
-			Window wndP = null;
+			double minTop = 100000;
+			Window topMostToast = null;
 
 			foreach (Window objWindow in _toastList)
 			{
-				if (objWindow.Top < d && objWindow != toastToPosition)
+				if (objWindow.Top < minTop && objWindow != toastToPosition)
 				{
-					d = objWindow.Top;
-					wndP = objWindow;
+					minTop = objWindow.Top;
+					topMostToast = objWindow;
 				}
 			}
-			if (wndP == null) return 0;
-			return (bottom - wndP.Top);
+			if (topMostToast == null) return 0;
+			return (bottom - topMostToast.Top);
 		}
 
 		//Uses the ToastManager's internal list of toasts to calculate a vertical position that is below all others.
@@ -279,19 +279,19 @@ namespace Intel.Wireless.ConnectCenter.Common
 			// Pop-ups at Top 0 or less are ignored. For example, Top 900 and height 120 give 900 +
 			// 120 - 35 = 985.
 			double maxTop = 0;
-			Window wndP = null;
+			Window bottomMostToast = null;
 
 			foreach (Window objWindow in _toastList)
 			{
 				if (objWindow.Top > maxTop && objWindow != toastToPosition)
 				{
 					maxTop = objWindow.Top;
-					wndP = objWindow;
+					bottomMostToast = objWindow;
 				}
 			}
 
-			if (wndP == null) return 0;
-			return (wndP.Top + wndP.ActualHeight - 35);
+			if (bottomMostToast == null) return 0;
+			return (bottomMostToast.Top + bottomMostToast.ActualHeight - 35);
 		}
 
 		//The toast notification is supported on Windows 8 or later.
