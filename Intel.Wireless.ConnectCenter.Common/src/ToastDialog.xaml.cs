@@ -79,40 +79,40 @@ namespace Intel.Wireless.ConnectCenter.Common
         public static void SetInitialWindowPosition(Window w)
         {
             // Set initial window location
-            var rect = TaskbarInfo.GetTaskbarSize();
+            var size = TaskbarInfo.GetTaskbarSize();
             var location = TaskbarInfo.GetTaskbarLocation();
             var barState = TaskbarInfo.GetTaskbarState();
             TaskbarInfo.TaskbarPosition barPosition = TaskbarInfo.GetTaskbarPosition();
             double windowY = 0;
             double windowX = 0;
-            double taskbarY = 0;
+            double stackEdge = 0;
             switch (barPosition)
             {
                 case TaskbarInfo.TaskbarPosition.Left:
-                    windowY = location.Y + rect.Height - w.ActualHeight;
+                    windowY = location.Y + size.Height - w.ActualHeight;
                     // Left-docked toasts stack rightward, so the offset moves them past the
                     // right-most toast.
-                    taskbarY = location.X + ToastManager.FindRightOfRightMostToast(w);
+                    stackEdge = location.X + ToastManager.FindRightOfRightMostToast(w);
                     if (TaskbarInfo.TaskbarState.AutoHide == barState)
                     {
-                        windowX = taskbarY;
+                        windowX = stackEdge;
                     }
                     else
                     {
-                        windowX = taskbarY + rect.Width;
+                        windowX = stackEdge + size.Width;
                     }
                     break;
                 case TaskbarInfo.TaskbarPosition.Bottom:
                     // Bottom-docked toasts stack upward from the taskbar's top edge. The 5-unit
                     // gap keeps the toast off the bar.
-                    taskbarY = location.Y - ToastManager.FindTopOfTopMostToast(location.Y, w);
+                    stackEdge = location.Y - ToastManager.FindTopOfTopMostToast(location.Y, w);
                     if (TaskbarInfo.TaskbarState.AutoHide == barState)
                     {
-                        windowY = taskbarY + rect.Height - w.ActualHeight - 5;
+                        windowY = stackEdge + size.Height - w.ActualHeight - 5;
                     }
                     else
                     {
-                        windowY = taskbarY - w.ActualHeight - 5;
+                        windowY = stackEdge - w.ActualHeight - 5;
                     }
                     // For right-to-left UI the toast goes to the left screen edge rather than the
                     // right.
@@ -122,32 +122,32 @@ namespace Intel.Wireless.ConnectCenter.Common
                     }
                     else
                     {
-                        windowX = location.X + rect.Width - w.ActualWidth;
+                        windowX = location.X + size.Width - w.ActualWidth;
                     }
                     break;
                 case TaskbarInfo.TaskbarPosition.Right:
 
-                    windowY = location.Y + rect.Height - w.ActualHeight;
+                    windowY = location.Y + size.Height - w.ActualHeight;
                     // Right-docked toasts stack leftward from the bar.
-                    taskbarY = location.X - ToastManager.FindLeftOfLeftMostToast(location.X, w);
+                    stackEdge = location.X - ToastManager.FindLeftOfLeftMostToast(location.X, w);
                     if (TaskbarInfo.TaskbarState.AutoHide == barState)
                     {
-                        windowX = taskbarY + rect.Width - w.ActualWidth;
+                        windowX = stackEdge + size.Width - w.ActualWidth;
                     }
                     else
                     {
-                        windowX = taskbarY - w.ActualWidth;
+                        windowX = stackEdge - w.ActualWidth;
                     }
                     break;
                 case TaskbarInfo.TaskbarPosition.Top:
-                    taskbarY = location.Y + ToastManager.FindBottomOfBottomMostToast(w);
+                    stackEdge = location.Y + ToastManager.FindBottomOfBottomMostToast(w);
                     if (TaskbarInfo.TaskbarState.AutoHide == barState)
                     {
-                        windowY = taskbarY;
+                        windowY = stackEdge;
                     }
                     else
                     {
-                        windowY = taskbarY + rect.Height;
+                        windowY = stackEdge + size.Height;
                     }
                     if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                     {
@@ -155,7 +155,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     }
                     else
                     {
-                        windowX = location.X + rect.Width - w.ActualWidth;
+                        windowX = location.X + size.Width - w.ActualWidth;
                     }
                     break;
             }
