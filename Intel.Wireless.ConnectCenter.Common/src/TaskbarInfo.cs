@@ -225,12 +225,12 @@ namespace Intel.Wireless.ConnectCenter.Common
         public static Point GetTaskbarLocation()
         {
             APPBARDATA data = GetTaskbarData();
-            float dpiStyle = GetDesktopDPIPercent();
+            float dpiScale = GetDesktopDPIPercent();
 
             // Dividing by the scale turns device pixels into WPF units; at 144 DPI the scale is
             // 1.5, so a left of 1920 becomes 1280.
-            int x = (int)((data.rc.left / dpiStyle));
-            int y = (int)((data.rc.top / dpiStyle));
+            int x = (int)((data.rc.left / dpiScale));
+            int y = (int)((data.rc.top / dpiScale));
             return new Point(x, y);
         }
 
@@ -243,14 +243,14 @@ namespace Intel.Wireless.ConnectCenter.Common
         public static Size GetTaskbarSize()
         {
             APPBARDATA data = GetTaskbarData();
-            float dpiStyle = GetDesktopDPIPercent();
+            float dpiScale = GetDesktopDPIPercent();
             // Every edge is scaled before subtracting, so the size is in the same units as
             // GetTaskbarLocation. A bar from (0,1040) to (1920,1080) at 1.0 gives 1920 by 40.
-            int x = (int)((data.rc.left / dpiStyle));
-            int y = (int)((data.rc.top / dpiStyle));
-            int width = (int)((data.rc.right / dpiStyle));
-            int height = (int)((data.rc.bottom / dpiStyle));
-            return new Size(width - x, height - y);
+            int x = (int)((data.rc.left / dpiScale));
+            int y = (int)((data.rc.top / dpiScale));
+            int right = (int)((data.rc.right / dpiScale));
+            int bottom = (int)((data.rc.bottom / dpiScale));
+            return new Size(right - x, bottom - y);
         }
 
         public static float GetDesktopDPIPercent()
