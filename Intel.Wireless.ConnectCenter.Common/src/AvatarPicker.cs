@@ -583,14 +583,14 @@ namespace Intel.Wireless.ConnectCenter.Common {
             Int32 totalItems = _images.Count;
             // Page count is the ceiling of items / 21. For example, 30 items give 2 pages and 21
             // items give 1. With 0 items the count is forced to 1 and both arrows are disabled.
-            Int32 temp = (Int32)Math.Ceiling(((Double)totalItems / (Double)(RowsVisible() * ColsVisible())));
-            if (temp == 0)
+            Int32 pageCount = (Int32)Math.Ceiling(((Double)totalItems / (Double)(RowsVisible() * ColsVisible())));
+            if (pageCount == 0)
             {
-                temp = 1;
+                pageCount = 1;
                 btnNext.IsEnabled = false;
                 btnBack.IsEnabled = false;
             }
-            pageIndicator.PageCount = temp;
+            pageIndicator.PageCount = pageCount;
         }
 
         /// <summary>
