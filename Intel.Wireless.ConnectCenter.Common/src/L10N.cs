@@ -14,7 +14,7 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// </summary>
         public static String FindResourceFileUsingFallback(String fileName)
         {
-            String folder;
+            String filePath;
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
 
             String dirPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
@@ -22,9 +22,9 @@ namespace Intel.Wireless.ConnectCenter.Common
             do
             {
                 // Combine the base directory with the culture name
-                folder = Path.Combine(dirPath, culture.Name);
+                filePath = Path.Combine(dirPath, culture.Name);
                 // Combine with the resource dll filename
-                folder = Path.Combine(folder, fileName);
+                filePath = Path.Combine(filePath, fileName);
 
                 // The invariant culture has an empty name and is its own parent, so the loop must
                 // stop here or it would never end.
@@ -34,27 +34,27 @@ namespace Intel.Wireless.ConnectCenter.Common
                 }
                 culture = culture.Parent;
 
-            } while (!File.Exists(folder));
+            } while (!File.Exists(filePath));
 
             // Use the fallback if you didn't find it
-            if (!File.Exists(folder))
+            if (!File.Exists(filePath))
             {
                 // Tries the assembly's neutral resources language as a last choice before giving
                 // up.
                 CultureInfo fallbackCulture = new IntelResourceManager().GetUltimateFallbackCulture();
-                folder = Path.Combine(Path.Combine(dirPath, fallbackCulture.Name), fileName);
+                filePath = Path.Combine(Path.Combine(dirPath, fallbackCulture.Name), fileName);
             }
 
             // Double-check for a surviving invalid path before trying (and failing)
             // to open an invalid path, causing a crash
-            if (!File.Exists(folder))
+            if (!File.Exists(filePath))
             {
                 // Returns null rather than a path that does not exist, so callers must check for
                 // null.
                 return null;
             }
 
-            return folder;
+            return filePath;
         }
 
         /// <summary>
