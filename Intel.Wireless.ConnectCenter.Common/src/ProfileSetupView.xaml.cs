@@ -298,11 +298,11 @@ namespace Intel.Wireless.ConnectCenter.Common
 
                     // The bitmap is loaded before the checks below, so this call also runs with an
                     // empty or missing path.
-                    BitmapImage _avatarBmp = AvatarUtilities.GetBitmapFromFile(_avatarPath);
+                    BitmapImage avatarBmp = AvatarUtilities.GetBitmapFromFile(_avatarPath);
 
                     // Check image was selected and avatar is NOT same as Default Avatar
                     if (File.Exists(_avatarPath) && !string.IsNullOrEmpty(_avatarPath) &&
-                        !AvatarUtilities.AvatarsAreSame(AvatarUtilities.GetByteArrayFromBitmap(_avatarBmp), AvatarUtilities.GetDefaultAvatarByteArray()))
+                        !AvatarUtilities.AvatarsAreSame(AvatarUtilities.GetByteArrayFromBitmap(avatarBmp), AvatarUtilities.GetDefaultAvatarByteArray()))
                     {
                         Logging.Event(TraceModule.Cloud, TraceLevel.Verbose, "<!> PROFILESETUP - UpdateButtonsStates - User has selected avatar. Enable 'Next' button.");
                         NextButton.IsEnabled = true;
