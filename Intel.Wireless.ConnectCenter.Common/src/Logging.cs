@@ -334,12 +334,12 @@ namespace Intel.Wireless.ConnectCenter.Common
             RegistryKey rkConnectCenter = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(REGISTRY_CONNECTCENTER_SUBKEY, false);
             if (rkConnectCenter != null && rkConnectCenter.GetValue(REGISTRY_LOGFILENAME_VALUE) != null)
             {
-                string s_sTmpLogFilename = Convert.ToString(rkConnectCenter.GetValue(REGISTRY_LOGFILENAME_VALUE));
+                string sTmpLogFilename = Convert.ToString(rkConnectCenter.GetValue(REGISTRY_LOGFILENAME_VALUE));
                 // Update Log File so as not to trample on other users
-                s_sTmpLogFilename = Regex.Replace(s_sTmpLogFilename, ".log$", @"_" + SystemInformation.UserName + ".log");
-                s_sTmpLogFilename = Regex.Replace(s_sTmpLogFilename, ".txt$", @"_" + SystemInformation.UserName + ".txt");
+                sTmpLogFilename = Regex.Replace(sTmpLogFilename, ".log$", @"_" + SystemInformation.UserName + ".log");
+                sTmpLogFilename = Regex.Replace(sTmpLogFilename, ".txt$", @"_" + SystemInformation.UserName + ".txt");
                 
-                return s_sTmpLogFilename;
+                return sTmpLogFilename;
             }
             return null;
         }
