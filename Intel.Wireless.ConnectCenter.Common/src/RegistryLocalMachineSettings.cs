@@ -38,13 +38,13 @@ namespace Intel.Wireless.ConnectCenter.Common
             {
                 // The key is reopened on every property read, so a value changed by an installer
                 // is seen on the next read without restarting.
-                using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI);
-                if (StcRegSubKey != null
-                    && StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER) != null)
+                using RegistryKey WifiRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_WIFI);
+                if (WifiRegSubKey != null
+                    && WifiRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER) != null)
                 {
                     // Convert.ToString turns a DWORD or string value into text, so either registry
                     // type yields a usable result.
-                    return Convert.ToString(StcRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER));
+                    return Convert.ToString(WifiRegSubKey.GetValue(REGISTRY_VALUE_WIFIBUILDNUMBER));
                 }
                 else
                 {
@@ -85,12 +85,12 @@ namespace Intel.Wireless.ConnectCenter.Common
         {
             // strGuid is appended directly to the gadgets path, which already ends with a
             // backslash, so pass the bare GUID with no leading separator.
-            using RegistryKey StcRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid);
-            if (StcRegSubKey != null && StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION) != null)
+            using RegistryKey GadgetRegSubKey = Registry.LocalMachine.OpenSubKey(REGISTRY_SUBKEY_GADGET + strGuid);
+            if (GadgetRegSubKey != null && GadgetRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION) != null)
             {
                 // Convert.ToInt32 accepts a DWORD or a numeric string; a non-numeric string value
                 // throws FormatException to the caller.
-                return Convert.ToInt32(StcRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION));
+                return Convert.ToInt32(GadgetRegSubKey.GetValue(REGISTRY_VALUE_NOUIINTEGRATION));
             }
             else
             {
