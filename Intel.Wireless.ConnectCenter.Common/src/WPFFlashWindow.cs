@@ -44,10 +44,10 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// <summary>
         /// A simple constructor that configures the flashing timer
         /// </summary>
-        /// <param name="sender">The target Window object.</param>
-        public WPFFlashWindow(Window sender)
+        /// <param name="targetWindow">The target Window object.</param>
+        public WPFFlashWindow(Window targetWindow)
         {
-            _targetWindow = sender;
+            _targetWindow = targetWindow;
 
             _isFlashing = false;
             _flashCount = 0;
