@@ -632,13 +632,11 @@ namespace Intel.Wireless.ConnectCenter.Common {
 
         private static TextBlock MakeTooltipTextBlock(string tooltipString)
         {
-            var tooltipTextBlock = new TextBlock()
+            return new TextBlock()
             {
                 Text = tooltipString,
                 TextWrapping = TextWrapping.Wrap
             };
-
-            return tooltipTextBlock;
         }
 
         private void OnCloseClicked(object sender, RoutedEventArgs e)

@@ -19,7 +19,6 @@ namespace Intel.Wireless.ConnectCenter.Common
         /// </summary>
         public static FolderStatusEnum IsFolderValid(string folderPath)
         {
-            FolderStatusEnum folderStatus = FolderStatusEnum.Ok;
             if (string.IsNullOrEmpty(folderPath))
             {
                 return FolderStatusEnum.NotSpecified;
@@ -51,7 +50,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                 return FolderStatusEnum.NotWriteable;
             }
 
-            return folderStatus;
+            return FolderStatusEnum.Ok;
         }
 
         /// <summary>

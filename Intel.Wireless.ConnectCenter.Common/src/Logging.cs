@@ -666,8 +666,7 @@ namespace Intel.Wireless.ConnectCenter.Common
                     return GetMessageForException(ex.InnerException);
                 }
 
-                string buf = String.Format("EXCEPTION CAUGHT: '{0}' {1}", ex.Message, ex.StackTrace);
-                return buf;
+                return String.Format("EXCEPTION CAUGHT: '{0}' {1}", ex.Message, ex.StackTrace);
             }
 
             // A null exception still produces an entry and does not throw.

@@ -510,9 +510,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             // new Guid throws ArgumentNullException when ICC-ApplicationId is missing and
             // FormatException when it is not in GUID form, so InitializeCloud fails before any
             // responder is created.
-            STCApplicationId appId = new STCApplicationId(ClientId, ClientSecret, new Guid(ApplicationId));
-
-            return appId;
+            return new STCApplicationId(ClientId, ClientSecret, new Guid(ApplicationId));
         }
 
         /// <summary>

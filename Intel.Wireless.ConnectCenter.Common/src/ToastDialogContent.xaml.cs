@@ -284,8 +284,7 @@ namespace Intel.Wireless.ConnectCenter.Common
             get
             {
                 // Compose the new format - "{0} {1}" 
-                string sTemp = string.Format((string)Application.Current.FindResource("GadgetToast_MetroFormat"), UserName.Text, GadgetText.Text);
-                return sTemp;
+                return string.Format((string)Application.Current.FindResource("GadgetToast_MetroFormat"), UserName.Text, GadgetText.Text);
             }
         }
 
