@@ -128,7 +128,7 @@ namespace Intel.Wireless.ConnectCenter.Common {
 
         private static void img_MouseEnter(object sender, MouseEventArgs e)
         {
-            (sender as Border).Background = new SolidColorBrush(Color.FromRgb(Convert.ToByte(66), Convert.ToByte(158), Convert.ToByte(208)));
+            (sender as Border).Background = new SolidColorBrush(Color.FromRgb(66, 158, 208));
         }
         private void LoadAvatars()
         {            
@@ -583,7 +583,7 @@ namespace Intel.Wireless.ConnectCenter.Common {
             Int32 totalItems = _images.Count;
             // Page count is the ceiling of items / 21. For example, 30 items give 2 pages and 21
             // items give 1. With 0 items the count is forced to 1 and both arrows are disabled.
-            Int32 pageCount = (Int32)Math.Ceiling(((Double)totalItems / (Double)(RowsVisible() * ColsVisible())));
+            Int32 pageCount = (Int32)Math.Ceiling(((Double)totalItems / (RowsVisible() * ColsVisible())));
             if (pageCount == 0)
             {
                 pageCount = 1;
