@@ -22,8 +22,8 @@ namespace Intel.Wireless.ConnectCenter.Common
             for (int i = 0; i < childrenCount; i++)
             {
                 var child = VisualTreeHelper.GetChild(parent, i);
-                T childType = child as T;
-                if (childType == null)
+                T typedChild = child as T;
+                if (typedChild == null)
                 {
                     foundChild = FindChildByTypeAndName<T>(child, childName);
                     if (foundChild != null)
