@@ -129,7 +129,7 @@ public sealed class ServerSession : ObexSession
                             mStream.ReadByte();
                         }
                         // A fixed code with no headers, not passed through validateResponseCode.
-                        sendResponse(209, null);
+                        sendResponse(ResponseCodes.OBEX_HTTP_NOT_IMPLEMENTED, null);
                         break;
                 }
             }
@@ -165,7 +165,7 @@ public sealed class ServerSession : ObexSession
 
         if (length > ObexHelper.MAX_PACKET_SIZE_INT)
         {
-            responseCode = 0xCE;
+            responseCode = ObexHelper.OBEX_HTTP_REQ_TOO_LARGE;
         }
         else
         {
