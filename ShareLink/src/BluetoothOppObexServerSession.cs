@@ -44,10 +44,10 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
 
 
     /// <summary>
-    /// 1, 2 and 5 mean the object is received; 3 and 4 mean it is refused. onPut resets this to 1
-    /// for each object.
+    /// CONFIRMED, AUTO_CONFIRMED and HANDOVER_CONFIRMED mean the object is received; DENIED and
+    /// TIMEOUT mean it is refused. onPut resets this to CONFIRMED for each object.
     /// </summary>
-    private int mAccepted = 1;
+    private int mAccepted = BluetoothShare.USER_CONFIRMATION_CONFIRMED;
 
     private List<ReceiveItem> TotalReceiveList = new List<ReceiveItem>();
     private ObservableCollection<ReceiveItem> UIReceiveList;
@@ -181,12 +181,12 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
     {
         BRIVERIADebug.WriteLine(LogType.Debug, TAG, "onPut " + op.ToString());
 
-        mAccepted = 1;
+        mAccepted = BluetoothShare.USER_CONFIRMATION_CONFIRMED;
         // mReceivingIdx is -1 for the list PUT, and indexes outside the list are treated as not
         // rejected.
         if (isRejectForIndex((int)mReceivingIdx))
         {
-            mAccepted = 3;
+            mAccepted = BluetoothShare.USER_CONFIRMATION_DENIED;
             // Reset to the root so that refusing a folder does not leave later items saved inside
             // its parent.
             saveDirInfo = new DirectoryInfo(RegistryUtil.GetSaveFilePath());
@@ -197,7 +197,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
         String type = null;
         int errorCode = ResponseCodes.OBEX_HTTP_OK;
 
-        if (mAccepted == 3)
+        if (mAccepted == BluetoothShare.USER_CONFIRMATION_DENIED)
         {
             mReceivingIdx++;
             return ResponseCodes.OBEX_HTTP_FORBIDDEN;
@@ -283,7 +283,9 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
         }
         BRIVERIADebug.WriteLine(LogType.Debug, TAG, "Server unblocked ");
 
-        if (mAccepted == 1 || mAccepted == 2 || mAccepted == 5)
+        if (mAccepted == BluetoothShare.USER_CONFIRMATION_CONFIRMED
+            || mAccepted == BluetoothShare.USER_CONFIRMATION_AUTO_CONFIRMED
+            || mAccepted == BluetoothShare.USER_CONFIRMATION_HANDOVER_CONFIRMED)
         {
 
             String fullPath = null;
@@ -409,8 +411,9 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
                 }
             }
             
-        } //if (mAccepted == 1 || mAccepted == 2 || mAccepted == 5)
-        else if (mAccepted == 3 || mAccepted == 4)
+        } //if (mAccepted is CONFIRMED, AUTO_CONFIRMED or HANDOVER_CONFIRMED)
+        else if (mAccepted == BluetoothShare.USER_CONFIRMATION_DENIED
+            || mAccepted == BluetoothShare.USER_CONFIRMATION_TIMEOUT)
         {
             BRIVERIADebug.WriteLine(LogType.Info, TAG, "Rejected incoming request");
             status = STATUS_CANCELED;
