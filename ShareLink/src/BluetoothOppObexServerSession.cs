@@ -294,7 +294,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
             {
                 fullPath = Path.GetTempPath() + "\\receiving_list.json";
             }
-            else if (type != null && string.Compare(type, "application/com.briveria.sharelink.folder", true) == 0)
+            else if (type != null && string.Compare(type, ConstantValue.MIME_FOLDER, true) == 0)
             {
                 // ".." is the sender's marker for leaving the current folder. It moves saveDirInfo
                 // up one level, but never above the save root.
@@ -368,7 +368,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
             {
                 try
                 {
-                    if (type == null || string.Compare(type, "application/com.briveria.sharelink.folder", true) != 0)
+                    if (type == null || string.Compare(type, ConstantValue.MIME_FOLDER, true) != 0)
                     {
                         if (!new FileInfo(fullPath).Directory.Exists)
                         {
@@ -429,7 +429,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
         if (name == "." || name == "..")
         {
             return name == ".." && type != null
-                && string.Compare(type, "application/com.briveria.sharelink.folder", true) == 0;
+                && string.Compare(type, ConstantValue.MIME_FOLDER, true) == 0;
         }
         return name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0;
     }
