@@ -35,7 +35,7 @@ public sealed class ServerSession : ObexSession
     /// Lock for close(). A second call finds the fields null: the listener check skips onClose, and
     /// the stream call throws inside the swallowed try.
     /// </summary>
-    private Object Close = new Object();
+    private Object mCloseLock = new Object();
 
     /// <summary>
     /// Creates an OBEX server
@@ -740,22 +740,22 @@ public sealed class ServerSession : ObexSession
         // Only the last two bytes of the converted length are sent, as the 16-bit length field.
         byte[] lengthBuffer = ObexHelper.convertToByteArray(length);
 
-        byte[] mResp = new byte[length];
-        mResp[0] = (byte)responseCode;
-        mResp[1] = lengthBuffer[2];
-        mResp[2] = lengthBuffer[3];
+        byte[] sendData = new byte[length];
+        sendData[0] = (byte)responseCode;
+        sendData[1] = lengthBuffer[2];
+        sendData[2] = lengthBuffer[3];
 
         // Version byte, zero flags, then this server's own maximum packet size, big-endian.
-        mResp[3] = 0x10;
-        mResp[4] = 0;
-        mResp[5] = (byte)(ObexHelper.MAX_PACKET_SIZE_INT >> 8);
-        mResp[6] = (byte)ObexHelper.MAX_PACKET_SIZE_INT;
+        sendData[3] = 0x10;
+        sendData[4] = 0;
+        sendData[5] = (byte)(ObexHelper.MAX_PACKET_SIZE_INT >> 8);
+        sendData[6] = (byte)ObexHelper.MAX_PACKET_SIZE_INT;
 
         if (body != null)
         {
-            Array.Copy(body, 0, mResp, 7, body.Length);
+            Array.Copy(body, 0, sendData, 7, body.Length);
         }
-        mStream.Write(mResp, 0, mResp.Length);
+        mStream.Write(sendData, 0, sendData.Length);
     }
 
     /// <summary>
@@ -765,7 +765,7 @@ public sealed class ServerSession : ObexSession
     {
         // Lock it to prevent NPE if mListener and mTransport are set to null after mListener.onClose() returns and
         // before mTransport.close() is called
-        lock (Close)
+        lock (mCloseLock)
         {
             if (mListener != null)
             {
