@@ -27,12 +27,12 @@ public sealed class ServerOperation : Operation
     private byte[] mBody = new byte[0];
     private int mBodyPos;
 
-    public ServerOperation(ServerSession p, Stream input, int request, int maxSize, ServerRequestHandler listen)
+    public ServerOperation(ServerSession p, Stream input, int opcode, int maxSize, ServerRequestHandler listen)
     {
         mParent = p;
         mInput = input;
         mMaxPacketLength = maxSize;
-        readPacket(request);
+        readPacket(opcode);
     }
 
     /// <summary>

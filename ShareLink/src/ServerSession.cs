@@ -189,10 +189,10 @@ public sealed class ServerSession : ObexSession
     /// Processes the put request that was sent by the client. The reply given
     /// by the listener will be sent back to the client.
     /// </summary>
-    /// <param name="type">the response code to send to the client</param>
-    private void handlePutRequest(Int32 type)
+    /// <param name="opcode">the opcode of the request, with or without the final bit</param>
+    private void handlePutRequest(Int32 opcode)
     {
-        ServerOperation op = new ServerOperation(this, mStream, type, mMaxPacketLength, mListener);
+        ServerOperation op = new ServerOperation(this, mStream, opcode, mMaxPacketLength, mListener);
         try
         {
             // When handling a request, the listener should do the following
@@ -242,12 +242,12 @@ public sealed class ServerSession : ObexSession
     /// Processes the get request that was sent by the client.  The reply that is given
     /// by the listener will be sent back to the client.
     /// </summary>
-    /// <param name="type">the response code to send to the client</param>
-    private void handleGetRequest(int type)
+    /// <param name="opcode">the opcode of the request, with or without the final bit</param>
+    private void handleGetRequest(int opcode)
     {
         // Unlike PUT, an exception here sends the internal error reply whether or not the
         // operation was aborted.
-        ServerOperation op = new ServerOperation(this, mStream, type, mMaxPacketLength, mListener);
+        ServerOperation op = new ServerOperation(this, mStream, opcode, mMaxPacketLength, mListener);
 
         try
         {
