@@ -10,11 +10,11 @@ using ShareLink.Utility;
 public class TCPTransport : ObexTransport
 {
     private static String TAG = "TCPTransport";
-    private TcpClient TcpClient;
+    private TcpClient mClient;
 
     public TCPTransport(TcpClient client)
     {
-        TcpClient = client;
+        mClient = client;
     }
 
     /** {@inheritDoc} */
@@ -36,7 +36,7 @@ public class TCPTransport : ObexTransport
         // Errors while closing are only logged as warnings so close never throws.
         try
         {
-            TcpClient.Close();
+            mClient.Close();
         }
         catch (Exception ex)
         {
@@ -63,8 +63,6 @@ public class TCPTransport : ObexTransport
     /// </summary>
     public override Stream openStream()
     {
-        Stream stream = TcpClient.GetStream();
-
-        return stream;
+        return mClient.GetStream();
     }
 }
