@@ -67,15 +67,15 @@ public sealed class ApplicationParameter
 
     public void addAPPHeader(byte tag, byte len, byte[] value)
     {
-        byte[] mOutString;
+        byte[] grown;
         // When the array grows, it grows to the current length plus 2 plus four times len. That
         // always leaves room for this triplet's 2 + len bytes, even with len 0, e.g. from 999 used
         // with len 8 it becomes 1033.
         if (mLength + len + 2 > mMaxLength)
         {//更新mArray的大小
-            mOutString = new byte[mLength + 2 + 4 * len];
-            Array.Copy(mArray, 0, mOutString, 0, mLength);
-            mArray = mOutString;
+            grown = new byte[mLength + 2 + 4 * len];
+            Array.Copy(mArray, 0, grown, 0, mLength);
+            mArray = grown;
             mMaxLength = mLength + 2 + 4 * len;
         }
         mArray[mLength++] = tag;
@@ -92,9 +92,9 @@ public sealed class ApplicationParameter
     /// </summary>
     public byte[] getAPPparam()
     {
-        byte[] mOutString = new byte[mLength];
+        byte[] copy = new byte[mLength];
 
-        Array.Copy(mArray, 0, mOutString, 0, mLength);
-        return mOutString;
+        Array.Copy(mArray, 0, copy, 0, mLength);
+        return copy;
     }
 }
