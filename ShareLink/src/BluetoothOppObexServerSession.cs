@@ -141,11 +141,11 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
     {
         try
         {
-            FileStream br = new FileStream(afilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            FileStream input = new FileStream(afilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             try
             {
                 MemoryStream ms = new MemoryStream();
-                br.CopyTo(ms);
+                input.CopyTo(ms);
 
 
                 // The trailing backslash is needed because the parser joins it directly with each
@@ -160,7 +160,7 @@ public class BluetoothOppObexServerSession : ServerRequestHandler
             }
             finally
             {
-                br.Close();
+                input.Close();
             }
         }
         catch (Exception e)
