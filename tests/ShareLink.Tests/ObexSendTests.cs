@@ -70,7 +70,7 @@ namespace ShareLink.Tests
         {
             public LoopbackManager(TcpClient client)
             {
-                mTransport1 = new TCPTransport(client);
+                mTransport = new TCPTransport(client);
             }
         }
 

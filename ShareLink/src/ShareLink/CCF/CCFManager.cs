@@ -81,8 +81,8 @@ namespace ShareLink.CCF
             try
             {
                 // Clears state from an earlier run. The stream handlers create a transport only
-                // while mTransport1 is null and accept a stream only from RemoteSession.
-                mTransport1 = null;
+                // while mTransport is null and accept a stream only from RemoteSession.
+                mTransport = null;
 
                 RemoteSession = null;
                 ReceiveDeviceInfo = null;
@@ -355,9 +355,9 @@ namespace ShareLink.CCF
 
             // Only the first stream builds a transport. Later streams are neither used nor closed
             // here.
-            if (mTransport1 == null)
+            if (mTransport == null)
             {
-                mTransport1 = new CCFTransport(remoteStream);
+                mTransport = new CCFTransport(remoteStream);
                 BRIVERIADebug.WriteLine(TAG, "Communication Started");
                 // A device missing from the trust list gets a fresh item so the Trusted check
                 // below can run.
@@ -404,9 +404,9 @@ namespace ShareLink.CCF
             }
 
             BRIVERIADebug.WriteLine(TAG, "Communication Started");
-            if (mTransport1 == null)
+            if (mTransport == null)
             {
-                mTransport1 = new CCFTransport(remoteStream);
+                mTransport = new CCFTransport(remoteStream);
                 // The sending side always reports Accepted, whatever the trust state.
                 InVokeCallBack(new Message(MessageType.Accepted, this));
                 TransferStateMachine.ProtocolType = ProtocolType.CCF;

@@ -98,7 +98,7 @@ namespace ShareLink.TCP
                 return;
             }
             this.ReceiveDeviceInfo = item;
-            this.mTransport1 = new TCPTransport(client);
+            this.mTransport = new TCPTransport(client);
             BRIVERIADebug.WriteLine(TAG, "Communication Started");
             if (ReceiveDeviceInfo == null || !ReceiveDeviceInfo.Trusted)
             {

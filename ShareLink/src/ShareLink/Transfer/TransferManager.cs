@@ -16,7 +16,7 @@ namespace ShareLink.Transfer
     {
         private const string TAG = "TransferManager";
         protected bool Initialized = false;
-        protected ObexTransport mTransport1;
+        protected ObexTransport mTransport;
         protected ClientSession mCs;
         protected bool mConnected;
         private volatile bool IsInterrupted = false;
@@ -104,13 +104,13 @@ namespace ShareLink.Transfer
 
         public void StartReceiving(ref System.Collections.ObjectModel.ObservableCollection<ReceiveItem> list)
         {
-            this.mServerSession = new BluetoothOppObexServerSession(this.mTransport1, ReceiveDeviceInfo, ref list, ref TransferCallBack);
+            this.mServerSession = new BluetoothOppObexServerSession(this.mTransport, ReceiveDeviceInfo, ref list, ref TransferCallBack);
             this.mServerSession.start(0);
         }
 
         public bool IsConnected()
         {
-            return this.mTransport1 != null;
+            return this.mTransport != null;
         }
 
         int readFully(System.IO.Stream input, byte[] buffer, int size)
@@ -139,7 +139,7 @@ namespace ShareLink.Transfer
             this.mConnected = false;
             try
             {
-                this.mCs = new ClientSession(this.mTransport1);
+                this.mCs = new ClientSession(this.mTransport);
                 this.mConnected = true;
             }
             catch (Exception)
@@ -563,18 +563,18 @@ namespace ShareLink.Transfer
 
             }
 
-            if (this.mTransport1 != null)
+            if (this.mTransport != null)
             {
                 try
                 {
-                    this.mTransport1.close();
+                    this.mTransport.close();
                 }
                 catch (System.Exception)
                 {
                     BRIVERIADebug.WriteLine(LogType.Error, TAG, "mTransport.close error");
                 }
             }
-            this.mTransport1 = null;
+            this.mTransport = null;
         }
     }
 }
