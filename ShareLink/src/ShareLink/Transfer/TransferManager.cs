@@ -35,29 +35,29 @@ namespace ShareLink.Transfer
             {
                 EventHandler handler = TransferCallBack;
 
-                EventHandler handler2;
+                EventHandler expected;
 
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, value2, handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
 
             remove
             {
                 EventHandler handler = TransferCallBack;
 
-                EventHandler handler2;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, value2, handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
         }
         private EventHandler TransferCallBack = delegate { };
@@ -115,26 +115,26 @@ namespace ShareLink.Transfer
 
         int readFully(System.IO.Stream input, byte[] buffer, int size)
         {
-            int num = 0;
-            while (num < size)
+            int done = 0;
+            while (done < size)
             {
-                int num2 = input.Read(buffer, num, size - num);
-                if (num2 <= 0)
+                int got = input.Read(buffer, done, size - done);
+                if (got <= 0)
                 {
                     break;
                 }
-                num += num2;
+                done += got;
             }
-            return num;
+            return done;
         }
 
-        public void StartSending(FileListGenerator FileList)
+        public void StartSending(FileListGenerator generator)
         {
             FileSizeRange = new Dictionary<string, int>();
             FileStatus = new Dictionary<Status, int>();
 
             DateTime StartTime = DateTime.Now;
-            int num = 0;
+            int sentCount = 0;
             string tmpRemoteName = TransferStateMachine.RemoteName;
             this.mConnected = false;
             try
@@ -147,8 +147,8 @@ namespace ShareLink.Transfer
                 BRIVERIADebug.WriteLine(LogType.Error, TAG, "OBEX session create error");
             }
             this.IsInterrupted = false;
-            List<PathInfo> fileList = FileList.GetFileList();
-            HistoryQueue = FileList.GetHistoryQueue();
+            List<PathInfo> fileList = generator.GetFileList();
+            HistoryQueue = generator.GetHistoryQueue();
             if (this.mConnected)
             {
                 this.mConnected = false;
@@ -175,7 +175,7 @@ namespace ShareLink.Transfer
 
             Thread.Sleep(1000);
 
-            byte[] tmpBytes = Encoding.UTF8.GetBytes(FileList.GetJson());
+            byte[] tmpBytes = Encoding.UTF8.GetBytes(generator.GetJson());
 
             if (!this.IsInterrupted)
             {
@@ -214,7 +214,7 @@ namespace ShareLink.Transfer
                     FileInfo item = new FileInfo(tmpPath.path);
                     this.SendFile(new FileStream(item.FullName, FileMode.Open, FileAccess.Read,
                         FileShare.ReadWrite), item.Name, tmpPath.mimeType, item.Length, true);
-                    num++;
+                    sentCount++;
                     AddSizeRangeToList(GAUtil.FileSizeToDiscrete(item.Length));
                 }
                 else
@@ -223,7 +223,7 @@ namespace ShareLink.Transfer
                     this.SendFile(new MemoryStream(bytes), tmpPath.path, "application/com.briveria.sharelink.folder", bytes.Length, false);
                     if (tmpPath.path != "..")
                     {
-                        num++;
+                        sentCount++;
                     }
                 }
             }
@@ -236,10 +236,10 @@ namespace ShareLink.Transfer
                 HistorySQLiteTable.Insert(HistoryFromQueue);
             }
             HistoryQueue = null;
-            BRIVERIADebug.WriteLine(TAG, "Finished, sended:" + this.total + ", total: " + FileList.GetTotalSize());
+            BRIVERIADebug.WriteLine(TAG, "Finished, sended:" + this.total + ", total: " + generator.GetTotalSize());
             if (!IsInterrupted)
             {
-                GoogleAnalyticsSDK.sendTiming(true, Category.TotalTransfer.ToString(), GAUtil.FileCountToRange(num), (long)(DateTime.Now - StartTime).TotalMilliseconds, null, null);
+                GoogleAnalyticsSDK.sendTiming(true, Category.TotalTransfer.ToString(), GAUtil.FileCountToRange(sentCount), (long)(DateTime.Now - StartTime).TotalMilliseconds, null, null);
                 this.TransferCallBack(new Message(MessageType.Finished));
             }
 
@@ -253,7 +253,7 @@ namespace ShareLink.Transfer
                 {
                     GoogleAnalyticsSDK.sendEvent(true, Category.TransferStatus.ToString(), item.Key.ToString(), null, item.Value, null);
                 }
-                Dictionary<ContentType, int> FileTypesCount = FileList.GetFileType();
+                Dictionary<ContentType, int> FileTypesCount = generator.GetFileType();
                 foreach (KeyValuePair<ContentType, int> item in FileTypesCount)
                 {
                     GoogleAnalyticsSDK.sendEvent(true, Category.TransferType.ToString(), item.Key.ToString(), null, item.Value, null);
@@ -298,7 +298,7 @@ namespace ShareLink.Transfer
         private int SendFile(Stream stream, string name, string mimeType, long length, bool isFile)
         {
             bool err = false;
-            int param = -1;
+            int responseCode = -1;
 
             int result = 200;
 
@@ -352,91 +352,91 @@ namespace ShareLink.Transfer
 
                     if (!err)
                     {
-                        long num2 = 0;
-                        int num3 = 0;
+                        long position = 0;
+                        int readLength = 0;
 
-                        bool flag = false; //marks if it is normal progress.
+                        bool okToProceed = false; //marks if it is normal progress.
 
-                        int position = op.getMaxPacketSize();
-                        byte[] array = new byte[position];
-                        BufferedStream stream3 = new BufferedStream(stream, 0x4000);
+                        int outputBufferSize = op.getMaxPacketSize();
+                        byte[] buffer = new byte[outputBufferSize];
+                        BufferedStream bufferedStream = new BufferedStream(stream, 0x4000);
 
                         //begin to send packet
-                        if (num2 < length)
+                        if (position < length)
                         {
-                            long num4 = (position > (length - num2)) ? (length - num2) : position;
-                            num3 = readFully(stream3, array, (int)num4);
-                            outputStream.Write(array, 0, num3);
+                            long readSize = (outputBufferSize > (length - position)) ? (length - position) : outputBufferSize;
+                            readLength = readFully(bufferedStream, buffer, (int)readSize);
+                            outputStream.Write(buffer, 0, readLength);
                             if (isFile)
                             {
-                                this.UpdateProgress(num3);
+                                this.UpdateProgress(readLength);
                             }
-                            num2 += num3;
+                            position += readLength;
 
-                            if (IsInterrupted || num2 >= length)
+                            if (IsInterrupted || position >= length)
                             {
                                 outputStream.Close();
                             }
 
-                            param = op.getResponseCode();
+                            responseCode = op.getResponseCode();
 
-                            if (param == 144 || param == 160)
+                            if (responseCode == 144 || responseCode == 160)
                             {
                                 BRIVERIADebug.WriteLine(LogType.Info, TAG, "Remote accept");
-                                flag = true;
+                                okToProceed = true;
                             }
                             else
                             {
-                                BRIVERIADebug.WriteLine(TAG, "Remote reject, Response code is " + param);
+                                BRIVERIADebug.WriteLine(TAG, "Remote reject, Response code is " + responseCode);
                                 status = Status.Cancel;
                             }
                         }
                         //Remote accept continue to send, Close when end flag
-                        while (!this.IsInterrupted && flag && num2 < length)
+                        while (!this.IsInterrupted && okToProceed && position < length)
                         {
-                            long num4 = ((position > (length - num2)) ? (length - num2) : position);
-                            num3 = readFully(stream3, array, (int)num4);
-                            outputStream.Write(array, 0, num3);
-                            param = op.getResponseCode();
-                            BRIVERIADebug.WriteLine(TAG, "Response code is " + param);
-                            switch (param)
+                            long readSize = ((outputBufferSize > (length - position)) ? (length - position) : outputBufferSize);
+                            readLength = readFully(bufferedStream, buffer, (int)readSize);
+                            outputStream.Write(buffer, 0, readLength);
+                            responseCode = op.getResponseCode();
+                            BRIVERIADebug.WriteLine(TAG, "Response code is " + responseCode);
+                            switch (responseCode)
                             {
                                 case 144:
                                 case 160:
                                     if (isFile)
                                     {
-                                        this.UpdateProgress(num3);
+                                        this.UpdateProgress(readLength);
                                     }
-                                    num2 += num3;
+                                    position += readLength;
                                     break;
                                 default:
-                                    flag = false;
+                                    okToProceed = false;
                                     break;
                             }
                         }
 
-                        if (param == 195 || param == 198)
+                        if (responseCode == 195 || responseCode == 198)
                         {
-                            BRIVERIADebug.WriteLine(TAG, "Remote reject file " + name + " length " + length + ", position " + num2);
+                            BRIVERIADebug.WriteLine(TAG, "Remote reject file " + name + " length " + length + ", position " + position);
                             result = 403;
                             status = Status.Cancel;
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - num2));
+                                this.UpdateProgress((double)(length - position));
                             }
                         }
-                        else if (param == 207)
+                        else if (responseCode == 207)
                         {
                             BRIVERIADebug.WriteLine(TAG, "Remote reject file type ");
                             result = 406;
                         }
-                        else if (!this.IsInterrupted && num2 == length)
+                        else if (!this.IsInterrupted && position == length)
                         {
                             BRIVERIADebug.WriteLine(TAG, "SendFile finished send out file " + name + " length " + length);
                             outputStream.Close();
                             status = Status.Success;
                         }
-                        else if (param == -1)
+                        else if (responseCode == -1)
                         {
                             BRIVERIADebug.WriteLine(TAG, "ResponseCode == -1");
                             result = 497;
@@ -448,14 +448,14 @@ namespace ShareLink.Transfer
                             result = 490;
 
                             op.abort();
-                            BRIVERIADebug.WriteLine(TAG, "SendFile interrupted when send out file " + name + " at " + num2 + " of " + length);
+                            BRIVERIADebug.WriteLine(TAG, "SendFile interrupted when send out file " + name + " at " + position + " of " + length);
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - num2));
+                                this.UpdateProgress((double)(length - position));
                             }
                         }
                         this.UpdateProgress(0.0);
-                        stream3.Close();
+                        bufferedStream.Close();
                         stream.Close();
                     }
                 }
@@ -471,19 +471,19 @@ namespace ShareLink.Transfer
                 {
                     if (!err && op != null)
                     {
-                        param = op.getResponseCode();
-                        if (param != -1)
+                        responseCode = op.getResponseCode();
+                        if (responseCode != -1)
                         {
-                            BRIVERIADebug.WriteLine(TAG, "Get response code " + param);
-                            if (param != 160)
+                            BRIVERIADebug.WriteLine(TAG, "Get response code " + responseCode);
+                            if (responseCode != 160)
                             {
-                                BRIVERIADebug.WriteLine(TAG, "Response error code is " + param);
+                                BRIVERIADebug.WriteLine(TAG, "Response error code is " + responseCode);
                                 result = 495;
-                                if (param == 207)
+                                if (responseCode == 207)
                                 {
                                     result = 490;
                                 }
-                                if (param == 195 || param == 198)
+                                if (responseCode == 195 || responseCode == 198)
                                 {
                                     result = 490;
                                 }
