@@ -153,7 +153,7 @@ namespace ShareLink.Transfer
             {
                 this.mConnected = false;
                 HeaderSet headerSet = new HeaderSet();
-                headerSet.setHeader(192, new long?(fileList.Count + 1));
+                headerSet.setHeader(HeaderSet.COUNT, new long?(fileList.Count + 1));
                 try
                 {
                     this.mCs.connect(headerSet);
@@ -179,7 +179,7 @@ namespace ShareLink.Transfer
 
             if (!this.IsInterrupted)
             {
-                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", ConstantValue.MIME_FILELIST, tmpBytes.Length, false);
             }
 
             foreach (PathInfo tmpPath in fileList)
@@ -220,7 +220,7 @@ namespace ShareLink.Transfer
                 else
                 {
                     byte[] bytes = Encoding.UTF8.GetBytes(tmpPath.path);
-                    this.SendFile(new MemoryStream(bytes), tmpPath.path, "application/com.briveria.sharelink.folder", bytes.Length, false);
+                    this.SendFile(new MemoryStream(bytes), tmpPath.path, ConstantValue.MIME_FOLDER, bytes.Length, false);
                     if (tmpPath.path != "..")
                     {
                         sentCount++;
@@ -300,19 +300,19 @@ namespace ShareLink.Transfer
             bool err = false;
             int responseCode = -1;
 
-            int result = 200;
+            int result = BluetoothShare.STATUS_SUCCESS;
 
             Status status = Status.Failed;
 
             HeaderSet header = new HeaderSet();
-            header.setHeader(1, name);
-            header.setHeader(66, (mimeType == null) ? "unknown/unknown" : mimeType);
-            header.setHeader(195, length);
+            header.setHeader(HeaderSet.NAME, name);
+            header.setHeader(HeaderSet.TYPE, (mimeType == null) ? "unknown/unknown" : mimeType);
+            header.setHeader(HeaderSet.LENGTH, length);
 
             Stream outputStream = null;
             Stream inputStream = null;
             HistorySQLiteItem tmpHistory = HistoryQueue.Peek();
-            tmpHistory.Status = 1;
+            tmpHistory.Status = (byte)StatusType.Cancelled;
             this.updated = 0.0;
             ClientOperation op = null;
             try
@@ -326,7 +326,7 @@ namespace ShareLink.Transfer
                     }
                     catch (IOException)
                     {
-                        result = 496;
+                        result = BluetoothShare.STATUS_OBEX_DATA_ERROR;
 
                         BRIVERIADebug.WriteLine(LogType.Error, TAG, "Error when put HeaderSet ");
                         err = true;
@@ -343,7 +343,7 @@ namespace ShareLink.Transfer
                         }
                         catch (IOException)
                         {
-                            result = 496;
+                            result = BluetoothShare.STATUS_OBEX_DATA_ERROR;
 
                             BRIVERIADebug.WriteLine(LogType.Error, TAG, "Error when openOutputStream");
                             err = true;
@@ -380,7 +380,7 @@ namespace ShareLink.Transfer
 
                             responseCode = op.getResponseCode();
 
-                            if (responseCode == 144 || responseCode == 160)
+                            if (responseCode == ResponseCodes.OBEX_HTTP_CONTINUE || responseCode == ResponseCodes.OBEX_HTTP_OK)
                             {
                                 BRIVERIADebug.WriteLine(LogType.Info, TAG, "Remote accept");
                                 okToProceed = true;
@@ -401,8 +401,8 @@ namespace ShareLink.Transfer
                             BRIVERIADebug.WriteLine(TAG, "Response code is " + responseCode);
                             switch (responseCode)
                             {
-                                case 144:
-                                case 160:
+                                case ResponseCodes.OBEX_HTTP_CONTINUE:
+                                case ResponseCodes.OBEX_HTTP_OK:
                                     if (isFile)
                                     {
                                         this.UpdateProgress(readLength);
@@ -415,20 +415,20 @@ namespace ShareLink.Transfer
                             }
                         }
 
-                        if (responseCode == 195 || responseCode == 198)
+                        if (responseCode == ResponseCodes.OBEX_HTTP_FORBIDDEN || responseCode == ResponseCodes.OBEX_HTTP_NOT_ACCEPTABLE)
                         {
                             BRIVERIADebug.WriteLine(TAG, "Remote reject file " + name + " length " + length + ", position " + position);
-                            result = 403;
+                            result = BluetoothShare.STATUS_FORBIDDEN;
                             status = Status.Cancel;
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - position));
+                                this.UpdateProgress(length - position);
                             }
                         }
-                        else if (responseCode == 207)
+                        else if (responseCode == ResponseCodes.OBEX_HTTP_UNSUPPORTED_TYPE)
                         {
                             BRIVERIADebug.WriteLine(TAG, "Remote reject file type ");
-                            result = 406;
+                            result = BluetoothShare.STATUS_NOT_ACCEPTABLE;
                         }
                         else if (!this.IsInterrupted && position == length)
                         {
@@ -439,19 +439,19 @@ namespace ShareLink.Transfer
                         else if (responseCode == -1)
                         {
                             BRIVERIADebug.WriteLine(TAG, "ResponseCode == -1");
-                            result = 497;
+                            result = BluetoothShare.STATUS_CONNECTION_ERROR;
                             this.InVokeCallBack(new Message(MessageType.Cancel));
                         }
                         else
                         {
                             err = true;
-                            result = 490;
+                            result = BluetoothShare.STATUS_CANCELED;
 
                             op.abort();
                             BRIVERIADebug.WriteLine(TAG, "SendFile interrupted when send out file " + name + " at " + position + " of " + length);
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - position));
+                                this.UpdateProgress(length - position);
                             }
                         }
                         this.UpdateProgress(0.0);
@@ -475,27 +475,27 @@ namespace ShareLink.Transfer
                         if (responseCode != -1)
                         {
                             BRIVERIADebug.WriteLine(TAG, "Get response code " + responseCode);
-                            if (responseCode != 160)
+                            if (responseCode != ResponseCodes.OBEX_HTTP_OK)
                             {
                                 BRIVERIADebug.WriteLine(TAG, "Response error code is " + responseCode);
-                                result = 495;
-                                if (responseCode == 207)
+                                result = BluetoothShare.STATUS_UNHANDLED_OBEX_CODE;
+                                if (responseCode == ResponseCodes.OBEX_HTTP_UNSUPPORTED_TYPE)
                                 {
-                                    result = 490;
+                                    result = BluetoothShare.STATUS_CANCELED;
                                 }
-                                if (responseCode == 195 || responseCode == 198)
+                                if (responseCode == ResponseCodes.OBEX_HTTP_FORBIDDEN || responseCode == ResponseCodes.OBEX_HTTP_NOT_ACCEPTABLE)
                                 {
-                                    result = 490;
+                                    result = BluetoothShare.STATUS_CANCELED;
                                 }
                             }
                             else
                             {
-                                tmpHistory.Status = 0;
+                                tmpHistory.Status = (byte)StatusType.Sucess;
                             }
                         }
                         else
                         {
-                            result = 497;
+                            result = BluetoothShare.STATUS_CONNECTION_ERROR;
 
                             this.InVokeCallBack(new Message(MessageType.Cancel));
                         }
@@ -517,7 +517,7 @@ namespace ShareLink.Transfer
                 }
             }
             BRIVERIADebug.WriteLine(LogType.Error, TAG, "progress: " + this.updated + ", actual length: " + length + ", is file? " + isFile);
-            if (mimeType != "application/com.briveria.sharelink.sendinglist" && name != "..")
+            if (mimeType != ConstantValue.MIME_FILELIST && name != "..")
             {
                 AddStatusToList(status);
 
