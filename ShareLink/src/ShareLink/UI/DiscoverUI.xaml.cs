@@ -154,7 +154,7 @@ namespace ShareLink.UI
         private void OnCancelSendingClick(object sender, RoutedEventArgs e)
         {
             SendGA(false, null);
-            ((TabControl)this.Parent).SelectedIndex = 1;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.FilePicker;
         }
 
         private void OnDeviceSelected(object sender, MouseButtonEventArgs e)

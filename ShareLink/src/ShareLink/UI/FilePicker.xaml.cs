@@ -58,7 +58,7 @@ namespace ShareLink.UI
 
         private void OnCancelClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 0;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.MainUI;
             ClearFileList();
         }
 
@@ -70,7 +70,7 @@ namespace ShareLink.UI
                 MessageBox.Show("No file");
                 return;
             }
-            (this.Parent as TabControl).SelectedIndex = 2;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.DiscoverUI;
         }
 
         private void OnAddClick(object sender, RoutedEventArgs e)

@@ -148,7 +148,7 @@ namespace ShareLink.UI
 
         private void OnBackClick(object sender, RoutedEventArgs e)
         {
-            ((TabControl)this.Parent).SelectedIndex = 0;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
         }
 
         private void OnOpenFileClick(object sender, RoutedEventArgs e)

@@ -83,12 +83,12 @@ namespace ShareLink.UI
             // The auto-accept message goes out before the tab switch. Tab indexes are positions in
             // the parent TabControl, so reordering its tabs breaks every index set here.
             OnUICallBack(new Message(MessageType.AutoAccept));
-            (this.Parent as TabControl).SelectedIndex = 4;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.ReceivingUI;
         }
 
         private void OnSendButtonClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 1;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.FilePicker;
         }
 
         private void OnTabItemLoaded(object sender, RoutedEventArgs e)
@@ -115,7 +115,7 @@ namespace ShareLink.UI
 
         private void OnSettingsButtonClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 6;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.Settings;
             SendGAEvent("Settings");
         }
 
@@ -177,13 +177,13 @@ namespace ShareLink.UI
 
         private void OnHistoryClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 7;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.History;
             SendGAEvent("History");
         }
 
         private void OnReportBugClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 8;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.ReportBug;
             SendGAEvent("ReportBug");
         }
 
@@ -194,7 +194,7 @@ namespace ShareLink.UI
 
         private void OnTrustListClick(object sender, RoutedEventArgs e)
         {
-            (this.Parent as TabControl).SelectedIndex = 9;
+            (this.Parent as TabControl).SelectedIndex = (int)WindowViewIndex.TrustList;
             SendGAEvent("TrustList");
         }
     }

@@ -112,7 +112,7 @@
                 // to the first tab.
                 if (_ReceivingList.Count == ReceivedCount)
                 {
-                    (Parent as TabControl).SelectedIndex = 0;
+                    (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.MainUI;
                 }
             }
 
@@ -183,7 +183,7 @@
                 {
                     OnUICallBack(new Message(ShareLink.Transfer.MessageType.Cancel));
                 }
-                (Parent as TabControl).SelectedIndex = 0;
+                (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.MainUI;
             }
 
             private void OnCancelItemClick(object sender, RoutedEventArgs e)

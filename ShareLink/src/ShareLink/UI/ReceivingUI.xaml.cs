@@ -71,12 +71,12 @@
             {
                 // Cancel is sent before leaving, and the tab always returns to the first page.
                 OnUICallBack(new Message(MessageType.Cancel));
-                (Parent as TabControl).SelectedIndex = 0;
+                (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.MainUI;
             }
 
             private void OnErrorDialogClick(object sender)
             {
-                (Parent as TabControl).SelectedIndex = 0;
+                (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.MainUI;
             }
 
             protected override void OnSelected(RoutedEventArgs e)

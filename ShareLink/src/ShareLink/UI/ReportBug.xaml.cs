@@ -74,7 +74,7 @@ namespace ShareLink.UI
 
         private void OnDialogOKClick(object sender)
         {
-            ((TabControl)this.Parent).SelectedIndex = 0;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
         }
 
         private void OnOKClick(object sender, RoutedEventArgs e)
@@ -141,7 +141,7 @@ namespace ShareLink.UI
 
         private void OnCancelClick(object sender, RoutedEventArgs e)
         {
-            ((TabControl)this.Parent).SelectedIndex = 0;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
         }
 
         private void MouseRightClick(object sender, MouseButtonEventArgs e)

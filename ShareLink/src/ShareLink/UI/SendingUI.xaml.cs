@@ -145,7 +145,7 @@
                 OnUICallBack(new Message(MessageType.Cancel));
                 SendGA(Status.Cancel);
 
-                (Parent as TabControl).SelectedIndex = SendedSize == TotalSize ? 0 : 1;
+                (Parent as TabControl).SelectedIndex = SendedSize == TotalSize ? (int)WindowViewIndex.MainUI : (int)WindowViewIndex.FilePicker;
             }
 
             public void SendingStart(double totalSize)
@@ -227,7 +227,7 @@
 
             private void OnDialogClick(object sender)
             {
-                (Parent as TabControl).SelectedIndex = 1;
+                (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.FilePicker;
             }
 
             private void SendGA(Status invitationStatus)

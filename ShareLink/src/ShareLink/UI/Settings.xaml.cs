@@ -44,7 +44,7 @@ namespace ShareLink.UI
 
         private void OnCancelClick(object sender, RoutedEventArgs e)
         {
-            ((TabControl)this.Parent).SelectedIndex = 0;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace ShareLink.UI
         {
             if (SetSettingsChange())
             {
-                ((TabControl)this.Parent).SelectedIndex = 0;
+                ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
             }
         }
 

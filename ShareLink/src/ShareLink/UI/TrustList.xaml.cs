@@ -127,7 +127,7 @@ namespace ShareLink.UI
 
         private void OnCancelClick(object sender, RoutedEventArgs e)
         {
-            ((TabControl)this.Parent).SelectedIndex = 0;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.MainUI;
         }
 
         private void OnStartSendingClick(object sender, RoutedEventArgs e)
@@ -138,7 +138,7 @@ namespace ShareLink.UI
                 return;
             }
 
-            ((TabControl)this.Parent).SelectedIndex = 2;
+            ((TabControl)this.Parent).SelectedIndex = (int)WindowViewIndex.DiscoverUI;
         }
 
         #region DeleteButton
