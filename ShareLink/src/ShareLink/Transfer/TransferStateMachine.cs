@@ -665,9 +665,9 @@ namespace ShareLink.Transfer
             // Add customerDimensions/metrics
             Dictionary<int, string> customerDimensions = new Dictionary<int, string>();
             // Keys are GA custom dimension indexes: 1 remote type, 2 transfer type, 5 protocol.
-            customerDimensions.Add(2, TransferType.ToString());
-            customerDimensions.Add(1, RemoteType.ToString());
-            customerDimensions.Add(5, ProtocolType.ToString());
+            customerDimensions.Add((int)GACustomDimensions.TransferType, TransferType.ToString());
+            customerDimensions.Add((int)GACustomDimensions.RemoteType, RemoteType.ToString());
+            customerDimensions.Add((int)GACustomDimensions.ProtocolType, ProtocolType.ToString());
 
             GoogleAnalyticsSDK.sendEvent(false, 
                 Category.Connection.ToString(), 

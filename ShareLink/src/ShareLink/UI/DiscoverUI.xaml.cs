@@ -204,8 +204,8 @@ namespace ShareLink.UI
             }
 
             Dictionary<int, string> protocol = new Dictionary<int, string>();
-            protocol.Add(1, TransferStateMachine.RemoteType.ToString());
-            protocol.Add(5, TransferStateMachine.ProtocolType.ToString());
+            protocol.Add((int)GACustomDimensions.RemoteType, TransferStateMachine.RemoteType.ToString());
+            protocol.Add((int)GACustomDimensions.ProtocolType, TransferStateMachine.ProtocolType.ToString());
             SendGA(true, protocol);
 
             TransferStateMachine.RemoteName = deviceInfo.UserName;

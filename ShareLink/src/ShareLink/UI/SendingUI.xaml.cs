@@ -241,8 +241,8 @@
                 // selection, so 1500 is reported.
                 double time = (DateTime.Now - StartTime).TotalMilliseconds;
                 Dictionary<int, String> dimensions = new Dictionary<int, string>();
-                dimensions.Add(1, TransferStateMachine.RemoteType.ToString());
-                dimensions.Add(5, TransferStateMachine.ProtocolType.ToString());
+                dimensions.Add((int)GACustomDimensions.RemoteType, TransferStateMachine.RemoteType.ToString());
+                dimensions.Add((int)GACustomDimensions.ProtocolType, TransferStateMachine.ProtocolType.ToString());
                 GoogleAnalyticsSDK.sendTiming(true,
                     Category.Invitation.ToString(),
                     invitationStatus.ToString(),
