@@ -662,19 +662,19 @@ namespace ShareLink.Transfer
             }
             RegistryUtil.setActiveDate();
             //Send Event to Google Analytic
-            // Add customerDimensions/metrics
-            Dictionary<int, string> customerDimensions = new Dictionary<int, string>();
+            // Add customDimensions/metrics
+            Dictionary<int, string> customDimensions = new Dictionary<int, string>();
             // Keys are GA custom dimension indexes: 1 remote type, 2 transfer type, 5 protocol.
-            customerDimensions.Add((int)GACustomDimensions.TransferType, TransferType.ToString());
-            customerDimensions.Add((int)GACustomDimensions.RemoteType, RemoteType.ToString());
-            customerDimensions.Add((int)GACustomDimensions.ProtocolType, ProtocolType.ToString());
+            customDimensions.Add((int)GACustomDimensions.TransferType, TransferType.ToString());
+            customDimensions.Add((int)GACustomDimensions.RemoteType, RemoteType.ToString());
+            customDimensions.Add((int)GACustomDimensions.ProtocolType, ProtocolType.ToString());
 
             GoogleAnalyticsSDK.sendEvent(false, 
                 Category.Connection.ToString(), 
                 TransferType.ToString(), 
                 TransferType == GoogleAnalytics.TransferType.Send ? RemoteType.ToString() : TrustState.ToString(),
                 connectionStatus ? 1 : 0, 
-                customerDimensions
+                customDimensions
             );
         }
 

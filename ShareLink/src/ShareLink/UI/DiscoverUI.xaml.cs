@@ -203,10 +203,10 @@ namespace ShareLink.UI
                 TransferStateMachine.RemoteType = (tcpServiceInfo.UserID != null || tcpServiceInfo.Port != 13000) ? RemoteType.Windows : RemoteType.Android;
             }
 
-            Dictionary<int, string> protocol = new Dictionary<int, string>();
-            protocol.Add((int)GACustomDimensions.RemoteType, TransferStateMachine.RemoteType.ToString());
-            protocol.Add((int)GACustomDimensions.ProtocolType, TransferStateMachine.ProtocolType.ToString());
-            SendGA(true, protocol);
+            Dictionary<int, string> dimensions = new Dictionary<int, string>();
+            dimensions.Add((int)GACustomDimensions.RemoteType, TransferStateMachine.RemoteType.ToString());
+            dimensions.Add((int)GACustomDimensions.ProtocolType, TransferStateMachine.ProtocolType.ToString());
+            SendGA(true, dimensions);
 
             TransferStateMachine.RemoteName = deviceInfo.UserName;
             OnUICallBack(new Message(MessageType.Invite, deviceInfo));
@@ -264,13 +264,13 @@ namespace ShareLink.UI
         /// Sends the elapsed milliseconds labelled Invite or Quit, then the peak device count times
         /// 1000. For example, 3 devices are sent as 3000.
         /// </summary>
-        private void SendGA(bool invited, Dictionary<int, string> protocol)
+        private void SendGA(bool invited, Dictionary<int, string> dimensions)
         {
             //The time elapsed since the start of the discovery period till
             //the user selects a device or exits the discovery screen.
             double duration = (DateTime.Now - StartTime).TotalMilliseconds;
             instance.sendTiming(true, Category.Discovery.ToString(),
-                        invited ? Discovery.Invite.ToString() : Discovery.Quit.ToString(), (long)duration, null, protocol);
+                        invited ? Discovery.Invite.ToString() : Discovery.Quit.ToString(), (long)duration, null, dimensions);
 
             // send the MaxNumOfDevice which in sec
             instance.sendTiming(true, Category.Discovery.ToString(), Discovery.Count.ToString(),
