@@ -81,8 +81,7 @@ namespace ShareLink.TCP
 
         public override void Invite(object session)
         {
-            TCPServiceInfo session2 = (TCPServiceInfo)session;
-            TCPService.ConnectRemoteService(session2);
+            TCPService.ConnectRemoteService((TCPServiceInfo)session);
         }
 
         public override void Reject(InvitationInfo inviteInfo)

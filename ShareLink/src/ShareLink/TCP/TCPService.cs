@@ -27,7 +27,7 @@ namespace ShareLink.TCP
         private bool IsServiceStart = false;
         private bool IsServiceRegistered = false;
 
-        private CommunicationHandler CommunicationDone = (TcpClient param0, TrustListSQLiteItem param1) => { return; };
+        private CommunicationHandler CommunicationDone = (TcpClient client, TrustListSQLiteItem item) => { return; };
 
         public TCPService(CommunicationHandler handler)
         {

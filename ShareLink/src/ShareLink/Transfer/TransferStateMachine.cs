@@ -486,7 +486,7 @@ namespace ShareLink.Transfer
         /// <summary>
         /// Starts as an empty delegate so that it is never null, even before Init adds a handler.
         /// </summary>
-        private static EventHandler CallBack = (param0) =>
+        private static EventHandler CallBack = (msg) =>
         {
         };
         public static List<SendItem> SendList;
