@@ -57,9 +57,9 @@ namespace ShareLink.CCF
         /// </summary>
         bool IsCCFInstalled(string serviceName)
         {
-            ServiceController[] devices = ServiceController.GetServices();
-            foreach (ServiceController device in devices)
-                if (device.ServiceName == serviceName)
+            ServiceController[] services = ServiceController.GetServices();
+            foreach (ServiceController service in services)
+                if (service.ServiceName == serviceName)
                     return true;
             return false;
         }
@@ -136,10 +136,10 @@ namespace ShareLink.CCF
 
                 if (RegistryUtil.IsDebuggingMode())
                 {
-                    bool llsuccess = STCLogging.StartAgent(
+                    bool logStarted = STCLogging.StartAgent(
                         APP_GUID, "Share Link", STCLoggingMode.LogToFile, 
                         "ShareLink.log", 63, STCLoggingLevel.LogLevel_Info);
-                    BRIVERIADebug.WriteLine(TAG, "Enable log:" + llsuccess);
+                    BRIVERIADebug.WriteLine(TAG, "Enable log:" + logStarted);
                     STCLogging.WriteAgentLog(
                         APP_GUID, STCLoggingModule.LogModule_Application,
                         STCLoggingLevel.LogLevel_Info, "start logging");

@@ -54,7 +54,7 @@ namespace ShareLink.Database
             {
                 BRIVERIADebug.WriteLine(TAG, "ExecuteNonQuery: " + command);
 
-                int reader = -1;
+                int result = -1;
 
                 Command.Parameters.Clear();
                 Command.CommandText = command;
@@ -64,14 +64,14 @@ namespace ShareLink.Database
                     foreach (object item in parameters)
                     {
                         // Each value is bound in order to the next positional '?' placeholder.
-                        SQLiteParameter p1 = new SQLiteParameter(DbType.Object, item);
-                        Command.Parameters.Add(p1);
+                        SQLiteParameter parameter = new SQLiteParameter(DbType.Object, item);
+                        Command.Parameters.Add(parameter);
                     }
                 }
 
-                reader = Command.ExecuteNonQuery();
+                result = Command.ExecuteNonQuery();
 
-                return reader;
+                return result;
             }
         }
 
@@ -92,8 +92,8 @@ namespace ShareLink.Database
                 {
                     foreach (object item in parameters)
                     {
-                        SQLiteParameter p1 = new SQLiteParameter(DbType.Object, item);
-                        query.Parameters.Add(p1);
+                        SQLiteParameter parameter = new SQLiteParameter(DbType.Object, item);
+                        query.Parameters.Add(parameter);
                     }
                 }
 

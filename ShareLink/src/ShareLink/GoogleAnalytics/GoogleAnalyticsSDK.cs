@@ -310,10 +310,10 @@ namespace ShareLink.GoogleAnalytics
                     File.Copy(GA_TEMP_FILE_PATH, GA_QUEUED_FILE_PATH, true);
                     File.Delete(GA_TEMP_FILE_PATH);
 
-                    long length2 = new FileInfo(GA_QUEUED_FILE_PATH).Length;
+                    long trimmedLength = new FileInfo(GA_QUEUED_FILE_PATH).Length;
                     // If the non-trimmable lines alone still exceed the limit, the whole queue is
                     // discarded.
-                    if (length2 > MAX_QUEUE_FILE_SIZE)
+                    if (trimmedLength > MAX_QUEUE_FILE_SIZE)
                     {
                         BRIVERIADebug.WriteLine(LogType.Debug, "Queued file size still over than " + MAX_QUEUE_FILE_SIZE + "KB, delete this file");
                         File.Delete(GA_QUEUED_FILE_PATH);
@@ -355,15 +355,15 @@ namespace ShareLink.GoogleAnalytics
                 dic.TryGetValue("el", out label);
                 dic.TryGetValue("ev", out value);
                 bool canTrim = false;
-                int value1 = 0;
+                int parsedValue = 0;
                 bool isSuccessToBool = bool.TryParse(ct, out canTrim);
                 // An empty ev field means the event had no value.
                 bool hasValue = !String.IsNullOrEmpty(value);
-                bool isSuccessToInt = !hasValue || int.TryParse(value, out value1);
+                bool isSuccessToInt = !hasValue || int.TryParse(value, out parsedValue);
                 // Lines whose ct or a present numeric field does not parse are silently dropped.
                 if (isSuccessToBool && isSuccessToInt)
                 {
-                    sendEvent(canTrim, category, action, label, hasValue ? value1 : (int?)null, dimensions);
+                    sendEvent(canTrim, category, action, label, hasValue ? parsedValue : (int?)null, dimensions);
                 }
             }
             else if (type.Equals("timing"))
@@ -377,12 +377,12 @@ namespace ShareLink.GoogleAnalytics
                 dic.TryGetValue("utt", out time);
                 dic.TryGetValue("utl", out label);
                 bool canTrim = false;
-                long time1 = 0;
+                long parsedTime = 0;
                 bool isSuccessToBool = bool.TryParse(ct, out canTrim);
-                bool isSuccessToLong = long.TryParse(time, out time1);
+                bool isSuccessToLong = long.TryParse(time, out parsedTime);
                 if (isSuccessToBool && isSuccessToLong)
                 {
-                    sendTiming(canTrim, category, variableName, time1, label, dimensions);
+                    sendTiming(canTrim, category, variableName, parsedTime, label, dimensions);
                 }
             }
         }

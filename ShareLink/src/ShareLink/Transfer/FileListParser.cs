@@ -62,9 +62,9 @@ namespace ShareLink.Transfer
                 }
             }
 
-            foreach (ReceiveItem item_test in this.TotalList)
+            foreach (ReceiveItem receiveItem in this.TotalList)
             {
-                BRIVERIADebug.WriteLine(LogType.Debug, item_test.Name);
+                BRIVERIADebug.WriteLine(LogType.Debug, receiveItem.Name);
             }
         }
 

@@ -172,18 +172,18 @@ namespace ShareLink.UI
                 Button button = sender as Button;
                 ShareLink.History.HistorySQLiteItem item = button.DataContext as ShareLink.History.HistorySQLiteItem;
 
-                DirectoryInfo dictionaryInfo;
+                DirectoryInfo directoryInfo;
                 // FileType 0 is treated as a directory, so its parent folder is opened; anything
                 // else opens the containing folder of the file.
                 if (item.FileType == 0)
                 {
-                    dictionaryInfo = new DirectoryInfo(item.FilePath).Parent;
+                    directoryInfo = new DirectoryInfo(item.FilePath).Parent;
                 }
                 else
                 {
-                    dictionaryInfo = new FileInfo(item.FilePath).Directory;
+                    directoryInfo = new FileInfo(item.FilePath).Directory;
                 }
-                Process.Start(dictionaryInfo.FullName);
+                Process.Start(directoryInfo.FullName);
             }
             catch (Exception ex)
             {
