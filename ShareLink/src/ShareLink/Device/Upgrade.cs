@@ -49,8 +49,8 @@ namespace ShareLink.Device
                     answer = client.DownloadString(Properties.Settings.Default.UpgradeUrl);
                 }
                 UpgradeInfo latest = JsonConvertor.Deserialize<UpgradeInfo>(answer);
-                BRIVERIADebug.WriteLine(TAG, "latest " + latest.Version + ", this " + SystemUtil.GetProductName());
-                if (IsNewer(latest.Version, SystemUtil.GetProductName()))
+                BRIVERIADebug.WriteLine(TAG, "latest " + latest.Version + ", this " + SystemUtil.GetProductVersion());
+                if (IsNewer(latest.Version, SystemUtil.GetProductVersion()))
                 {
                     Latest = latest;
                     confirmDialog.Show();

@@ -121,16 +121,16 @@ namespace ShareLink.Dialog
         {
             // Runs before InitializeComponent so VersionName is already filled when the bindings
             // first read it.
-            GetProductName();
+            InitVersionName();
             InitializeComponent();
             // Preselects the version tab, so Show does not throw even if no content was ever set.
             SetDialogType(DialogType.CustomView);
             Visibility = Visibility.Collapsed;
         }
 
-        private void GetProductName()
+        private void InitVersionName()
         {
-            versionName = string.Format(SystemUtil.GetString("STR_VERSION"), SystemUtil.GetProductName());
+            versionName = string.Format(SystemUtil.GetString("STR_VERSION"), SystemUtil.GetProductVersion());
             PropertyChanged(this, new PropertyChangedEventArgs("VersionName"));
 
         }

@@ -47,10 +47,10 @@ namespace ShareLink.Utility
         }
 
         
-        public static string GetProductName()
+        public static string GetProductVersion()
         {
-            Assembly s = Assembly.GetExecutingAssembly();
-            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(s.Location);
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            FileVersionInfo myFileVersionInfo = FileVersionInfo.GetVersionInfo(assembly.Location);
             return myFileVersionInfo.ProductVersion;
         }
 
