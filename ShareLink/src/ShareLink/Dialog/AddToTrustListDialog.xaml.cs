@@ -38,7 +38,7 @@ namespace ShareLink.Dialog
         /// Set only by Show and read by the neutral and positive handlers, which rely on Show
         /// having run first.
         /// </summary>
-        private TrustListSQLiteItem ReceiveItem;
+        private TrustListSQLiteItem RemoteDevice;
 
         private GoogleAnalyticsSDK GoogleAnalyticsSDK = GoogleAnalyticsSDK.getInstance();
         public string Title
@@ -193,7 +193,7 @@ namespace ShareLink.Dialog
         public void Show(TrustListSQLiteItem item)
         {
             // Any failure inside is swallowed, such as a null item or a bad format string.
-            // ReceiveItem may already hold the new item while the dialog keeps its previous
+            // RemoteDevice may already hold the new item while the dialog keeps its previous
             // visibility.
             try
             {
@@ -203,7 +203,7 @@ namespace ShareLink.Dialog
                 {
                     // Assigned before the dialog becomes visible, so clicks made after it appears
                     // refer to this item.
-                    ReceiveItem = item;
+                    RemoteDevice = item;
                     // STR_TRUST_DEVICE is used as a format string that receives the device name as
                     // {0}.
                     SetContent(string.Format(SystemUtil.GetString("STR_TRUST_DEVICE"), item.DeviceName));
@@ -237,8 +237,8 @@ namespace ShareLink.Dialog
             Hide();
             // A device refused with Never is still stored, so the refusal is kept in the trust
             // list.
-            ReceiveItem.SetTrustState(TrustState.Never);
-            TrustListSQLiteTable.Insert(ReceiveItem);
+            RemoteDevice.SetTrustState(TrustState.Never);
+            TrustListSQLiteTable.Insert(RemoteDevice);
             GoogleAnalyticsSDK.sendEvent(true, GoogleAnalytics.Category.UserOperation.ToString(),
                                                GoogleAnalytics.UserOperation.TrustList.ToString(),
                                                TrustState.Never.ToString());
@@ -248,8 +248,8 @@ namespace ShareLink.Dialog
             Hide();
             // Same order as the neutral button: hide, mark the item Trusted, save it, then report
             // it.
-            ReceiveItem.SetTrustState(TrustState.Already_Trust);
-            TrustListSQLiteTable.Insert(ReceiveItem);
+            RemoteDevice.SetTrustState(TrustState.Already_Trust);
+            TrustListSQLiteTable.Insert(RemoteDevice);
             GoogleAnalyticsSDK.sendEvent(true, GoogleAnalytics.Category.UserOperation.ToString(),
                                                GoogleAnalytics.UserOperation.TrustList.ToString(),
                                                TrustState.Already_Trust.ToString());
