@@ -53,10 +53,10 @@ namespace ShareLink.GoogleAnalytics {
         return "100MB ~ 500MB";
 
         // GB
-      } else if (size < (long) mb * 1024) {
+      } else if (size < mb * 1024) {
         return "500MB ~ 1GB";
 
-      } else if (size < (long) mb * 1024 * 4) {
+      } else if (size < mb * 1024 * 4) {
         return "1GB ~ 4GB";
 
       } else {

@@ -104,7 +104,7 @@ namespace ShareLink.Transfer
                 list.totalSize += newItem.length;
                 items.Add(newItem);
 
-                HistoryQueue.Enqueue(new HistorySQLiteItem(item.Name, (FileType) (item.IsDirectory ? FileType.Directory : FileType.File),
+                HistoryQueue.Enqueue(new HistorySQLiteItem(item.Name, item.IsDirectory ? FileType.Directory : FileType.File,
                     item.FullName, newItem.length, StatusType.Cancelled, ModeType.Send, TransferStateMachine.RemoteName, DateTime.Now.Ticks));
                 // One null goes after each top-level entry, so PathList holds its own top-level
                 // separator between sibling entries.

@@ -119,13 +119,13 @@ namespace ShareLink.UI
         /// </summary>
         public void DeviceListUpate()
         {
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 BRIVERIADebug.WriteLine(TAG, "DeviceListUpate");
                 DiscoveredListView.Items.Refresh();
 
                 CheckIfDeviceFound();
-            }));
+            });
 
             if (DiscoveredList.Count > MaxNumOfDevice)
             {
@@ -356,10 +356,10 @@ namespace ShareLink.UI
         private void DiscoverTimeOut(object sender, ElapsedEventArgs e)
         {
             BRIVERIADebug.WriteLine(TAG, "DiscoverTimeOut, show error message");
-            Application.Current.Dispatcher.Invoke((Action)(() => 
+            Application.Current.Dispatcher.Invoke(() => 
             {
                 DeviceNotFoundDialog.Show();
-            }));
+            });
         }
 
         /// <summary>
