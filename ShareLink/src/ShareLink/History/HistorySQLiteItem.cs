@@ -98,7 +98,7 @@ namespace ShareLink.History
             get
             {
                 // Any non-zero status is shown as cancelled instead of a size.
-                if (Status != 0)
+                if (Status != (byte)StatusType.Sucess)
                 {
                     return SystemUtil.GetString("STR_CANCELLED");
                 }

@@ -108,7 +108,7 @@ namespace ShareLink.Transfer
 
             this.SLType = slType;
             this.MimeType = mimeType;
-            this.IsDirectory = (SLType == 7);
+            this.IsDirectory = (SLType == (int)ContentType.TYPE_FOLDER);
 
             this.UIIndex = index;
             if (IsDirectory == true)

@@ -175,7 +175,7 @@ namespace ShareLink.UI
                 DirectoryInfo directoryInfo;
                 // FileType 0 is treated as a directory, so its parent folder is opened; anything
                 // else opens the containing folder of the file.
-                if (item.FileType == 0)
+                if (item.FileType == (byte)Transfer.FileType.Directory)
                 {
                     directoryInfo = new DirectoryInfo(item.FilePath).Parent;
                 }
