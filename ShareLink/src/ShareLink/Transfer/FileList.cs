@@ -98,24 +98,24 @@ namespace ShareLink.Transfer
         {
         }
 
-        public Item(string i, int type, string n, string f, string mime)
+        public Item(string id, int type, string name, string folder, string mime)
         {
-            id = i;
+            this.id = id;
             SLType = type;
-            name = n;
-            folder = f;
+            this.name = name;
+            this.folder = folder;
             // This overload has no length parameter, so length is always 0.
             length = 0;
             MimeType = mime;
         }
 
-        public Item(string i, int type, string n, string f, long l, string mime)
+        public Item(string id, int type, string name, string folder, long length, string mime)
         {
-            id = i;
+            this.id = id;
             SLType = type;
-            name = n;
-            folder = f;
-            length = l;
+            this.name = name;
+            this.folder = folder;
+            this.length = length;
             MimeType = mime;
         }
 

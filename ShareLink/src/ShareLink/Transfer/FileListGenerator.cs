@@ -14,11 +14,11 @@ namespace ShareLink.Transfer
         public string mimeType;
         public PathType type;
 
-        public PathInfo(string p, string m, PathType t)
+        public PathInfo(string path, string mimeType, PathType type)
         {
-            path = p;
-            mimeType = m;
-            type = t;
+            this.path = path;
+            this.mimeType = mimeType;
+            this.type = type;
         }
     }
 
