@@ -81,8 +81,7 @@ namespace ShareLink.TCP
 
         public override void Invite(object session)
         {
-            TCPServiceInfo session2 = (TCPServiceInfo)session;
-            TCPService.ConnectRemoteService(session2);
+            TCPService.ConnectRemoteService((TCPServiceInfo)session);
         }
 
         public override void Reject(InvitationInfo inviteInfo)
@@ -98,7 +97,7 @@ namespace ShareLink.TCP
                 return;
             }
             this.ReceiveDeviceInfo = item;
-            this.mTransport1 = new TCPTransport(client);
+            this.mTransport = new TCPTransport(client);
             BRIVERIADebug.WriteLine(TAG, "Communication Started");
             if (ReceiveDeviceInfo == null || !ReceiveDeviceInfo.Trusted)
             {

@@ -16,7 +16,7 @@ namespace ShareLink.Transfer
     {
         private const string TAG = "TransferManager";
         protected bool Initialized = false;
-        protected ObexTransport mTransport1;
+        protected ObexTransport mTransport;
         protected ClientSession mCs;
         protected bool mConnected;
         private volatile bool IsInterrupted = false;
@@ -35,29 +35,29 @@ namespace ShareLink.Transfer
             {
                 EventHandler handler = TransferCallBack;
 
-                EventHandler handler2;
+                EventHandler expected;
 
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, value2, handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
 
             remove
             {
                 EventHandler handler = TransferCallBack;
 
-                EventHandler handler2;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, value2, handler2);
+                    expected = handler;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange<EventHandler>(ref TransferCallBack, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
         }
         private EventHandler TransferCallBack = delegate { };
@@ -104,42 +104,42 @@ namespace ShareLink.Transfer
 
         public void StartReceiving(ref System.Collections.ObjectModel.ObservableCollection<ReceiveItem> list)
         {
-            this.mServerSession = new BluetoothOppObexServerSession(this.mTransport1, ReceiveDeviceInfo, ref list, ref TransferCallBack);
+            this.mServerSession = new BluetoothOppObexServerSession(this.mTransport, ReceiveDeviceInfo, ref list, ref TransferCallBack);
             this.mServerSession.start(0);
         }
 
         public bool IsConnected()
         {
-            return this.mTransport1 != null;
+            return this.mTransport != null;
         }
 
         int readFully(System.IO.Stream input, byte[] buffer, int size)
         {
-            int num = 0;
-            while (num < size)
+            int done = 0;
+            while (done < size)
             {
-                int num2 = input.Read(buffer, num, size - num);
-                if (num2 <= 0)
+                int got = input.Read(buffer, done, size - done);
+                if (got <= 0)
                 {
                     break;
                 }
-                num += num2;
+                done += got;
             }
-            return num;
+            return done;
         }
 
-        public void StartSending(FileListGenerator FileList)
+        public void StartSending(FileListGenerator generator)
         {
             FileSizeRange = new Dictionary<string, int>();
             FileStatus = new Dictionary<Status, int>();
 
             DateTime StartTime = DateTime.Now;
-            int num = 0;
+            int sentCount = 0;
             string tmpRemoteName = TransferStateMachine.RemoteName;
             this.mConnected = false;
             try
             {
-                this.mCs = new ClientSession(this.mTransport1);
+                this.mCs = new ClientSession(this.mTransport);
                 this.mConnected = true;
             }
             catch (Exception)
@@ -147,13 +147,13 @@ namespace ShareLink.Transfer
                 BRIVERIADebug.WriteLine(LogType.Error, TAG, "OBEX session create error");
             }
             this.IsInterrupted = false;
-            List<PathInfo> fileList = FileList.GetFileList();
-            HistoryQueue = FileList.GetHistoryQueue();
+            List<PathInfo> fileList = generator.GetFileList();
+            HistoryQueue = generator.GetHistoryQueue();
             if (this.mConnected)
             {
                 this.mConnected = false;
                 HeaderSet headerSet = new HeaderSet();
-                headerSet.setHeader(192, new long?(fileList.Count + 1));
+                headerSet.setHeader(HeaderSet.COUNT, new long?(fileList.Count + 1));
                 try
                 {
                     this.mCs.connect(headerSet);
@@ -175,11 +175,11 @@ namespace ShareLink.Transfer
 
             Thread.Sleep(1000);
 
-            byte[] tmpBytes = Encoding.UTF8.GetBytes(FileList.GetJson());
+            byte[] tmpBytes = Encoding.UTF8.GetBytes(generator.GetJson());
 
             if (!this.IsInterrupted)
             {
-                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", "application/com.briveria.sharelink.sendinglist", tmpBytes.Length, false);
+                this.SendFile(new MemoryStream(tmpBytes), "SendingFileList.json", ConstantValue.MIME_FILELIST, tmpBytes.Length, false);
             }
 
             foreach (PathInfo tmpPath in fileList)
@@ -214,16 +214,16 @@ namespace ShareLink.Transfer
                     FileInfo item = new FileInfo(tmpPath.path);
                     this.SendFile(new FileStream(item.FullName, FileMode.Open, FileAccess.Read,
                         FileShare.ReadWrite), item.Name, tmpPath.mimeType, item.Length, true);
-                    num++;
+                    sentCount++;
                     AddSizeRangeToList(GAUtil.FileSizeToDiscrete(item.Length));
                 }
                 else
                 {
                     byte[] bytes = Encoding.UTF8.GetBytes(tmpPath.path);
-                    this.SendFile(new MemoryStream(bytes), tmpPath.path, "application/com.briveria.sharelink.folder", bytes.Length, false);
+                    this.SendFile(new MemoryStream(bytes), tmpPath.path, ConstantValue.MIME_FOLDER, bytes.Length, false);
                     if (tmpPath.path != "..")
                     {
-                        num++;
+                        sentCount++;
                     }
                 }
             }
@@ -236,10 +236,10 @@ namespace ShareLink.Transfer
                 HistorySQLiteTable.Insert(HistoryFromQueue);
             }
             HistoryQueue = null;
-            BRIVERIADebug.WriteLine(TAG, "Finished, sended:" + this.total + ", total: " + FileList.GetTotalSize());
+            BRIVERIADebug.WriteLine(TAG, "Finished, sended:" + this.total + ", total: " + generator.GetTotalSize());
             if (!IsInterrupted)
             {
-                GoogleAnalyticsSDK.sendTiming(true, Category.TotalTransfer.ToString(), GAUtil.FileCountToRange(num), (long)(DateTime.Now - StartTime).TotalMilliseconds, null, null);
+                GoogleAnalyticsSDK.sendTiming(true, Category.TotalTransfer.ToString(), GAUtil.FileCountToRange(sentCount), (long)(DateTime.Now - StartTime).TotalMilliseconds, null, null);
                 this.TransferCallBack(new Message(MessageType.Finished));
             }
 
@@ -253,7 +253,7 @@ namespace ShareLink.Transfer
                 {
                     GoogleAnalyticsSDK.sendEvent(true, Category.TransferStatus.ToString(), item.Key.ToString(), null, item.Value, null);
                 }
-                Dictionary<ContentType, int> FileTypesCount = FileList.GetFileType();
+                Dictionary<ContentType, int> FileTypesCount = generator.GetFileType();
                 foreach (KeyValuePair<ContentType, int> item in FileTypesCount)
                 {
                     GoogleAnalyticsSDK.sendEvent(true, Category.TransferType.ToString(), item.Key.ToString(), null, item.Value, null);
@@ -298,21 +298,21 @@ namespace ShareLink.Transfer
         private int SendFile(Stream stream, string name, string mimeType, long length, bool isFile)
         {
             bool err = false;
-            int param = -1;
+            int responseCode = -1;
 
-            int result = 200;
+            int result = BluetoothShare.STATUS_SUCCESS;
 
             Status status = Status.Failed;
 
             HeaderSet header = new HeaderSet();
-            header.setHeader(1, name);
-            header.setHeader(66, (mimeType == null) ? "unknown/unknown" : mimeType);
-            header.setHeader(195, length);
+            header.setHeader(HeaderSet.NAME, name);
+            header.setHeader(HeaderSet.TYPE, (mimeType == null) ? "unknown/unknown" : mimeType);
+            header.setHeader(HeaderSet.LENGTH, length);
 
             Stream outputStream = null;
             Stream inputStream = null;
             HistorySQLiteItem tmpHistory = HistoryQueue.Peek();
-            tmpHistory.Status = 1;
+            tmpHistory.Status = (byte)StatusType.Cancelled;
             this.updated = 0.0;
             ClientOperation op = null;
             try
@@ -326,7 +326,7 @@ namespace ShareLink.Transfer
                     }
                     catch (IOException)
                     {
-                        result = 496;
+                        result = BluetoothShare.STATUS_OBEX_DATA_ERROR;
 
                         BRIVERIADebug.WriteLine(LogType.Error, TAG, "Error when put HeaderSet ");
                         err = true;
@@ -343,7 +343,7 @@ namespace ShareLink.Transfer
                         }
                         catch (IOException)
                         {
-                            result = 496;
+                            result = BluetoothShare.STATUS_OBEX_DATA_ERROR;
 
                             BRIVERIADebug.WriteLine(LogType.Error, TAG, "Error when openOutputStream");
                             err = true;
@@ -352,110 +352,110 @@ namespace ShareLink.Transfer
 
                     if (!err)
                     {
-                        long num2 = 0;
-                        int num3 = 0;
+                        long position = 0;
+                        int readLength = 0;
 
-                        bool flag = false; //marks if it is normal progress.
+                        bool okToProceed = false; //marks if it is normal progress.
 
-                        int position = op.getMaxPacketSize();
-                        byte[] array = new byte[position];
-                        BufferedStream stream3 = new BufferedStream(stream, 0x4000);
+                        int outputBufferSize = op.getMaxPacketSize();
+                        byte[] buffer = new byte[outputBufferSize];
+                        BufferedStream bufferedStream = new BufferedStream(stream, 0x4000);
 
                         //begin to send packet
-                        if (num2 < length)
+                        if (position < length)
                         {
-                            long num4 = (position > (length - num2)) ? (length - num2) : position;
-                            num3 = readFully(stream3, array, (int)num4);
-                            outputStream.Write(array, 0, num3);
+                            long readSize = (outputBufferSize > (length - position)) ? (length - position) : outputBufferSize;
+                            readLength = readFully(bufferedStream, buffer, (int)readSize);
+                            outputStream.Write(buffer, 0, readLength);
                             if (isFile)
                             {
-                                this.UpdateProgress(num3);
+                                this.UpdateProgress(readLength);
                             }
-                            num2 += num3;
+                            position += readLength;
 
-                            if (IsInterrupted || num2 >= length)
+                            if (IsInterrupted || position >= length)
                             {
                                 outputStream.Close();
                             }
 
-                            param = op.getResponseCode();
+                            responseCode = op.getResponseCode();
 
-                            if (param == 144 || param == 160)
+                            if (responseCode == ResponseCodes.OBEX_HTTP_CONTINUE || responseCode == ResponseCodes.OBEX_HTTP_OK)
                             {
                                 BRIVERIADebug.WriteLine(LogType.Info, TAG, "Remote accept");
-                                flag = true;
+                                okToProceed = true;
                             }
                             else
                             {
-                                BRIVERIADebug.WriteLine(TAG, "Remote reject, Response code is " + param);
+                                BRIVERIADebug.WriteLine(TAG, "Remote reject, Response code is " + responseCode);
                                 status = Status.Cancel;
                             }
                         }
                         //Remote accept continue to send, Close when end flag
-                        while (!this.IsInterrupted && flag && num2 < length)
+                        while (!this.IsInterrupted && okToProceed && position < length)
                         {
-                            long num4 = ((position > (length - num2)) ? (length - num2) : position);
-                            num3 = readFully(stream3, array, (int)num4);
-                            outputStream.Write(array, 0, num3);
-                            param = op.getResponseCode();
-                            BRIVERIADebug.WriteLine(TAG, "Response code is " + param);
-                            switch (param)
+                            long readSize = ((outputBufferSize > (length - position)) ? (length - position) : outputBufferSize);
+                            readLength = readFully(bufferedStream, buffer, (int)readSize);
+                            outputStream.Write(buffer, 0, readLength);
+                            responseCode = op.getResponseCode();
+                            BRIVERIADebug.WriteLine(TAG, "Response code is " + responseCode);
+                            switch (responseCode)
                             {
-                                case 144:
-                                case 160:
+                                case ResponseCodes.OBEX_HTTP_CONTINUE:
+                                case ResponseCodes.OBEX_HTTP_OK:
                                     if (isFile)
                                     {
-                                        this.UpdateProgress(num3);
+                                        this.UpdateProgress(readLength);
                                     }
-                                    num2 += num3;
+                                    position += readLength;
                                     break;
                                 default:
-                                    flag = false;
+                                    okToProceed = false;
                                     break;
                             }
                         }
 
-                        if (param == 195 || param == 198)
+                        if (responseCode == ResponseCodes.OBEX_HTTP_FORBIDDEN || responseCode == ResponseCodes.OBEX_HTTP_NOT_ACCEPTABLE)
                         {
-                            BRIVERIADebug.WriteLine(TAG, "Remote reject file " + name + " length " + length + ", position " + num2);
-                            result = 403;
+                            BRIVERIADebug.WriteLine(TAG, "Remote reject file " + name + " length " + length + ", position " + position);
+                            result = BluetoothShare.STATUS_FORBIDDEN;
                             status = Status.Cancel;
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - num2));
+                                this.UpdateProgress(length - position);
                             }
                         }
-                        else if (param == 207)
+                        else if (responseCode == ResponseCodes.OBEX_HTTP_UNSUPPORTED_TYPE)
                         {
                             BRIVERIADebug.WriteLine(TAG, "Remote reject file type ");
-                            result = 406;
+                            result = BluetoothShare.STATUS_NOT_ACCEPTABLE;
                         }
-                        else if (!this.IsInterrupted && num2 == length)
+                        else if (!this.IsInterrupted && position == length)
                         {
                             BRIVERIADebug.WriteLine(TAG, "SendFile finished send out file " + name + " length " + length);
                             outputStream.Close();
                             status = Status.Success;
                         }
-                        else if (param == -1)
+                        else if (responseCode == -1)
                         {
                             BRIVERIADebug.WriteLine(TAG, "ResponseCode == -1");
-                            result = 497;
+                            result = BluetoothShare.STATUS_CONNECTION_ERROR;
                             this.InVokeCallBack(new Message(MessageType.Cancel));
                         }
                         else
                         {
                             err = true;
-                            result = 490;
+                            result = BluetoothShare.STATUS_CANCELED;
 
                             op.abort();
-                            BRIVERIADebug.WriteLine(TAG, "SendFile interrupted when send out file " + name + " at " + num2 + " of " + length);
+                            BRIVERIADebug.WriteLine(TAG, "SendFile interrupted when send out file " + name + " at " + position + " of " + length);
                             if (isFile)
                             {
-                                this.UpdateProgress((double)(length - num2));
+                                this.UpdateProgress(length - position);
                             }
                         }
                         this.UpdateProgress(0.0);
-                        stream3.Close();
+                        bufferedStream.Close();
                         stream.Close();
                     }
                 }
@@ -471,31 +471,31 @@ namespace ShareLink.Transfer
                 {
                     if (!err && op != null)
                     {
-                        param = op.getResponseCode();
-                        if (param != -1)
+                        responseCode = op.getResponseCode();
+                        if (responseCode != -1)
                         {
-                            BRIVERIADebug.WriteLine(TAG, "Get response code " + param);
-                            if (param != 160)
+                            BRIVERIADebug.WriteLine(TAG, "Get response code " + responseCode);
+                            if (responseCode != ResponseCodes.OBEX_HTTP_OK)
                             {
-                                BRIVERIADebug.WriteLine(TAG, "Response error code is " + param);
-                                result = 495;
-                                if (param == 207)
+                                BRIVERIADebug.WriteLine(TAG, "Response error code is " + responseCode);
+                                result = BluetoothShare.STATUS_UNHANDLED_OBEX_CODE;
+                                if (responseCode == ResponseCodes.OBEX_HTTP_UNSUPPORTED_TYPE)
                                 {
-                                    result = 490;
+                                    result = BluetoothShare.STATUS_CANCELED;
                                 }
-                                if (param == 195 || param == 198)
+                                if (responseCode == ResponseCodes.OBEX_HTTP_FORBIDDEN || responseCode == ResponseCodes.OBEX_HTTP_NOT_ACCEPTABLE)
                                 {
-                                    result = 490;
+                                    result = BluetoothShare.STATUS_CANCELED;
                                 }
                             }
                             else
                             {
-                                tmpHistory.Status = 0;
+                                tmpHistory.Status = (byte)StatusType.Sucess;
                             }
                         }
                         else
                         {
-                            result = 497;
+                            result = BluetoothShare.STATUS_CONNECTION_ERROR;
 
                             this.InVokeCallBack(new Message(MessageType.Cancel));
                         }
@@ -517,7 +517,7 @@ namespace ShareLink.Transfer
                 }
             }
             BRIVERIADebug.WriteLine(LogType.Error, TAG, "progress: " + this.updated + ", actual length: " + length + ", is file? " + isFile);
-            if (mimeType != "application/com.briveria.sharelink.sendinglist" && name != "..")
+            if (mimeType != ConstantValue.MIME_FILELIST && name != "..")
             {
                 AddStatusToList(status);
 
@@ -563,18 +563,18 @@ namespace ShareLink.Transfer
 
             }
 
-            if (this.mTransport1 != null)
+            if (this.mTransport != null)
             {
                 try
                 {
-                    this.mTransport1.close();
+                    this.mTransport.close();
                 }
                 catch (System.Exception)
                 {
                     BRIVERIADebug.WriteLine(LogType.Error, TAG, "mTransport.close error");
                 }
             }
-            this.mTransport1 = null;
+            this.mTransport = null;
         }
     }
 }

@@ -486,7 +486,7 @@ namespace ShareLink.Transfer
         /// <summary>
         /// Starts as an empty delegate so that it is never null, even before Init adds a handler.
         /// </summary>
-        private static EventHandler CallBack = (param0) =>
+        private static EventHandler CallBack = (msg) =>
         {
         };
         public static List<SendItem> SendList;
@@ -662,19 +662,19 @@ namespace ShareLink.Transfer
             }
             RegistryUtil.setActiveDate();
             //Send Event to Google Analytic
-            // Add customerDimensions/metrics
-            Dictionary<int, string> customerDimensions = new Dictionary<int, string>();
+            // Add customDimensions/metrics
+            Dictionary<int, string> customDimensions = new Dictionary<int, string>();
             // Keys are GA custom dimension indexes: 1 remote type, 2 transfer type, 5 protocol.
-            customerDimensions.Add(2, TransferType.ToString());
-            customerDimensions.Add(1, RemoteType.ToString());
-            customerDimensions.Add(5, ProtocolType.ToString());
+            customDimensions.Add((int)GACustomDimensions.TransferType, TransferType.ToString());
+            customDimensions.Add((int)GACustomDimensions.RemoteType, RemoteType.ToString());
+            customDimensions.Add((int)GACustomDimensions.ProtocolType, ProtocolType.ToString());
 
             GoogleAnalyticsSDK.sendEvent(false, 
                 Category.Connection.ToString(), 
                 TransferType.ToString(), 
                 TransferType == GoogleAnalytics.TransferType.Send ? RemoteType.ToString() : TrustState.ToString(),
                 connectionStatus ? 1 : 0, 
-                customerDimensions
+                customDimensions
             );
         }
 

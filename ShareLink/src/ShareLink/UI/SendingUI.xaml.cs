@@ -145,7 +145,7 @@
                 OnUICallBack(new Message(MessageType.Cancel));
                 SendGA(Status.Cancel);
 
-                (Parent as TabControl).SelectedIndex = SendedSize == TotalSize ? 0 : 1;
+                (Parent as TabControl).SelectedIndex = SendedSize == TotalSize ? (int)WindowViewIndex.MainUI : (int)WindowViewIndex.FilePicker;
             }
 
             public void SendingStart(double totalSize)
@@ -227,7 +227,7 @@
 
             private void OnDialogClick(object sender)
             {
-                (Parent as TabControl).SelectedIndex = 1;
+                (Parent as TabControl).SelectedIndex = (int)WindowViewIndex.FilePicker;
             }
 
             private void SendGA(Status invitationStatus)
@@ -241,8 +241,8 @@
                 // selection, so 1500 is reported.
                 double time = (DateTime.Now - StartTime).TotalMilliseconds;
                 Dictionary<int, String> dimensions = new Dictionary<int, string>();
-                dimensions.Add(1, TransferStateMachine.RemoteType.ToString());
-                dimensions.Add(5, TransferStateMachine.ProtocolType.ToString());
+                dimensions.Add((int)GACustomDimensions.RemoteType, TransferStateMachine.RemoteType.ToString());
+                dimensions.Add((int)GACustomDimensions.ProtocolType, TransferStateMachine.ProtocolType.ToString());
                 GoogleAnalyticsSDK.sendTiming(true,
                     Category.Invitation.ToString(),
                     invitationStatus.ToString(),
