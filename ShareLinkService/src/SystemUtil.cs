@@ -54,7 +54,7 @@ namespace ShareLinkService
         /// Return product version;
         /// </summary>
         /// <returns></returns>
-        public static string GetProductName()
+        public static string GetProductVersion()
         {
             System.Reflection.Assembly executingAssembly;
             executingAssembly = System.Reflection.Assembly.GetExecutingAssembly();
